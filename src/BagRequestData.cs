@@ -1,0 +1,11 @@
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// Body for item5CliCmd; set itemId to -1 to leave it out of the request.
+/// </summary>
+public class BagRequestData
+{
+    public string action;
+    public int itemId;
+}

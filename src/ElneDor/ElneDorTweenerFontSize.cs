@@ -1,0 +1,45 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using LitJson;
+
+namespace ElneDor
+{
+    // 改变文字大小
+    public class ElneDorTweenerFontSize : ElneDorTweenerBase
+    {
+        public int ToFontSize;
+
+        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.FontSize; } }
+
+        public override bool Condition()
+        {
+            return mTime > 0;
+        }
+
+        protected override void jsonToOwn(JsonData json)
+        {
+            ToFontSize = json["To"].ToInt32();
+        }
+
+        protected override void ownToJson(JsonData json)
+        {
+            json["To"] = ToFontSize;
+        }
+
+        protected override Tweener doTweener(Transform target)
+        {
+            ElneDorText t = target.GetComponent<ElneDorText>();
+            if (t != null)
+            {
+                // The tween runs over ints, so the size steps in whole units, such as 12, 13, 14,
+                // not smoothly.
+                var ret = DOTween.To(() => { return t.FontSize; }, x => { t.FontSize = x; }, ToFontSize, mTime);
+                ret.SetTarget(target);
+                SetEaseLoop(ret);
+                return ret;
+            }
+            return null;
+        }
+    }
+}

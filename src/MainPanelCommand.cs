@@ -1,0 +1,17 @@
+using ALNOTOCodec;
+using LitJson;
+using LuaInterface;
+using PureMVC.Interfaces;
+using PureMVC.Patterns.Command;
+using UnityEngine;
+
+/// <summary>
+/// Runs only the base command logic.
+/// </summary>
+public class MainPanelCommand : SimpleCommand
+{
+    public override void Execute(INotification notification)
+    {
+        base.Execute(notification);
+    }
+}

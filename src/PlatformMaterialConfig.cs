@@ -1,0 +1,5 @@
+public class PlatformMaterialConfig
+{
+    public string CommonMaterial;
+    public string IosMaterial;
+}

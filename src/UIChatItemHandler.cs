@@ -1,0 +1,18 @@
+using LGui;
+using LuaInterface;
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.UI;
+
+public class UIChatItemHandler : MonoBehaviour
+{
+    LGuiRootMgr mgr;
+
+    /// <summary>
+    /// Only stores the root manager; no widgets are looked up.
+    /// </summary>
+    public void Init(LGuiRootMgr rootMgr)
+    {
+        mgr = rootMgr;        
+    }
+}

@@ -1,0 +1,12 @@
+using PureMVC.Patterns.Command;
+
+/// <summary>
+/// Handler that does nothing.
+/// </summary>
+public class native_get_smsCode_failCmd : SimpleCommand
+{
+    public override void Execute(PureMVC.Interfaces.INotification notification)
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+using PureMVC.Patterns.Command;
+
+/// <summary>
+/// Handler that does nothing.
+/// </summary>
+public class native_resurvey_successCmd : SimpleCommand
+{
+    public override void Execute(PureMVC.Interfaces.INotification notification)
+    {
+
+    }
+}
