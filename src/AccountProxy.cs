@@ -8,6 +8,23 @@ using LNet;
 /// </summary>
 public class AccountProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>, IGetUserData
 {
+    /// <summary>
+    /// Notification names about the account; a mediator listening for the native bind callback
+    /// runs after native_bind_account_successCmd has stored the number.
+    /// </summary>
+    public static class NotifyType
+    {
+        public const string natveBindAccountSuccess = "native_bind_account_success";
+    }
+
+    /// <summary>
+    /// Account requests a screen can ask for by notification (see RequestName).
+    /// </summary>
+    public enum ClientApiType
+    {
+        getUserLogoutSgin,
+    }
+
     public const string NAME = "AccountProxy";
     private int msgId = -1;
     /// <summary>
@@ -22,7 +39,7 @@ public class AccountProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser
         Data = new AccountData();
 
         //获取IP地址
-        msgId = HttpGate.Instance.Get("http://iploc.example/api/iploc5/search/city", null, false, 20, msg =>
+        msgId = HttpGate.Instance.Get(GameConnectDef.ipLocUrl, null, false, 20, msg =>
         {
             // Ignores any reply whose Id differs from the request id stored for this lookup.
             if (msgId == msg.Id)

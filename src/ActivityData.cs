@@ -1,4 +1,3 @@
-using ED;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

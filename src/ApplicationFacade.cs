@@ -4,6 +4,14 @@ using UnityEngine;
 
 public class ApplicationFacade : Facade
 {
+	// Notification names the activity and 2v2 record panels name through the facade.
+	public const string happyBag = "happyBag";
+	public const string CreateActivityPanel = "CreateActivityPanel";
+	public const string RefreshActivityPanel = "RefreshActivityPanel";
+	public const string ShowDuiJuPanel = "ShowDuiJuPanel";
+	public const string HideDuiJuPanel = "HideDuiJuPanel";
+	public const string RefreshUserRecord = "RefreshUserRecord";
+
 	/// <summary>
 	/// Lazily creates the shared facade on first access; GetInstance receives a factory so this
 	/// subclass, not a plain Facade, becomes the singleton.

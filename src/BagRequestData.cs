@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 public class BagRequestData
 {
+    /// <summary>Request actions, sent by name.</summary>
+    public enum BagRequestType
+    {
+        list,
+        wear,
+    }
+
     public string action;
     public int itemId;
 }

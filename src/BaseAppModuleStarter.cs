@@ -3,7 +3,6 @@ using LNet;
 using Net;
 using System;
 using System.Collections.Generic;
-using Timer;
 using UnityEngine;
 
 public class BaseAppModuleStarter : System.Object

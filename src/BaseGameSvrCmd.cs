@@ -3,10 +3,7 @@ using PureMVC.Patterns.Command;
 using System.Collections.Generic;
 using PureMVC.Patterns.Observer;
 using LitJson;
-using talnotia.foundation.services;
 using UnityEngine;
-using talnotia.foundation.utils;
-using talnotia.foundation.models;
 using System;
 
 

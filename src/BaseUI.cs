@@ -12,7 +12,9 @@ using Object = UnityEngine.Object;
 public abstract class BaseUI : Panel
 {
     /// <summary>
-    /// Flag values, so several canvases can be combined; all is 1|2|4|8 = 15.
+    /// Flag values, so several canvases can be combined; all is 1|2|4|8 = 15. The named sets
+    /// below hold the canvases their screens use (BGRoot is on under, CenterRoot on center, Root
+    /// on top, RootDynamic on dynamic).
     /// </summary>
     public enum CanvasType
     {
@@ -22,6 +24,16 @@ public abstract class BaseUI : Panel
         top = 4,
         dynamic = 8,
         all = under | center | top | dynamic,
+        Top = under | top,
+        VIP = under | top,
+        mainUICanvas = under | top,
+        Main = center | top,
+        HaiDiLaoYue = center | top,
+        Table = top | dynamic,
+        LoadingTips = top | dynamic,
+        NormalOrder = top,
+        GameCanvas = top,
+        Common_GameLayerUp = top,
     }
 
     public enum UIControlType

@@ -10,6 +10,18 @@ using UnityEngine;
 /// </summary>
 public class ChargeCmd : SimpleCommand
 {
+	/// <summary>
+	/// Refusal codes in a native_pay_failed reply (the account's charge_limited_code). They start
+	/// at 1, so an unset code of 0 matches none of them.
+	/// </summary>
+	public enum ChargeErrorCode
+	{
+		ERROR_RECOGNITION_VERIFICATION = 1,
+		ERROR_AGE_LESS_THAN_EIGHT,
+		ERROR_OUT_OF_SINGLE_RECHANGE_LIMIT,
+		ERROR_OUT_OF_MONTH_RECHARGE_LIMIT,
+	}
+
 	public class ShowGoodLuckData
 	{
 		/// <summary>
@@ -562,7 +574,7 @@ public class ChargeCmd : SimpleCommand
             ApplicationFacade.Instance.CreateUIHandle("UITipsLoadingPanel", new LoadingTipsData() { loadingTipsType = UITipsLoadingPanel.LoadingTipsType.Rotate, text = "正在为您充值，请稍候" });
             // The price is sent as text. For example, a float 6 becomes "6".
             string price = chargeRuestData.price.ToString();
-            TuyooSDK.Instance.payBy(price, "1", chargeRuestData.productId, chargeRuestData.displayName, accountProxy.GetData.userId.ToString(), "9999", "", "");
+            TalnotiaSDK.Instance.payBy(price, "1", chargeRuestData.productId, chargeRuestData.displayName, accountProxy.GetData.userId.ToString(), "9999", "", "");
         }
     }
 

@@ -2,7 +2,6 @@ using LitJson;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
 using System;
-using TalnoTia;
 using UnityEngine;
 using Util;
 

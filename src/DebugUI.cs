@@ -1,4 +1,3 @@
-using LanguageHelp;
 using LGui;
 using System.Collections;
 using System.Collections.Generic;

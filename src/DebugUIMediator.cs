@@ -1,4 +1,3 @@
-using LibCore;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -97,7 +97,7 @@ public class DeviceInfoManager : MonoSingleton<DeviceInfoManager>
 
     public void CheckReqPermissions(System.Action successCallback = null, System.Action failedCallback = null)
     {
-        if (MonoSingleton<TalnotiaSDK>.Instance.IsOwnRequiredPermissions() == RequiredPermissionsState.All)
+        if (MonoSingleton<TalnotiaSDK>.Instance.IsOwnRequiredPermissions() == PermissionState.Success)
         {
             if(successCallback != null)
             {

@@ -1,6 +1,5 @@
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
-using TFrame;
 
 /// <summary>
 /// Enters the hall: registers lottery and tutorial proxies, opens or closes the tutorial, then

@@ -136,7 +136,7 @@ public class EnterTableManager : MonoSingleton<EnterTableManager>
                 else if (roomProxy.GetData.selectRoomId / 10000 == roomId / 10000)
                 {
                     roomProxy.UpdateGameType(roomId);
-                    if (SceneMgr.Instance.State != SceneSession.STATE_PLAYING)
+                    if (SceneMgr.Instance.State != SceneMgr.SceneState.Loading)
                     {
                         SceneMgr.Instance.TransferToScene(SceneName.Game, null, true, null, null, true);
                     }
@@ -150,7 +150,7 @@ public class EnterTableManager : MonoSingleton<EnterTableManager>
                         {
                             roomProxy.UpdateGameType(roomId);
                             roomProxy.GetData.selectRoomId = roomId;
-                            if (SceneMgr.Instance.State != SceneSession.STATE_PLAYING)
+                            if (SceneMgr.Instance.State != SceneMgr.SceneState.Loading)
                             {
                                 SceneMgr.Instance.TransferToScene(SceneName.Game, null, true, null, null, true);
                             }
@@ -189,7 +189,7 @@ public class EnterTableManager : MonoSingleton<EnterTableManager>
                         roomProxy.UpdateGameType(selectRoomData.selectRoomId);
                         if (roomProxy.GetData.gameTypeData != null && roomProxy.GetData.gameTypeData.isFriendType())
                         {
-                            if (SceneMgr.Instance.State != SceneSession.STATE_PLAYING)
+                            if (SceneMgr.Instance.State != SceneMgr.SceneState.Loading)
                             {
                                 SceneMgr.Instance.TransferToScene(SceneName.Game, null, true, null, null, true);
                             }
@@ -201,7 +201,7 @@ public class EnterTableManager : MonoSingleton<EnterTableManager>
                         else
                         {
                             //自选房间逻辑进入这里
-                            if (SceneMgr.Instance.State != SceneSession.STATE_PLAYING)
+                            if (SceneMgr.Instance.State != SceneMgr.SceneState.Loading)
                             {
                                 SceneMgr.Instance.TransferToScene(SceneName.Game, null, true, null, null, true);
                             }

@@ -1,4 +1,3 @@
-using Data;
 
 #region HomeClient扩展
 
@@ -511,7 +510,8 @@ public enum FlipType
 
 /// <summary>
 /// Powers of two, so values combine bitwise: Scale | ColorYellow is 3. Without [Flags], ToString on
-/// a combination prints the number.
+/// a combination prints the number. ButtonAnimItem plays Scale, the two colours and the two
+/// effects; the flags from Zoom5 on it does not play. All is every flag.
 /// </summary>
 public enum BtnAnimType
 { 
@@ -521,6 +521,17 @@ public enum BtnAnimType
     ColorBlack = 4,
     StartsEffect = 8,
     EmotionFX = 16,
+    Zoom5 = 32,
+    ScaleShake = 64,
+    HighLight = 128,
+    Scale1114 = 256,
+    Pulse = 512,
+    ColorBlueWhite = 1024,
+    Rotate = 2048,
+    Hybrid = 4096,
+    Icon = 8192,
+    ScaleSmall = 16384,
+    All = 32767,
 }
 #region HomeNotification2
 

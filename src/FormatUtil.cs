@@ -227,7 +227,7 @@ public static class FormatUtil
     /// <param name="moneyCount">货币数值</param>
     /// <param name="shortFilter">进位值</param>
     /// <param name="placeCount">最大位数</param>
-    private static string GetShortInPlace(long moneyCount, long shortFilter, int placeCount)
+    internal static string GetShortInPlace(long moneyCount, long shortFilter, int placeCount)
     {
         // Integer division truncates, so fraction digits beyond the kept places are cut, not
         // rounded.

@@ -51,10 +51,10 @@ public class FriendRoomLeaveSvrCmd : leave_SvrCmd
         if (mGameTableProxy != null)
         {
             int seatId = mResult["seatId"].ToInt32();
-            // Players are removed from the table only while the friend-room round is in Prepare,
+            // Players are removed from the table only while the friend-room round has not started,
             // and never the local seat.
             if (mGameTableProxy.GetViewPos(seatId) != mGameTableProxy.SelfViewPos && roomProxy.GetData.friendRoomData !=null &&
-                (RoundState)roomProxy.GetData.friendRoomData.roundState == RoundState.Prepare)
+                roomProxy.GetData.friendRoomData.roundState == FriendRoomrRoundState.NO_START)
             {
                 mGameTableProxy.DeletePlayer(seatId);
                 SendNotification("HideUserHead", seatId);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using LitJson;
 
 /// <summary>
 /// The const members are compiled into every caller, so changing one needs those callers rebuilt.
@@ -6,6 +7,14 @@ using UnityEngine;
 /// </summary>
 public static class GameConnectDef
 {
+    /// <summary>
+    /// Game ids sent as "gameId"; the hall (login) game is 9999, the same as gameId.
+    /// </summary>
+    public enum GameId
+    {
+        Login = 9999,
+    }
+
     /// <summary>
     /// GameId
     /// </summary>
@@ -77,4 +86,27 @@ public static class GameConnectDef
     public static string adId = "";
 
     public static string policyId = "";
+
+    /// <summary>
+    /// IP location lookup and feedback upload addresses.
+    /// </summary>
+    public static string ipLocUrl = "http://iploc.example/api/iploc5/search/city";
+    public static string feedbackUrl = "https://feedback.example/api/bilog5/text/error";
+
+    /// <summary>
+    /// The channel config may name other server addresses; it is read on first use of this class,
+    /// before the first request (AccountProxy's IP lookup runs before ReadChannelConfig).
+    /// </summary>
+    static GameConnectDef()
+    {
+        TextAsset ta = Resources.Load<TextAsset>("Config/CurrentChannelConfig");
+        if (ta == null)
+        {
+            return;
+        }
+        JsonData jsonData = JsonMapper.ToObject(new JsonReader(ta.text));
+        if (jsonData["domainIp"] != null) domainIp = jsonData["domainIp"].ToString();
+        if (jsonData["ipLocUrl"] != null) ipLocUrl = jsonData["ipLocUrl"].ToString();
+        if (jsonData["feedbackUrl"] != null) feedbackUrl = jsonData["feedbackUrl"].ToString();
+    }
 }

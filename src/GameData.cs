@@ -1,5 +1,4 @@
 using PureMVC.Patterns.Command;
-using Net.Protocols;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -307,14 +306,14 @@ public class TransferToHallRoomCmd : SimpleCommand
 	public override void Execute(INotification notification)
 	{
 		base.Execute(notification);
-		// The notification body must be a RoomUI.RoomType; any value other than RoomLeft or
+		// The notification body must be a RoomUI.RoomType; any value other than RoomRight or
 		// RoomMore is ignored.
 		RoomUI.RoomType curRoomType = (RoomUI.RoomType)notification.Body;
-		if (curRoomType == RoomUI.RoomType.RoomLeft)
+		if (curRoomType == RoomUI.RoomType.RoomRight)
         {
             RoomProxy roomProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>();
-            // Both xueliuhongzhong modes use their own room view; every other mode leaving the
-            // left room opens the right-hand view of RoomUI.
+            // Both xueliuhongzhong modes use their own room view; every other mode opens the
+            // right-hand view of RoomUI.
             if (roomProxy.GetData.gameTypeData.modeName == "xueliuhongzhong" || roomProxy.GetData.gameTypeData.modeName == "xueliuhongzhong6")
             {
                 SceneMgr.Instance.TransferToScene(SceneName.Hall, "RoomXlhzUI", null, true, null, true);

@@ -1,7 +1,6 @@
 using LitJson;
 using LNet;
 using System;
-using DG.Tweening.Plugins.Core.PathCore;
 
 /// <summary>
 /// Proxy that holds GameData, and saves client pop-up and timer state through "SaveClientData"

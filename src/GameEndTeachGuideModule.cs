@@ -54,12 +54,12 @@ public class GameEndTeachGuideModule : TeachGuideModuleBase
         teach = null;
         teach = comarg;
 
-        // For step1 this text is overwritten a few lines below.
+        // For JuBaoPenSelect this text is overwritten a few lines below.
         text.Text = comarg.InfoText;
 
         GameEndStep s = (GameEndStep)comarg.step;
 
-        if (s == GameEndStep.step1)
+        if (s == GameEndStep.JuBaoPenSelect)
         {
             text2.Text = "";
             // The intro box and the arrow are placed as a pair; moving one without the other

@@ -13,4 +13,10 @@ public enum PrizeTipsType//弹出框类型
     CountDown = 1,
     NormalBtnNeedClick,
     AdBtnNeedClick = 4, //用级数，因为客户端只发一个状态...
+    // Other names the callers use: without a button the pop-up closes itself by the countdown.
+    NoBtn = CountDown,
+    NullBtn = CountDown,
+    NewBtnNeed = NormalBtnNeedClick,
+    Reward = NormalBtnNeedClick,
+    Fixed = NormalBtnNeedClick,
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TalnoTia;
 using Util;
 
 public class GameLaunch : MonoBehaviour

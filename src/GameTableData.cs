@@ -543,22 +543,6 @@ public class BuFlowerMjData
     public bool isAnim = true;
 
 }
-public class StartPlayerBuFlowerData
-{
-    public int localSeatId;//座位号
-    public List<BuFlowerResult> buFlowerList;
-    public int buFlowerTimes;
-    public bool isSelf;
-}
-/// <summary>
-/// 补花结果
-/// </summary>
-public class BuFlowerResult
-{
-    public List<int> flowers; //每次补花的个数
-    public List<int> tiles; //每次补的牌
-    public bool noTile; //相公提示
-}
 /// <summary>
 /// 过胡阶段数据
 /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 
 public class GameTableMgr : Singleton<GameTableMgr> {
+    public static GameTableMgr Instance { get { return instance; } }
     Dictionary<string, bool> m_IconUrls = new Dictionary<string, bool>(4);
     /// <summary>
     /// This list is static, so panels outlive the manager instance until DisposeAllPanel clears it.

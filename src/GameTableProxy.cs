@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GSProtoBuf;
 
 
 /// <summary>
@@ -327,7 +326,7 @@ public class GameTableProxy : ProxyEx<LitJson.JsonData, JsonConfigReader, JsonCo
         // types leave -1, which is logged.
         if ((seatId + 4 - 1) % 4 == playerId)
         {
-            if (flipType == FlipType.pengGangChi || flipType == FlipType.chi)
+            if (flipType == FlipType.peng || flipType == FlipType.chi)
                 flipId = 2;
             else if (flipType == FlipType.gang)
                 flipId = 3;

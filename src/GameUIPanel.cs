@@ -173,7 +173,7 @@ public class GameUIPanel : BaseUI
     /// <summary>
     /// Client-side commands are registered for the whole table session. Server commands that arrive
     /// before table_info is done are limited to table_info, notifyTimeOut, location and
-    /// table_call_ack, plus any per-variant entries flagged OnRegisterFinish.
+    /// table_call_ack, plus any per-variant entries flagged OnInit.
     /// </summary>
     public void RegisterCommond(GameTypeData data)
     {
@@ -225,7 +225,7 @@ public class GameUIPanel : BaseUI
         // Throws if the game type or this panel's name has no entry in NetProtoDic.
         foreach (var item in GameMsgMgr.Instance.NetProtoDic[GameType][GameUIPanel.Name])
         {
-            if (item.addCmdType == AddCmdType.OnRegisterFinish)
+            if (item.addCmdType == AddCmdType.OnInit)
             {
                 // item is a fresh variable on each pass of foreach, so each lambda builds the
                 // command of its own entry.

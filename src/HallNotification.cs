@@ -138,4 +138,6 @@ public static class HallNotification
     public const string GetUserLogoutSginCmd = "GetUserLogoutSginCmd";
 
     public const string SetChargeLevelMsg = "SetChargeLevelMsg";
+
+    public const string HideTipsPlaying = "HideTipsPlaying";
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathologicalGames;
-using Assets.Scripts.Const;
 
 /**
  * 手资源池

@@ -1,9 +1,8 @@
 using PureMVC;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 using PureMVC.Extensions;
 using LitJson;
-using Message;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using sdkFormat;
 using System.Collections.Generic;
 using UnityEngine;
 

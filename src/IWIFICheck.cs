@@ -1,4 +1,3 @@
-using sdkFormat;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using JxwInterfaceDefine;
 
 /// <summary>
 /// 机械王动画自定义状态机

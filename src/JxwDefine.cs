@@ -3,6 +3,7 @@
 /// </summary>
 public enum JxwAnimState
 {
+    NULL = -1,
     Idle = 0,
     Touch_Mouth = 1,
     Touch_Left = 2,

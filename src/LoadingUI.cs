@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TFrame;
 
 /// <summary>
 /// Loading screen showing a fixed loading text and one random tip, drawn from a resource-backed

@@ -1,3 +1,5 @@
+using CydefenAnimType = JxwAnimType;
+using CydefenAvatarManager = JxwAvatarManager;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;

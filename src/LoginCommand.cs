@@ -5,10 +5,8 @@ using PureMVC.Patterns.Command;
 using LNet;
 using UnityEngine;
 using LitJson;
-using UIExtend;
 using MiniPool;
 using FunctionTimer;
-using TalnoTia;
 
 /// <summary>
 /// Records the login type, shows a blocking loading tip, then starts the login flow for the

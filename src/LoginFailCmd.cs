@@ -1,6 +1,5 @@
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
-using TFrame;
 
 /// <summary>
 /// Base for login failure commands: clears the loading screens and shows a short tip, and can also

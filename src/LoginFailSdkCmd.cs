@@ -1,7 +1,6 @@
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
 using LitJson;
-using TFrame;
 
 public class LoginFailSdkCmd : LoginFailCmd
 {

@@ -2,8 +2,6 @@ using System;
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
 using LitJson;
-using TFrame;
-using Talnotia.GameRelease;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,7 +1,6 @@
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
 using LitJson;
-using TFrame;
 
 /// <summary>
 /// Turns the SDK login JSON into LoginData and sends "LoginSuc".

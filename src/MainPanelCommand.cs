@@ -1,6 +1,4 @@
-using ALNOTOCodec;
 using LitJson;
-using LuaInterface;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
 using UnityEngine;

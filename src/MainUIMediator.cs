@@ -820,8 +820,8 @@ public class MainUIMediator : PureMVC.Patterns.Mediator.Mediator
     {
         switch (mainStep)
         {
-            case MainStep.Opening:
-            case MainStep.Rotate:
+            case MainStep.Start:
+            case MainStep.PopReward:
                 return;
             case MainStep.Choose:
                 {
@@ -836,8 +836,8 @@ public class MainUIMediator : PureMVC.Patterns.Mediator.Mediator
                     MonoSingleton<TalnotiaSDK>.Instance.BIReport(((int)BiClickDataDefine.FirstmainRoomxuezhanBtn).ToString(), new List<string> { roleProxy.GetData.isNewUser.ToString() });
                 }
                 break;
-            case MainStep.Exected:
-                // In the Exected step the "more" button is used when IsIPFromGuangdong is true,
+            case MainStep.QuickStart: case MainStep.More:
+                // In the QuickStart/More step the "more" button is used when IsIPFromGuangdong is true,
                 // and the fast button otherwise. The same test must choose the branch in TeachPop
                 // so the reset undoes the right button.
                 if (accProxy.IsIPFromGuangdong())
@@ -872,8 +872,8 @@ public class MainUIMediator : PureMVC.Patterns.Mediator.Mediator
     {
         switch (data.mainStep)
         {
-            case MainStep.Opening:
-            case MainStep.Rotate:
+            case MainStep.Start:
+            case MainStep.PopReward:
                 return;
             case MainStep.Choose:
                 {
@@ -908,7 +908,7 @@ public class MainUIMediator : PureMVC.Patterns.Mediator.Mediator
                     };
                 }
                 break;
-            case MainStep.Exected:
+            case MainStep.QuickStart: case MainStep.More:
                 if (accProxy.IsIPFromGuangdong())
                 {
                     isTeachBtnMoreReset = false;

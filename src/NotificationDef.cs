@@ -29,4 +29,8 @@ public static class NotificationDef
     public const string AccoutBindMobileFailed = "AccoutBindMobileFailed";
 
     public const string CDNLoadResComplete = "CDNLoadResComplete";
+
+    public const string native_share_success = "native_share_success";
+    public const string ReconnectSuccess = "ReconnectSuccess";
+    public const string ResetWaitForResult = "ResetWaitForResult";
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
 using System;
-using Game;
 using GameFramework.Base;
 using GameFramework.WebRequest;
 

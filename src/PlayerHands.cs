@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using DG.Tweening;
-using Assets.Scripts.Const;
-using Lib.Core;
-using Lib.AssetLoader;
 using System.Collections.Generic;
 
 /**

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
 using UnityEngine;
 using DG.Tweening;

@@ -459,8 +459,8 @@ public class ReconnectCmd : SimpleCommand
         SendNotification("HideAllArrow");
         if (roomProxy.GetData.IsFriendRoomType())
         {
-            // In friend rooms the remaining count is only shown once the round has left READY.
-            if (roomProxy.GetData.friendRoomData != null && roomProxy.GetData.friendRoomData.roundState != RoundState.READY)
+            // In friend rooms the remaining count is only shown once the round has started.
+            if (roomProxy.GetData.friendRoomData != null && roomProxy.GetData.friendRoomData.roundState != FriendRoomrRoundState.NO_START)
             {
                 SendNotification("RefreshRemainCount", tableData.remainedCount);
             }

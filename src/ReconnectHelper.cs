@@ -1,4 +1,3 @@
-using Core;
 using LitJson;
 using System;
 using UnityEngine;

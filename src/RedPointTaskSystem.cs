@@ -11,7 +11,7 @@ public class RedPointTaskSystem : RedPointSystemBase
     public RedPointTaskSystem(string name, JsonData jsonData) : base(name, jsonData)
     {
         kindIds = new List<int>() { (int)TaskKindType.Week, (int)TaskKindType.Life, (int)TaskKindType.Daily, };
-        observeEventList.Add(TaskPanelRefreshData.RefreshUITaskPanel);
+        observeEventList.Add(UITaskPanelMediator.UITaskNotification.RefreshUITaskPanel);
     }
 
     public override void RequestServerMsg()
@@ -28,7 +28,7 @@ public class RedPointTaskSystem : RedPointSystemBase
         string noteName = data.Name;
         switch (noteName)
         {
-            case TaskPanelRefreshData.RefreshUITaskPanel:
+            case UITaskPanelMediator.UITaskNotification.RefreshUITaskPanel:
                 List<RefreshTaskData> taskDatas = data.Body as List<RefreshTaskData>;//更新任务数据
                 for (int i = 0; i < taskDatas.Count; i++)
                 {

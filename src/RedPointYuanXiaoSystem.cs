@@ -78,8 +78,8 @@ public class RedPointYuanXiaoSystem : RedPointSystemBase
                 for (int i = 0; i < homeActivityDatas.Count; i++)
                 {
                     int at = homeActivityDatas[i].activityType;
-                    if (at == (int)ActivityType.Yuanxiao || at == (int)ActivityType.Love
-                        || at == (int)ActivityType.Month || at == (int)ActivityType.Food)
+                    if (at == (int)ActivityType.NewyearQiandao || at == (int)ActivityType.NewyearDailyTask
+                        || at == (int)ActivityType.NewyearInvite || at == (int)ActivityType.Newyear2v2)
                     {
                         activityDatas.Add(homeActivityDatas[i]);
                     }

@@ -21,7 +21,7 @@ public class ResourcesManager: Singleton<ResourcesManager>
     /// </summary>
     public void LoadCDNConfig(Action loadCallBack = null)
     {
-        if (TalnotiaSDK.Instance.IsOwnRequiredPermissions() == TalnotiaSDK.PermissionsFlag.FLAG_ALL)
+        if (TalnotiaSDK.Instance.IsOwnRequiredPermissions() == PermissionState.Success)
         {
             if (!CdnDownLoadManager.Instance.IsLoadComplete())
             {

@@ -1,6 +1,5 @@
 using LitJson;
 using PureMVC.Patterns;
-using TalnoTia;
 
 public class RoleChargeData
 {

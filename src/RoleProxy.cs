@@ -11,6 +11,7 @@ public class RoleProxy : ProxyEx<LitJson.JsonData, JsonConfigReader, JsonConfigP
     {
         main,
         shop,
+        fromEquip,
     }
 
     public const string NAME = "RoleProxy";

@@ -23,6 +23,7 @@ public class Room2v2GroupUserData
 	public WearingAvatarData wearingAvatarData;
 	public List<BagDetail> avatar;
 
+	public enum ReadyState { Unready = 0, Ready = 1 }
 	public int readyState = 0;  //  0 不准备   1 准备
 	public bool isCaptain;      // 是否是队长
 	public string GetChipTx 

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
 using LitJson;
-using TalnoTia;
 using Msg.ClientMessage;
 
 /// <summary>

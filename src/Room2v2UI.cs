@@ -244,11 +244,11 @@ public class Room2v2UI : BaseUI
         }
         if (isMemberFull)
         {
-            MonoSingleton<UIHandManager>.Instance.TweenHand2Target(vQuickStartBtn, "UI", UIHandManager.HandPriority.Bottom, UIHandManager.HandType.left);
+            MonoSingleton<UIHandManager>.Instance.TweenHand2Target(vQuickStartBtn, "UI", UIHandManager.HandPriority.Bottom);
         }
         else
         {
-            MonoSingleton<UIHandManager>.Instance.TweenHand2Target(drumpUpBtn, "UI", UIHandManager.HandPriority.Bottom, UIHandManager.HandType.left);
+            MonoSingleton<UIHandManager>.Instance.TweenHand2Target(drumpUpBtn, "UI", UIHandManager.HandPriority.Bottom);
         }
     }
     /// <summary>

@@ -39,7 +39,7 @@ public class Room2v2UIMediator : Mediator
             var roomItem = (RoomItem)arg;
             if (roomItem.isLocked)
             {
-                ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.NAME, new LoadingTipsData()
+                ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.Name, new LoadingTipsData()
                 {
                     isStopEvent = false,
                     timer = 1.5f,
@@ -54,7 +54,7 @@ public class Room2v2UIMediator : Mediator
                 // Picking the room that is already selected only shows a tip and sends nothing.
                 if (GetRoomUI.selectRoomItem != null && GetRoomUI.selectRoomItem.roomId==roomItem.roomId)
                 {
-                    ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.NAME, new LoadingTipsData()
+                    ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.Name, new LoadingTipsData()
                     {
                         isStopEvent = false,
                         timer = 1.5f,
@@ -80,7 +80,7 @@ public class Room2v2UIMediator : Mediator
             }
             else
             {
-                ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.NAME, new LoadingTipsData()
+                ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.Name, new LoadingTipsData()
                 {
                     isStopEvent = false,
                     timer = 1.5f,
@@ -231,7 +231,7 @@ public class Room2v2UIMediator : Mediator
                 {
                     MonoSingleton<TalnotiaSDK>.Instance.ClearParamFromScheme();
                     this.SendNotification("RequestLeave2v2Room");
-                    ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.NAME);
+                    ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.Name);
                     this.roomProxy.GetData.ClearNeedAddFriendData();
                 });
             }
@@ -239,7 +239,7 @@ public class Room2v2UIMediator : Mediator
             {
                 MonoSingleton<TalnotiaSDK>.Instance.ClearParamFromScheme();
                 this.SendNotification("RequestLeave2v2Room");
-                ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.NAME);
+                ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.Name);
                 this.roomProxy.GetData.ClearNeedAddFriendData();
             }
         });
@@ -562,7 +562,7 @@ public class Room2v2UIMediator : Mediator
                     if (notification.Body != null && ((string) notification.Body).Equals("user5"))
                     {
                         //检测处于别的游戏中的错误
-                        ApplicationFacade.Instance.CreateUIHandle(UITipsPlayingPanel.NAME, new TwoBtnTipsData()
+                        ApplicationFacade.Instance.CreateUIHandle(UITipsPlayingPanel.Name, new TwoBtnTipsData()
                         {
                             text = "你已经在其他游戏中，是否返回对局",
                             yesCallBack = () =>
@@ -657,7 +657,7 @@ public class Room2v2UIMediator : Mediator
                 break;
             case NotificationNames.RefreshSelectRoomItem:
                 //提示消息
-                ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.NAME, new LoadingTipsData()
+                ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.Name, new LoadingTipsData()
                 {
                     isStopEvent = false,
                     timer = 1.5f,
@@ -791,7 +791,7 @@ public class Room2v2UIMediator : Mediator
         EnterTableManager.SelectRoomData tmpData = new EnterTableManager.SelectRoomData();
         tmpData.selectRoomId = GetRoomUI.selectRoomItem.roomId;
         tmpData.modeName = GetRoomUI.selectRoomItem.modeName;
-        ApplicationFacade.Instance.CreateUIHandle(UIDailyGivePanel.NAME, new FreeGiveTipsData()
+        ApplicationFacade.Instance.CreateUIHandle(UIDailyGivePanel.Name, new FreeGiveTipsData()
         {
             is2v2=true,
             enterGameSelectRoom = tmpData,
@@ -814,7 +814,7 @@ public class Room2v2UIMediator : Mediator
         if (GetRoomUI.waitForLeaveResult && this.roomProxy.GetData.IsInLoc)
         {
             MonoSingleton<TalnotiaSDK>.Instance.ClearParamFromScheme();
-            ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.NAME);
+            ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.Name);
             this.roomProxy.GetData.ClearNeedAddFriendData();
         }
     }
@@ -822,8 +822,8 @@ public class Room2v2UIMediator : Mediator
     void JumpToHappyUI()
     {
         // The room UI is destroyed before the lobby is created.
-        UIManager.DestroyUI(Room2v2UI.NAME, true);
-        ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.NAME);
+        UIManager.DestroyUI(Room2v2UI.Name, true);
+        ApplicationFacade.Instance.CreateUIHandle(HappyRoomUI.Name);
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RenveZo.Scripts.Runtime;
 using HotUpdateScripts.ConstDefine;
-using HotUpdateScripts.Global;
 using LGui;
 using LGUIExtends;
 using PureMVC.Interfaces;

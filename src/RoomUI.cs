@@ -706,7 +706,7 @@ public class RoomUI : BaseUI
     }
     public void RoomTeachReset(RoomStep roomStep)
     {
-        if (roomStep == RoomStep.RecomRoom)
+        if (roomStep == RoomStep.Select)
         {
             isShowTeach = false;
             // The room cell goes back under its own cell with local values kept. btn_fast keeps

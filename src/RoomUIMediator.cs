@@ -5,19 +5,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using TalnotiaMessageId;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Patterns.Mediator;
 using PureMVC.Patterns.Observer;
 using DG.Tweening;
-using Table;
-using EnhancedUI;
-using EnhancedUI.EnhancedScroller;
 using LGui;
-using UINavigation;
-using HandPriority = UINavigation.UIHandManager.HandPriority;
-using FairyGUI;
 
 
 public class RoomUIMediator : Mediator
@@ -463,10 +456,10 @@ public class RoomUIMediator : Mediator
     public void TeachPop(TeachPopData data)
     {
         RoomStep step = data.roomStep;
-        // Only RoomStep.Null wires up the tutorial; other steps do nothing here.
+        // Only RoomStep.Select wires up the tutorial; other steps do nothing here.
         switch (step)
         {
-            case RoomStep.Null:
+            case RoomStep.Select:
                 //设置UI
                 GetRoomUI.SetTeachParent(data);
                 //添加点击事件

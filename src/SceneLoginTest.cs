@@ -1,6 +1,5 @@
 using UnityEngine;
 using PureMVC;
-using Google.Protobuf;
 using UnityEngine.Events;
 using PureMVC.Patterns.Proxy;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using SystemInfoMgr;
-using HotUpdate;
 
 /// <summary>
 /// Boot scene; entering it does nothing and leaving it only forces a collection.

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Loxodon.Framework.Contexts;
-using Loxodon.Log;
-using JxwInterfaceDefine;
 
 /// <summary>
 /// The payload held in ShopItemConstData.content. show drives the popup text and timing, and items

@@ -1,6 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 
 /// <summary>
 /// Tells the server that the chicken animation has finished on this client. No action_id is sent.

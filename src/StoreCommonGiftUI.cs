@@ -11,7 +11,7 @@ public class StoreCommonGiftUI : BaseUI
 
     public enum ShowReason
     {
-        NULL, forShuangbei, forMainPei
+        NULL, forShuangbei, forMainPei, AdWin, AdLose
     }
 
     public class CreateArg

@@ -6,7 +6,6 @@ using PureMVC.Patterns;
 using PureMVC.Patterns.Mediator;
 using LGui;
 using System.Linq;
-using BM;
 
 /// <summary>
 /// Mediator for the shop screen: wires every tab handler's callbacks to proxies, the payment SDK
@@ -87,7 +86,7 @@ public class StoreUIMediator : Mediator
                         // Event codes are passed as strings, so the numbers are converted here.
                         MonoSingleton<TalnotiaSDK>.Instance.BIReport(23351.ToString(), dotParams);
                         var chargeProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleChargeDataProxy>();
-                        chargeProxy.SetChargeType(RoleChargeDataProxy.ChargeDataType.StoreGiftCharge);
+                        chargeProxy.SetChargeType(ChargeType.StoreGiftCharge);
                     }
                     // Price and user id go to the SDK as strings; the quantity is always one.
                     MonoSingleton<TalnotiaSDK>.Instance.payBy(price.ToString(), "1", proId, displayName, (accountProxy.GetData.userId + ""), (9999 + ""), "", "");

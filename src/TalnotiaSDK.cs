@@ -193,6 +193,13 @@ public class TalnotiaSDK : MonoSingleton<TalnotiaSDK>, IWIFICheck
         NONE, REGIST, PWD_RESET, LOGIN, BIND
     };
 
+    /// <summary>Analytics events reported by name through BIReport.</summary>
+    public enum TalnotiaSDKBI
+    {
+        UIComeBack,
+        UI_CBDayLogin,
+    }
+
     /** 微信分享处理 */
 
     public void WechatSharePic(string path, string scene, string title, string desc, string content)

@@ -2,26 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using hall;
 using UnityEngine;
 using LitJson;
-using SW.UI.Table.Runtime;
 using static GetData;
-using static Assets.Scripts.GameProxy.Config.GameConstDataMgr;
-using Assets.Scripts.GameProxy.Config;
 using static GameConstDataMgr;
-using static UIDialogMessageEx;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using hall_dto;
-using hall_activity;
 using UICommon;
-using static GameGlobalDataProxy;
-using Assets.Scripts.SyncManager;
-using Assets.Scripts.Common;
-using UIMaster;
-using Assets.Scripts.SyncManager.Manager;
-using com.qf.giant.proxy;
 
 public class TaskProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
 {
@@ -337,7 +324,7 @@ public class TaskProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
 
     bool FilterNormalActivity(ActivityType activityType)
     {
-        return activityType == ActivityType.PayBack ||
+        return activityType == ActivityType.Encourage ||
             activityType == ActivityType.Redress ||
             activityType == ActivityType.Target ||
             activityType == ActivityType.ShuiPian;

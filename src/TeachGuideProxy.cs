@@ -1,8 +1,3 @@
-using Assets.Scripts.Common;
-using Assets.Scripts.SyncManager.Manager;
-using com.qf.giant.proxy;
-using hall;
-using hall_dto;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Games;
 using LitJson;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;

@@ -1,8 +1,5 @@
 using System.Runtime.Versioning;
 using pb;
-using Google.Protobuf.Collections;
-using HotUpdate;
-using talnotia.foundation.utils;
 
 public class Tuidaohu_InitTilesSvrCmd : init_tilesSvrCmd
 {

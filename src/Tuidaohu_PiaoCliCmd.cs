@@ -1,5 +1,5 @@
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 using UnityEngine;
 using LitJson;
 /// <summary>

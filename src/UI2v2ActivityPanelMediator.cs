@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using LGui;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Mediator;
 
 /// <summary>
 /// Mediator for UI2v2ActivityPanel. It wires the panel callbacks to room entry, reward claims and

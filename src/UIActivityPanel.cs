@@ -173,7 +173,7 @@ public class UIActivityPanel : BaseUI
                     activitySubTasks = data.subTask.Select(x => x.kindIdData).ToList()
                 });
                 break;
-            case ActivityType.Shuipian:
+            case ActivityType.ShuiPian:
                 createdAcPanel = LGuiGlobal.Mgr.CreateModule(panelParent, "M_Activity_Shuipian", 0, SortingLayerName);
                 activityHandler = createdAcPanel.gameObject.AddComponent<UIActivityShuiPianHandler>();
                 activityHandler.InitHandler(createdAcPanel, this, new UIActivityHandler.ActivityHandlerInitData()
@@ -396,7 +396,7 @@ public class UIActivityPanel : BaseUI
          data.subTask = subTask;
 
         // 隐藏奢华红包的特殊处理 发送模式：有可领取的就自动打开
-        var isActivityCakeTask = activityData.activityType == (int)ActivityType.Shuipian;
+        var isActivityCakeTask = activityData.activityType == (int)ActivityType.ShuiPian;
         if (isActivityCakeTask)
         {
             var readyGetIndex = subTask.Exists(x => x.taskCompleteDetail.status == 1);

@@ -66,11 +66,11 @@ public class UIActivityShuiPianHandler : UIActivityHandler
     protected void CreateSubTaskItem()
     {
         bool flag = false;
-        // Only the first sub-task with FIRST_CAN_RECEIVE sets moveIndex; when none does, it stays
+        // Only the first sub-task with CanExchange sets moveIndex; when none does, it stays
         // 0.
         for (int i = 0; i < activityData.subTask.Count; i++)
         {
-            if (!flag && ((TaskPieceCompleteDetail)activityData.subTask[i].taskCompleteDetail).status == hall_activitySvrCmd.PieceQueryError.FIRST_CAN_RECEIVE)
+            if (!flag && ((TaskPieceCompleteDetail)activityData.subTask[i].taskCompleteDetail).status == (int)hall_activitySvrCmd.PieceQueryError.CanExchange)
             {
                 moveIndex = i;
                 flag = true;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UIProgressBar = LGui.UIProgressBar;
 using LGui;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

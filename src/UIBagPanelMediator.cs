@@ -8,7 +8,6 @@ using LGui;
 using DG.Tweening;
 using System;
 using System.Linq;
-using HotUpdate;
 /// <summary>
 /// Mediator that feeds the bag panel with data and connects its callbacks to the store, avatar and
 /// backdrop logic.

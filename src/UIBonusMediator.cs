@@ -4,7 +4,6 @@ using System.Linq;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
-using com.tuyoogame.region;
 using LGui;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using LGui;
-using LuaInterface;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UI;

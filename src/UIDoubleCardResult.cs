@@ -1,4 +1,3 @@
-using drabevan.main;
 using LGui;
 using System;
 using UnityEngine;

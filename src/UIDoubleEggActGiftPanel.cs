@@ -1,12 +1,8 @@
-using com.tuyoogame.game;
-using com.tuyoogame.platform;
-using com.tuyoogame.region;
 
 using PureMVC.Interfaces;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Deploy;
 using LGui;
 
 /// <summary>

@@ -88,7 +88,7 @@ public class UIDoublePanel : BaseUI
                 OnShowJieSuanEndUICall();
             }
         },
-        null, LGui.BtnAnimType.ColorBlack, ClickType.Open, SoundName.clickInterface);
+        null, BtnAnimType.ColorBlack, ClickType.Open, SoundName.clickInterface);
     }
 
 

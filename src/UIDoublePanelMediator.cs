@@ -3,10 +3,7 @@ using PureMVC.Patterns.Mediator;
 using PureMVC.Interfaces;
 using DG.Tweening;
 using System.Collections.Generic;
-using cc.join.card.game;
-using CardGame;
 using System.Linq;
-using drabevan.main;
 
 /// <summary>
 /// Drives the double/waiver panel from the round result and counts how often players leave it

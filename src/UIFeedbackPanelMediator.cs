@@ -6,7 +6,7 @@ using LGui;
 using LitJson;
 using LNet;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Mediator;
 using UnityEngine;
 
 /// <summary>
@@ -48,7 +48,7 @@ public class UIFeedbackPanelMediator : Mediator
                 }
 
                 var fankui = inputText;
-                var url = "https://feedback.example/api/bilog5/text/error";
+                var url = GameConnectDef.feedbackUrl;
                 var time = DateTime.Now;
                 var timeStr = time.ToString();
 

@@ -3,18 +3,10 @@ using System.Collections.Generic;
 using PureMVC.Patterns.Mediator;
 using PureMVC.Interfaces;
 using DG.Tweening;
-using cc.join.card.game;
 using UnityEngine.UI;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using cc.join.card.gameMode.connect;
-using Q.AI;
-using DG.Tweening.Core.Easing;
-using CardGame;
 using PureMVC.Core;
-using Q.Transition;
-using drabevan.main;
-using cc.join.card.game.table;
 
 /// <summary>
 /// Share and result screen: it hides the table on register and offers next game, share, details or

@@ -139,8 +139,8 @@ public class UIFriendRoomInfoMediator : PureMVC.Patterns.Mediator.Mediator
                 break;
             case "RefreshFriendRoomRoundState": {
                     FriendRoomrRoundState state = (FriendRoomrRoundState)notification.Body;
-                    // Any state other than Inviting hides the panel.
-                    if (state != FriendRoomrRoundState.Inviting)
+                    // Any state other than NO_START (still inviting) hides the panel.
+                    if (state != FriendRoomrRoundState.NO_START)
                     {
                         GetUIFriendRoomInfoPanel.Show(false);
                     }

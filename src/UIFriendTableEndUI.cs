@@ -4,7 +4,6 @@ using PureMVC.Patterns.Observer;
 using PureMVC.Patterns.Mediator;
 using PureMVC.Patterns.Proxy;
 using System.Collections.Generic;
-using DataTable;
 using LGui;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using System.Surprise45.Foundation;
-using LGuiTest;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using PureMVC.Interfaces;

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Surprise45.Foundation;
-using FxEnum;
 using LGui;
 using PureMVC.Patterns.Facade;
 using UnityEngine;
 using DG.Tweening;
 using System.Text;
 using System.Text.RegularExpressions;
-using LGuiTest;
-using BRATEVIK.IO;
 using UnityEngine.UI;
 
 /// <summary>

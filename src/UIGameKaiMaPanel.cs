@@ -322,7 +322,7 @@ public class UIGameKaiMaPanel : ModuleUI
             UnityEngine.Debug.LogError("PlayHorseMJAnim data = null");
             return;
         }
-        List<HorseResultInfo> horseResultInfos = data.horseResultInfos;
+        List<MorePatterns> horseResultInfos = data.horseResultInfos;
         if (horseResultInfos == null)
         {
             return;

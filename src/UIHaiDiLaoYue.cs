@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using appwindow;
 using Avatar;
-using Coffee.UIEffects;
 using DG.Tweening;
 using LGui;
 using UnityEngine;

@@ -19,6 +19,12 @@ public class UIHandManager : MonoSingleton<UIHandManager>
         Top, //顶层
     }
 
+    /// <summary>Sorting layer names the hand is put on.</summary>
+    public static class UINameDef
+    {
+        public const string UI = "UI";
+    }
+
     private LGuiRootMgr uiHand;
     private GameObject mObj;
     //指引手 是否已重置

@@ -1,5 +1,5 @@
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Mediator;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using PureMVC.Interfaces;
-using Assets.Scripts.UI.Panel;
 using DG.Tweening;
 using System;
 

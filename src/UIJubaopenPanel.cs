@@ -87,7 +87,7 @@ public class UIJubaopenPanel : BaseUI
     public override void OnShow()
     {
         base.OnShow();
-        MonoSingleton<SoundManager>.Instance.PlaySound(SoundName.common_jinzhudown, SoundType.Fx, isLoop: false, asyn: true);
+        MonoSingleton<SoundManager>.Instance.PlaySound(SoundName.common_jinzhudown, SoundType.Fx, isLoop: false);
     }
     /// <summary>
     /// Everything that can outlive the panel is released here: pooled effects go back to FXManager,
@@ -478,7 +478,7 @@ public class UIJubaopenPanel : BaseUI
     void OnBtnClickJinzhu(LGuiBase ReceiveObj, object Arguments, object backArg)
     {
         jinzhuGroup.GetComponent<Animation>().Play("Gold_Pig_touch");
-        MonoSingleton<SoundManager>.Instance.PlaySound(SoundName.common_jinzhuclick, SoundType.Fx, isLoop: false, asyn: true);
+        MonoSingleton<SoundManager>.Instance.PlaySound(SoundName.common_jinzhuclick, SoundType.Fx, isLoop: false);
         int count = GameConstDataMgr.juBaoPenConfig.jinzhuTips.Count;
         // An empty tip list skips the speech bubble. While a bubble is already visible, clicks
         // play only the animation and sound, and do not pick a new tip.

@@ -2,9 +2,7 @@ using PureMVC.Interfaces;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using System;
-using ALNOTOCodec;
 using LGui;
 
 /// <summary>

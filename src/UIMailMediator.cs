@@ -2,7 +2,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using System.Collections.Generic;
 using UnityEngine;
-using ALNOTOCodec;
 
 using LitJson;
 

@@ -15,6 +15,11 @@ using DG.Tweening;
 public class UIManager : Singleton<UIManager>
 {
     /// <summary>
+    /// UI window names; the same list as the global UIName.
+    /// </summary>
+    public class UIName : global::UIName { }
+
+    /// <summary>
     /// Both DestorySameLayer and HideSameLayer act only on notFix screens of the same layer; fixed
     /// screens are left alone.
     /// </summary>

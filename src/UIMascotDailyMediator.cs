@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using LGui;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Mediator;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using LGui;
 using System;
-using FenlanexCommon;
 
 /// <summary>
 /// Monthly gift pack popup; the mediator supplies the config and handles the purchase.

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LGui;
-using Talnotia.UI;
-using Game.Canvas;
 using UnityEngine.UI;
 
 /// <summary>

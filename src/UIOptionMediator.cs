@@ -1,4 +1,3 @@
-using LYNetwork.Module;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using System;

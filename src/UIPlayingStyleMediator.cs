@@ -1,4 +1,3 @@
-using LYNetwork.Module;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;

@@ -1,4 +1,3 @@
-using LYNetwork.Module;
 using DG.Tweening;
 using System.Collections.Generic;
 using PureMVC.Patterns.Mediator;

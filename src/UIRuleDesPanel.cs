@@ -1,5 +1,4 @@
 using System;
-using Com.Talnotia.GameCore;
 using UnityEngine;
 using LGui;
 using Random = UnityEngine.Random;

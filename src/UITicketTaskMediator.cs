@@ -1,7 +1,7 @@
 using LGui;
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Mediator;
 using System;
 using System.Collections.Generic;
 

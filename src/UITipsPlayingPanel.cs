@@ -137,7 +137,7 @@ public class UITipsPlayingPanel : TopPopUIBase
 	{
 		// Yes is ignored during scene loading, so neither the caller's callback nor the mediator's
 		// destroy runs then.
-		if (SceneMgr.Instance.State != SceneState.Loading)
+		if (SceneMgr.Instance.State != SceneMgr.SceneState.Loading)
 		{
 			if (yesCallBack != null)
 			{

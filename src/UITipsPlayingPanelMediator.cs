@@ -1,6 +1,6 @@
 using PureMVC.Interfaces;
 using System;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Mediator;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LGui;
-using Protocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LGui;
 using LitJson;
-using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using System;

@@ -3,11 +3,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 
 using System;
-using Sproto;
-using msg;
 using UnityEngine;
-using Cysharp.Threading.Tasks;
-using TMPro;
 using PureMVC.Patterns.Facade;
 using UnityEngine.UI;
 
@@ -144,7 +140,7 @@ public class UIYuyinPanel : ModuleUI
 
         // The permission state is queried again for each branch; if none matches, the press does
         // nothing.
-        if (MonoSingleton<TalnotiaSDK>.Instance.CheckAudioPermission() == CheckState.STATE_FAIL)
+        if (MonoSingleton<TalnotiaSDK>.Instance.CheckAudioPermission() == CheckState.STATE_NOT_ALLOW)
         {
             OnYuYinAuthorizeFailCall?.Invoke();
         }

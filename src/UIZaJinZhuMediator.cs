@@ -1,4 +1,3 @@
-using TFrame;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;

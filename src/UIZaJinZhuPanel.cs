@@ -1,4 +1,3 @@
-using HedgehogTeam.EasyTouch;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -7,7 +6,6 @@ using UnityEngine.SceneManagement;
 using LitJson;
 using MiniPool;
 using UnityEngine.Networking;
-using TFrame;
 
 /// <summary>
 /// Piggy-bank reward panel: one tap smashes the bank, plays hammer and open effects, fires
@@ -46,7 +44,7 @@ public class UIZaJinZhuPanel : ModuleUI
         mgr = LGui.LGuiGlobal.Mgr.CreateModule(parentBaseUi.Root, "Jinzhu_Open", 0, parentBaseUi.SortingLayerName);
 
         bg = mgr.Get("bg_1");
-        bg.AddOnClick(null, null, TFrame.BtnAnimType.None, LGui.ClickType.Open, SoundName.clickInterface);
+        bg.AddOnClick(null, null, BtnAnimType.None, LGui.ClickType.Open, SoundName.clickInterface);
 
         centerBigGetTextText = mgr.Get("Score_huangse") as LGuiImageNum;
         jinzhuGroup = mgr.Get("jinzhu_group");

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using PureMVC.Patterns.Proxy;

@@ -1,5 +1,3 @@
-using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using LGui;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,14 +9,10 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Patterns.Command;
 using PureMVC.Core;
-using MessageID;
 using DG.Tweening;
 using Random = UnityEngine.Random;
-using btbxsud;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
-using PN;
 using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
-using Framework.Utils;
 
 public class Xueliuhongzhong_winSvrCmd : winSvrCmd
 {
@@ -586,7 +582,7 @@ public class TestReGameMgr : Singleton<TestReGameMgr>
                 ProtoManager.Instance.TryDeserializeJsonData(jsonData);
                 // The parsed JsonData goes back to the pool only after the delayed callback has
                 // used it.
-                Framework.Utils.MiniPool.JsonDataPool.Instance.Push(jsonData);
+                MiniPool.JsonDataPool.Instance.Push(jsonData);
             });
         }
     }

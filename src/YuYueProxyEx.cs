@@ -1,6 +1,3 @@
-using Assets.Scripts.SyncManager.Manager;
-using com.qf.giant.proxy;
-using hall_dto;
 using LitJson;
 using System.Collections.Generic;
 using UICommon;

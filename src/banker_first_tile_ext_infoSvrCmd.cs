@@ -5,7 +5,6 @@ using PureMVC.Interfaces;
 using System.Collections.Generic;
 
 using DG.Tweening;
-using Combat;
 using LitJson;
 
 /// <summary>

@@ -4,7 +4,6 @@ using PureMVC.Patterns.Command;
 
 using UnityEngine;
 using LitJson;
-using Combat;
 using DG.Tweening;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
-using TFrame;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -206,7 +205,7 @@ public class game_data5SvrCmd : SimpleCommand
                     {
                         roleProxy.UpdateAvatarData(avatarData[0].ToInt32(), avatarData[1].ToInt32(), avatarData[3].ToInt32(), avatarData[2].ToInt32());
                         roleProxy.GetData.ChangeAvatarPrefab(serverAvatarId);
-                        if (roleProxy.WearTypeProperty == RoleProxy.WearType.avatar)
+                        if (roleProxy.WearTypeProperty == RoleProxy.WearType.main)
                         {
                             SendNotification("WearAvatarInMainUI", serverAvatarId);
                             SendNotification("RoomShowAvatar");

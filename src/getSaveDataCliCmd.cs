@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using UnityEngine;
-using Protocol;
 using LitJson;
 
 /// <summary>

@@ -3,7 +3,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Extensions;
 using LitJson;
-using Message;
 using DG.Tweening;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Extensions;
 using LitJson;
-using Message;
 using DG.Tweening;
 using UnityEngine;
 

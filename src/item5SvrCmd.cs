@@ -111,7 +111,7 @@ public class item5SvrCmd : SimpleCommand
         roleProxy.GetData.wearingAvatarData.time = result["itemData"][3].ToInt32();
         // How the outfit is shown depends on where the equip started: the main screen, the shop,
         // or elsewhere, which swaps the avatar prefab.
-        if (roleProxy.WearTypeProperty == RoleProxy.WearType.fromMain)
+        if (roleProxy.WearTypeProperty == RoleProxy.WearType.main)
         {
             SendNotification("WearAvatarInMainUI", result["itemData"][1].ToInt32());
             SendNotification("RoomShowAvatar", result["itemData"][1].ToInt32());

@@ -1,6 +1,6 @@
 using UnityEngine;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 using LitJson;
 
 public class logout5SvrCmd : SimpleCommand

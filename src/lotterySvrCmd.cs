@@ -4,8 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
-using DarkTonic.MasterAudio;
-using GameModule;
 
 /// <summary>
 /// Handles lottery check-in replies: "query" refreshes the cached lottery flags and day count,

@@ -1,4 +1,3 @@
-using ALNOTOCodec;
 using LitJson;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
 
 using LitJson;

@@ -1,7 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
-using TFrame;
 
 /// <summary>
 /// Records whether WeChat is installed and shows or hides the iOS WeChat login button to match.

@@ -1,6 +1,5 @@
 using PureMVC.Patterns.Command;
 using PureMVC.Interfaces;
-using TFrame;
 
 /// <summary>
 /// Tells the player the permissions are required. Confirm opens system settings; the exit button

@@ -1,6 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 
 /// <summary>
 /// Sends the tiles picked for the pre-game exchange, together with whether the player confirmed the

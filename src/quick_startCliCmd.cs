@@ -1,6 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 
 /// <summary>
 /// Asks the server to take the seat off auto-play. No action_id is sent with this request.

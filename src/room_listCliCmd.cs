@@ -1,6 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 
 /// <summary>
 /// Asks for the room list of one game type. A body that is not a GameTypeData sends nothing.

@@ -1,6 +1,6 @@
 using LitJson;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
+using PureMVC.Patterns.Command;
 
 /// <summary>
 /// Asks the server to put the seat on auto-play, tagged with the current action_id.

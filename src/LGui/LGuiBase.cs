@@ -49,6 +49,8 @@ namespace LGui{
                     m_rectTransform = GetComponent<RectTransform>();
                 }
                 return m_rectTransform; } }//!< 返回自身UI组件
+        public GameObject GameObject { get { return gameObject; } }
+        public GameObject CachedGameObject { get { return gameObject; } }
 
         // 处理事件
         private LGuiEvent[] m_events = null;//!< 自身点击事件的集合

@@ -51,7 +51,7 @@ namespace LGui
                 {
                     // Unlike ToModuleInit, this has no null check, so a null entry in m_childs
                     // throws.
-                    if (v.GetDynamicType != LGuiBase.LDynamicType.NoneType)
+                    if (v.GetDynamicType != DynamicType.None)
                     {
                         lgbs.Add(v);
                     }

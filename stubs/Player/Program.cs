@@ -1,21 +1,125 @@
 // The host stand-in: does the Unity player's part for the Game assembly (see README).
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
+        Console.OutputEncoding = Encoding.UTF8;
         string name = args.Length > 0 ? args[0] : "GameLaunch";
-        Assembly game = Assembly.Load("Game");
-        Type t = game.GetTypes().FirstOrDefault(x => x.Name == name);
+        Type t = Assembly.Load("Game").GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
         if (t == null)
         {
-            Console.Error.WriteLine("Player: component " + name + " is not in the Game assembly yet");
+            Console.Error.WriteLine("Player: component " + name + " is not in the Game assembly");
             return 1;
         }
-        Console.Error.WriteLine("Player: the frame loop is not written yet");
-        return 1;
+        // The first scene: its object, then sceneLoaded once Awake and OnEnable have run.
+        new GameObject("GameLaunch").AddComponent(t);
+        SceneManager.FirstSceneLoaded();
+
+        var input = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
+
+        var clock = Stopwatch.StartNew();
+        double last = -1 / 60.0, waitUntil = 0;
+        while (!Host.QuitRequested)
+        {
+            double now = clock.Elapsed.TotalSeconds;
+            Host.Frame((float)(now - last));
+            last = now;
+            while (now >= waitUntil && input.TryTake(out var line))
+            {
+                double wait = Command(line.Trim());
+                if (wait < 0) return 0;
+                waitUntil = now + wait;
+            }
+            if (input.IsCompleted && now >= waitUntil) return 0;
+            int ms = (int)(1000 / 60.0 - (clock.Elapsed.TotalSeconds - now) * 1000);
+            if (ms > 0) Thread.Sleep(ms);
+        }
+        return 0;
+    }
+
+    // Runs one typed command; returns the seconds to keep running frames before the next one, or -1 to quit.
+    static double Command(string line)
+    {
+        string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        string rest = w.Length > 1 ? w[1].Trim() : "";
+        switch (w.Length > 0 ? w[0] : "")
+        {
+            case "": return 0;
+            case "quit": return -1;
+            case "wait": return double.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var s) ? s : 0;
+            case "tree":
+                if (rest.Length == 0) foreach (var r in Host.Roots()) Tree(r.transform, 0);
+                else if (Find(rest) is GameObject g) Tree(g.transform, 0);
+                else Console.WriteLine("Player: no object at " + rest);
+                return 0;
+            case "click":
+                if (Find(rest) is GameObject go) Click(go);
+                else Console.WriteLine("Player: no object at " + rest);
+                return 0;
+            case "text":
+                // The path is the shortest prefix of the words that names an object; the rest is the value.
+                for (int i = rest.IndexOf(' '); i > 0; i = rest.IndexOf(' ', i + 1))
+                    if (Find(rest.Substring(0, i)) is GameObject f)
+                    {
+                        var field = f.GetComponent<InputField>();
+                        if (field == null) { Console.WriteLine("Player: no InputField at " + rest.Substring(0, i)); return 0; }
+                        field.text = rest.Substring(i + 1);
+                        field.onEndEdit.Invoke(field.text);
+                        return 0;
+                    }
+                Console.WriteLine("Player: no object for " + line);
+                return 0;
+            default:
+                Console.WriteLine("Player: unknown command " + line);
+                return 0;
+        }
+    }
+
+    // The live object at a hierarchy path such as Canvas/LoginUI/loginBtn (the first part names a root).
+    static GameObject Find(string path)
+    {
+        string[] p = path.Trim('/').Split('/', 2);
+        foreach (var r in Host.Roots())
+            if (r.name == p[0] && (p.Length == 1 ? r.transform : r.transform.Find(p[1])) is Transform t) return t.gameObject;
+        return null;
+    }
+
+    // A pointer down, up and click on go, sent as Unity's input module sends them.
+    static void Click(GameObject go)
+    {
+        var rt = go.transform as RectTransform;
+        Vector3 world = rt != null ? rt.TransformPoint(rt.rect.center) : go.transform.position;
+        Camera cam = go.GetComponentInParent<Canvas>()?.rootCanvas.worldCamera;
+        var e = new PointerEventData(EventSystem.current)
+        {
+            position = cam != null ? (Vector2)cam.WorldToScreenPoint(world) : (Vector2)world,
+            button = PointerEventData.InputButton.Left, clickCount = 1,
+        };
+        GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+        e.pointerPress = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler) ?? clickHandler;
+        if (e.pointerPress == null) { Console.WriteLine("Player: nothing at " + go.name + " handles a click"); return; }
+        ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
+        if (e.pointerPress == clickHandler) ExecuteEvents.Execute(clickHandler, e, ExecuteEvents.pointerClickHandler);
+    }
+
+    // Prints the hierarchy under t: indented names, inactive ones marked, and each Text's text.
+    static void Tree(Transform t, int depth)
+    {
+        var text = t.GetComponent<Text>();
+        Console.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + (text != null ? " \"" + text.text.Replace("\n", "\\n") + "\"" : ""));
+        for (int i = 0; i < t.childCount; i++) Tree(t.GetChild(i), depth + 1);
     }
 }

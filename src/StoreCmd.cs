@@ -1,0 +1,2 @@
+// StoreCmd is the shop's notification list under another name.
+global using StoreCmd = ShopUINotification;

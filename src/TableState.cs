@@ -1,0 +1,13 @@
+/// <summary>
+/// Stage of the current table (GameTableData.tableState).
+/// </summary>
+public enum TableState
+{
+    NotStart,
+    SitDown,
+    Playing,
+    RoundResultInterface,
+    GameOver,
+    End,
+    WaitForRestart,
+}

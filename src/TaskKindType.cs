@@ -1,0 +1,9 @@
+/// <summary>
+/// Task list kinds watched by RedPointTaskSystem.
+/// </summary>
+public enum TaskKindType
+{
+    Daily,
+    Week,
+    Life,
+}

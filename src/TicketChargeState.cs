@@ -1,0 +1,17 @@
+/// <summary>
+/// State of a ticket exchange record as the server sends it (UITicketRecordPanel).
+/// </summary>
+public enum TicketChargeState
+{
+    STATE_NORMAL,
+    STATE_GDSS_AUDIT,
+    STATE_GDSS_AUDIT_ERROR_FAIL,
+    STATE_GDSS_AUDIT_ACCEPT,
+    STATE_GDSS_AUDIT_REJECT_FAIL,
+    STATE_GDSS_AUDIT_REJECT_RETURN_FAIL,
+    STATE_GDSS_SHIPPING_SUCC_FAIL,
+    STATE_GDSS_SHIPPING_ERR_FAIL,
+    STATE_GDSS_SHIPPING_ERR_FAIL_RETURN,
+    STATE_CHIP_SHIPPING_SUCC_FAIL,
+    STATE_CHIP_SHIPPING_ERROR,
+}

@@ -1,0 +1,152 @@
+// Stand-in for Unity's assets and Resources: TextAsset from data files under <Game assembly dir>/Resources/, other art as blank placeholders named after the path.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) => data = Encoding.UTF8.GetBytes(text ?? "");
+        internal TextAsset(byte[] bytes) => data = bytes;
+        public string text => Encoding.UTF8.GetString(data);
+        public byte[] bytes => data;
+        public override string ToString() => text;
+    }
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 2;
+        public virtual int height { get; set; } = 2;
+        public FilterMode filterMode;
+        public TextureWrapMode wrapMode;
+    }
+    public sealed class Texture2D : Texture
+    {
+        Color32[] pixels;
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        // Reads the size from a PNG header; other data leaves the size as it is.
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+            width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+            height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+            pixels = null;
+            return true;
+        }
+        public Color32[] GetPixels32() => (Color32[])(pixels ??= new Color32[width * height]).Clone();
+        public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
+        public void Apply() { }
+        // An 8-bit RGBA PNG of the pixels, rows stored top first as PNG wants.
+        public byte[] EncodeToPNG()
+        {
+            var px = pixels ??= new Color32[width * height];
+            var raw = new MemoryStream();
+            using (var z = new System.IO.Compression.ZLibStream(raw, System.IO.Compression.CompressionLevel.Optimal, true))
+                for (int y = height - 1; y >= 0; y--)
+                {
+                    z.WriteByte(0);
+                    for (int x = 0; x < width; x++) { var c = px[y * width + x]; z.Write(new[] { c.r, c.g, c.b, c.a }); }
+                }
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            void Chunk(string type, byte[] d)
+            {
+                var t = Encoding.ASCII.GetBytes(type);
+                png.Write(BE((uint)d.Length)); png.Write(t); png.Write(d);
+                uint crc = 0xFFFFFFFF;
+                foreach (var b in t.Concat(d)) { crc ^= b; for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1)); }
+                png.Write(BE(~crc));
+            }
+            Chunk("IHDR", BE((uint)width).Concat(BE((uint)height)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
+            Chunk("IDAT", raw.ToArray());
+            Chunk("IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static byte[] BE(uint v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+    }
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; internal set; } = new Texture2D();
+        public Rect rect => new Rect(0, 0, texture.width, texture.height);
+        public Vector4 border;
+        public float pixelsPerUnit = 100;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name };
+    }
+    public class Shader : Object
+    {
+        public static Shader Find(string name) => new Shader { name = name };
+        public static void WarmupAllShaders() { }
+    }
+    public class Material : Object
+    {
+        public Shader shader;
+        public Color color = Color.white;
+        public Texture mainTexture;
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
+        internal Material() { }
+        public void SetFloat(string name, float value) { }
+        public void SetColor(string name, Color value) { if (name == "_Color") color = value; }
+    }
+    public class Mesh : Object { }
+    public class RuntimeAnimatorController : Object { }
+
+    public static class Resources
+    {
+        static readonly string[] exts = { ".json", ".txt", ".bytes", ".csv", "" };
+        internal static TextAsset ReadText(string path)
+        {
+            foreach (var e in exts)
+            {
+                string f = Path.Combine(AppContext.BaseDirectory, "Resources", path + e);
+                if (File.Exists(f)) return new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
+            }
+            return null;
+        }
+        // A data file becomes a TextAsset; without one, asked for no type, the path is taken for a prefab.
+        public static Object Load(string path) => (Object)ReadText(path) ?? Placeholder(path, typeof(GameObject));
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (systemTypeInstance == typeof(TextAsset)) return ReadText(path);
+            if (systemTypeInstance == typeof(Object)) return Load(path);
+            return Placeholder(path, systemTypeInstance);
+        }
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static void UnloadAsset(Object assetToUnload) { }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+
+        internal static Object Placeholder(string path, Type type)
+        {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(GameObject)) return new GameObject(name, true, true);
+            var o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            return o;
+        }
+    }
+
+    public sealed class AssetBundle : Object
+    {
+        public static AssetBundle LoadFromFile(string path) => new AssetBundle { name = Path.GetFileName(path) };
+        public static AssetBundle LoadFromMemory(byte[] binary) => new AssetBundle();
+        public Object LoadAsset(string name) => Resources.Load(name);
+        public Object LoadAsset(string name, Type type) => Resources.Load(name, type);
+        public T LoadAsset<T>(string name) where T : Object => Resources.Load<T>(name);
+        public void Unload(bool unloadAllLoadedObjects) { }
+    }
+}
+
+namespace UnityEngine.U2D
+{
+    // An atlas placeholder: each sprite asked for is a blank sprite of that name.
+    public class SpriteAtlas : Object
+    {
+        public int spriteCount => 0;
+        public Sprite GetSprite(string name) => new Sprite { name = name };
+    }
+}
