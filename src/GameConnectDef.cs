@@ -105,8 +105,8 @@ public static class GameConnectDef
             return;
         }
         JsonData jsonData = JsonMapper.ToObject(new JsonReader(ta.text));
-        if (jsonData["domainIp"] != null) domainIp = jsonData["domainIp"].ToString();
-        if (jsonData["ipLocUrl"] != null) ipLocUrl = jsonData["ipLocUrl"].ToString();
-        if (jsonData["feedbackUrl"] != null) feedbackUrl = jsonData["feedbackUrl"].ToString();
+        if (jsonData.ContainsKey("domainIp")) domainIp = jsonData["domainIp"].ToString();
+        if (jsonData.ContainsKey("ipLocUrl")) ipLocUrl = jsonData["ipLocUrl"].ToString();
+        if (jsonData.ContainsKey("feedbackUrl")) feedbackUrl = jsonData["feedbackUrl"].ToString();
     }
 }

@@ -174,17 +174,17 @@ namespace LGui{
             }
             return ev;
         }
-        public LGuiOnPress AddOnPress(FEventHandleLGui call, object arg)
+        public LGuiOnPress AddOnPress(FEventHandleLGui call, object arg = null)
         {
             return doAdd<LGuiOnPress>(LGuiEventType.LGuiOnPress, call, arg, 0);
         }
 
-        public LGuiOnPressDown AddOnPressDown(FEventHandleLGui call, object arg)
+        public LGuiOnPressDown AddOnPressDown(FEventHandleLGui call, object arg = null)
         {
             return doAdd<LGuiOnPressDown>(LGuiEventType.LGuiOnPressDown, call, arg, 0);
         }
 
-        public LGuiOnPressUp AddOnPressUp(FEventHandleLGui call, object arg)
+        public LGuiOnPressUp AddOnPressUp(FEventHandleLGui call, object arg = null)
         {
             return doAdd<LGuiOnPressUp>(LGuiEventType.LGuiOnPressUp, call, arg, 0);
         }
@@ -215,7 +215,7 @@ namespace LGui{
             return doAdd<LGuiOnClickStrike>(LGuiEventType.LGuiOnClickStrike, call, arg, strikeDepth);
         }
 
-        public LGuiOnClick AddOnClick(FEventHandleLGui call, object arg,BtnAnimType btnAnimType = BtnAnimType.None,ClickType clickType = ClickType.Open,SoundName soundName = SoundName.clickInterface)
+        public LGuiOnClick AddOnClick(FEventHandleLGui call = null, object arg = null,BtnAnimType btnAnimType = BtnAnimType.None,ClickType clickType = ClickType.Open,SoundName soundName = SoundName.clickInterface)
         {
             // Runs before the caller's handler: it resets the tutorial hand if this element had
             // set it, plays the click sound and sends "HandClickEvent".

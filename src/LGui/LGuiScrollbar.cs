@@ -1,6 +1,6 @@
 using UnityEngine.UI;
 
-namespace LGui
+namespace MangaMng
 {
     /// <summary>
     /// The scrollbar of the LGuiScrollbar prefab that LGuiManager.CreateScrollbar makes.

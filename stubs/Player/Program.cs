@@ -16,6 +16,10 @@ public static class Program
     public static int Main(string[] args)
     {
         Console.OutputEncoding = Encoding.UTF8;
+        // Command line: [COMPONENT] [--replies FILE] (the server stand-in's reply file, for the device SDK's answers).
+        int r = Array.IndexOf(args, "--replies");
+        string replies = r >= 0 && r + 1 < args.Length ? args[r + 1] : "stubs/GameServer/replies.json";
+        args = args.Where((a, i) => r < 0 || (i != r && i != r + 1)).ToArray();
         string name = args.Length > 0 ? args[0] : "GameLaunch";
         Type t = Assembly.Load("Game").GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
         if (t == null)
@@ -23,6 +27,7 @@ public static class Program
             Console.Error.WriteLine("Player: component " + name + " is not in the Game assembly");
             return 1;
         }
+        StandIn.DeviceSdk.Install(replies);
         // The first scene: its object, then sceneLoaded once Awake and OnEnable have run.
         new GameObject("GameLaunch").AddComponent(t);
         SceneManager.FirstSceneLoaded();

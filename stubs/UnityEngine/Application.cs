@@ -17,7 +17,6 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static string version = "1.0.0";
         public static int targetFrameRate = -1;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void Quit() { PlayerPrefs.Save(); Host.QuitRequested = true; }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
@@ -91,6 +90,5 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : rng.Next(minInclusive, maxExclusive);
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
-        public static float value => (float)rng.NextDouble();
     }
 }

@@ -20,15 +20,12 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 2;
         public virtual int height { get; set; } = 2;
-        public FilterMode filterMode;
-        public TextureWrapMode wrapMode;
     }
     public sealed class Texture2D : Texture
     {
         Color32[] pixels;
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         // Reads the size from a PNG header; other data leaves the size as it is.
         public bool LoadImage(byte[] data)
         {
@@ -75,7 +72,6 @@ namespace UnityEngine
         public Rect rect => new Rect(0, 0, texture.width, texture.height);
         public Vector4 border;
         public float pixelsPerUnit = 100;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name };
     }
     public class Shader : Object
     {
@@ -91,10 +87,10 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
         internal Material() { }
         public void SetFloat(string name, float value) { }
+        public void SetVector(string name, Vector4 value) { }
         public void SetColor(string name, Color value) { if (name == "_Color") color = value; }
     }
     public class Mesh : Object { }
-    public class RuntimeAnimatorController : Object { }
 
     public static class Resources
     {

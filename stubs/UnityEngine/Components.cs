@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public static Camera main { get { foreach (Camera c in Object.FindObjectsOfType(typeof(Camera))) if (c.gameObject.tag == "MainCamera") return c; return null; } }
-        public float orthographicSize = 5, fieldOfView = 60, farClipPlane = 1000, nearClipPlane = 0.3f;
+        public float orthographicSize = 5, fieldOfView = 60, farClipPlane = 1000;
         public bool orthographic, allowMSAA = true;
         // Screen space here is the camera's local x/y in pixels, centred on the screen.
         public Vector3 WorldToScreenPoint(Vector3 p) { var l = transform.InverseTransformPoint(p); return new Vector3(l.x + Screen.width / 2f, l.y + Screen.height / 2f, l.z); }
@@ -31,11 +31,11 @@ namespace UnityEngine
         public float scaleFactor = 1, referencePixelsPerUnit = 100, planeDistance = 100;
         public int sortingGridNormalizedSize = 10;
         public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
+        public bool isRootCanvas => rootCanvas == this;
         public Canvas rootCanvas { get { var c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
     }
 
-    public sealed class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
+    public sealed class CanvasGroup : Behaviour { public float alpha = 1; }
 
     public sealed class AudioClip : Object
     {
@@ -68,7 +68,6 @@ namespace UnityEngine
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
     }
-    public sealed class AudioListener : Behaviour { }
 
     public sealed class Microphone
     {
@@ -112,10 +111,9 @@ namespace UnityEngine
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset) => Play(stateName);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => state;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = true;
     }
     public sealed class AnimationClip : Object { public float length; }
-    public sealed class AnimationState { public string name; public float normalizedTime, speed = 1, length; }
+    public sealed class AnimationState { public string name; public float normalizedTime; }
     public sealed class Animation : Behaviour
     {
         public bool isPlaying => false;
@@ -136,17 +134,10 @@ namespace UnityEngine
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
     }
     public sealed class MeshRenderer : Renderer { }
-    public sealed class SkinnedMeshRenderer : Renderer { }
-    public sealed class MeshFilter : Component { public Mesh mesh, sharedMesh; }
-    public sealed class TextMesh : Component { public string text; public Color color = Color.white; public int fontSize; }
-    public class Collider : Component { public bool enabled = true; }
+    public sealed class TextMesh : Component { public string text; }
+    public class Collider : Component { }
     public sealed class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-    public sealed class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-    }
+    public sealed class ParticleSystem : Component { }
 
     public static class RectTransformUtility
     {

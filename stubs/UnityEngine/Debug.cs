@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         internal static void Write(LogType type, string text, string stack = "")
         {
             string tag = type switch { LogType.Log => "Log", LogType.Warning => "Warning", LogType.Exception => "Exception", LogType.Assert => "Assert", _ => "Error" };
@@ -27,7 +26,5 @@ namespace UnityEngine
             Write(LogType.Exception, $"{exception.GetType().Name}: {exception.Message} {at}", exception.StackTrace ?? "");
         }
         public static void LogException(Exception exception, Object context) => LogException(exception);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message?.ToString()); }
     }
 }

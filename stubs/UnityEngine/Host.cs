@@ -64,7 +64,7 @@ namespace UnityEngine
                 if (d.due <= Time.time) { destroys.Remove(d); if (d.obj) d.obj.DestroyNow(); }
             while (posted.TryDequeue(out var a))
                 try { a(); } catch (Exception e) { Debug.LogException(e); }
-            behaviours.RemoveAll(mb => mb.destroyed && (mb.tracked = false) == false);
+            behaviours.RemoveAll(mb => mb.destroyed);
             routines.RemoveAll(c => c.done);
         }
         static void Resume(bool endOfFrame) { foreach (var c in routines.ToArray()) if (c.Ready(endOfFrame)) c.Step(); }

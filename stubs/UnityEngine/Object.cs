@@ -12,7 +12,6 @@ namespace UnityEngine
         readonly int id = ++lastId;
         string objName = "";
         internal bool destroyed;
-        public HideFlags hideFlags;
 
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objName;
@@ -43,8 +42,8 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject clone = GameObject.CopyTree(src, map);
             clone.name = src.name + "(Clone)";
-            if (parent != null) clone.transform.SetParent(parent, instantiateInWorldSpace);
             foreach (var c in map.Values) if (c is Component comp && !(c is Transform)) Remap(comp, map);
+            if (parent != null) clone.transform.SetParent(parent, instantiateInWorldSpace);
             clone.Activate();
             return original is GameObject ? clone : map[original];
         }

@@ -42,7 +42,6 @@ namespace UnityEngine
             Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x != 0 ? q.x / s.x : 0, s.y != 0 ? q.y / s.y : 0, s.z != 0 ? q.z / s.z : 0);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(eulers);
@@ -61,7 +60,7 @@ namespace UnityEngine
         {
             Vector3 f = (p - position).normalized;
             if (f == Vector3.zero) return;
-            float yaw = Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg, pitch = -System.MathF.Asin(Mathf.Clamp(f.y, -1, 1)) * Mathf.Rad2Deg;
+            float yaw = System.MathF.Atan2(f.x, f.z) * Mathf.Rad2Deg, pitch = -System.MathF.Asin(Mathf.Clamp(f.y, -1, 1)) * Mathf.Rad2Deg;
             rotation = Quaternion.Euler(pitch, yaw, 0);
         }
 
@@ -93,7 +92,6 @@ namespace UnityEngine
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.par) if (t == p) return true; return false; }
 
         // Finds a child (including inactive ones) by name or by a path "a/b/c" below this transform.
         public Transform Find(string path)
@@ -109,7 +107,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
 
         // This transform and all below it, depth first.
         internal IEnumerable<Transform> Walk()
@@ -155,16 +152,6 @@ namespace UnityEngine
             get => new Vector3(anchoredPosition.x, anchoredPosition.y, lpos.z);
             set { anchoredPosition = value; lpos.z = value.z; }
         }
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
-            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
-        }
-        public Vector2 offsetMax
-        {
-            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
-            set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
-        }
         public Rect rect
         {
             get
@@ -174,26 +161,26 @@ namespace UnityEngine
                 return new Rect(-pivot.x * w, -pivot.y * h, w, h);
             }
         }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             Rect p = ParentRect;
-            int i = (int)axis;
-            var s = sizeDelta; s[i] = size - (i == 0 ? p.width : p.height) * (anchorMax[i] - anchorMin[i]); sizeDelta = s;
+            var s = sizeDelta;
+            if (axis == Axis.Horizontal) s.x = size - p.width * (anchorMax.x - anchorMin.x); else s.y = size - p.height * (anchorMax.y - anchorMin.y);
+            sizeDelta = s;
         }
-        public void GetLocalCorners(Vector3[] c)
+        public enum Axis { Horizontal, Vertical }
+        public void GetWorldCorners(Vector3[] c)
         {
             Rect r = rect;
             c[0] = new Vector3(r.xMin, r.yMin); c[1] = new Vector3(r.xMin, r.yMax); c[2] = new Vector3(r.xMax, r.yMax); c[3] = new Vector3(r.xMax, r.yMin);
+            for (int i = 0; i < 4; i++) c[i] = TransformPoint(c[i]);
         }
-        public void GetWorldCorners(Vector3[] c) { GetLocalCorners(c); for (int i = 0; i < 4; i++) c[i] = TransformPoint(c[i]); }
         internal override void CopyFrom(Transform s)
         {
             base.CopyFrom(s);
             if (s is RectTransform r) { anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; sizeDelta = r.sizeDelta; anchoredPosition = r.anchoredPosition; }
             else anchoredPosition = s.lpos;
         }
-        public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
     }
 
     public enum Space { World, Self }
