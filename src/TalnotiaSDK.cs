@@ -183,7 +183,7 @@ public class TalnotiaSDK : MonoSingleton<TalnotiaSDK>, IWIFICheck
         }
     }
 
-    public void BIReport(string eventId, List<string> extend)
+    public void BIReport(string eventId, List<string> extend = null)
     {
         nativePlatform.BIReport(eventId, extend);
     }

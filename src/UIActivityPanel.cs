@@ -4,7 +4,6 @@ using LGui;
 using PureMVC.Patterns.Mediator;
 using PureMVC.Interfaces;
 using System.Linq;
-using UnityEngine.UI.LGui;
 using System;
 using System.Globalization;
 

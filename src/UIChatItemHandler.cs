@@ -1,6 +1,5 @@
 using LGui;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 public class UIChatItemHandler : MonoBehaviour

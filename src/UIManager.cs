@@ -3,7 +3,6 @@ using System.Linq;
 using LGui;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;

@@ -2,7 +2,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using System;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 
 public class UIMonthlyBagMediator : Mediator
 {

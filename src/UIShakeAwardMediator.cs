@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// shake award panel mediator

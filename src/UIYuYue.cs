@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using DG.Tweening;
-using UnityEngine.SocialPlatforms;
 
 
 #region UI界面
