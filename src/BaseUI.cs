@@ -234,7 +234,7 @@ public abstract class BaseUI : Panel
     /// Replaces any earlier end callback. If no show clip was added, onShowMaxPlayAnim is null and
     /// the callback never fires.
     /// </summary>
-    protected void PlayShowAnim(Action onPlayEnd)
+    protected void PlayShowAnim(Action onPlayEnd = null)
     {
         onShowPlayEnd = null;
         onShowPlayEnd += onPlayEnd;

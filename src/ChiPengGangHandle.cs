@@ -653,8 +653,8 @@ public class ChiPengGangHandle:MonoBehaviour
         }
 
         //临时mjItemObject 移动
-        Vector3 endPosi = Vector3.zero;
         {
+            Vector3 endPosi = Vector3.zero;
             if (lenSum == 0)
             {
                 endPosi = startPosi + new Vector3(lenSum, 0, 0);

@@ -6,7 +6,6 @@ using LNet;
 using UnityEngine;
 using LitJson;
 using MiniPool;
-using FunctionTimer;
 
 /// <summary>
 /// Records the login type, shows a blocking loading tip, then starts the login flow for the

@@ -1,5 +1,4 @@
 using LGui;
-using LGui_Enum;
 using System;
 using System.Collections;
 using System.Collections.Generic;

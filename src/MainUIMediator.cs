@@ -561,7 +561,7 @@ public class MainUIMediator : PureMVC.Patterns.Mediator.Mediator
         GetMainPanel.OnBtnBonusClickCall = () =>
          {
              MonoSingleton<TalnotiaSDK>.Instance.BIReport(((int)BiClickDataDefine.FirstMainbonusBtn).ToString(), new List<string> { roleProxy.GetData.isNewUser.ToString() });
-             ApplicationFacade.Instance.CreateUIHandle(nameof(BonusUI));
+             ApplicationFacade.Instance.CreateUIHandle(UIBonus.Name);
              if (isBackWinShow)
              {
                  SendNotification("HideTipsPlaying");

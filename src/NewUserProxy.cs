@@ -1,6 +1,5 @@
 using LitJson;
 using System.Collections.Generic;
-using UICommon;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

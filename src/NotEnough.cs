@@ -4,7 +4,6 @@ using System.Linq;
 using RenveZo.Scripts.Runtime;
 using HotUpdateScripts.ConstDefine;
 using LGui;
-using LGUIExtends;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
@@ -46,7 +45,7 @@ public class UINotEnoughPanel : TopPopUIBase
 
     public override void OnCreate(ShowUIArg createUIMsg)
     {
-        Tips_NotEnoughMgr = CreateBaseUIModule(Root, "M_Tips_NotEnough");
+        Tips_NotEnoughMgr = CreateBaseUIModule(Root, "M_Tips_NotEnough", 0, SortingLayerName);
 
         (Tips_NotEnoughMgr.Get("Tx_Cancel_NotEnough") as LGuiImageNum).Text = "放弃";
         Tx_yes_NotEnough = Tips_NotEnoughMgr.Get("Tx_yes_NotEnough") as LGuiImageNum;

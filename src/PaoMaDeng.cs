@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using DG.Tweening;
 using HotUpdateScripts.ConstDefine;
 using LGui;
-using LGUIExtends;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;

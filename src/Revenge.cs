@@ -5,7 +5,6 @@ using HotUpdateScripts.ConstDefine;
 using LGui;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
-using LGUIExtends;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RenveZo.Scripts.Runtime;
 using HotUpdateScripts.ConstDefine;
 using LGui;
-using LGUIExtends;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;

@@ -5,7 +5,6 @@ using UnityEngine;
 using DG.Tweening;
 using LGui;
 using UnityEngine.UI;
-using LGuiDefine;
 using UnityEngine.Events;
 public class RoomUI : BaseUI
 {

@@ -63,7 +63,7 @@ public class SceneMgr : MonoBehaviour
     /// <param name="loadedFinishCallBack">新场景加载完的回调</param>
     /// <param name="needLoading">是否需要loading, 默认加载</param>
     /// <param name="parameter">新场景传参</param>
-    public SceneErrorCode TransferToScene(SceneName sceneName, string toUIName, Action<SceneSession> loadedFinishCallBack,bool needLoading = true, object parameter = null, bool needLoadingHide = true)
+    public SceneErrorCode TransferToScene(SceneName sceneName, string toUIName, Action<SceneSession> loadedFinishCallBack = null,bool needLoading = true, object parameter = null, bool needLoadingHide = true)
     {
         return TransferToScene(sceneName, loadedFinishCallBack, needLoading, parameter, toUIName, needLoadingHide);
 

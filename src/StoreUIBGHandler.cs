@@ -154,7 +154,7 @@ public class StoreUIBGHandler : UIHandlerBase
         {
             if (empty == null)
             {
-                empty = LGuiGlobal.Mgr.CreateModule(root.Get("GridVScrollView"), "M_Nothing", sortingOrder: root.mSortingLayerName);
+                empty = LGuiGlobal.Mgr.CreateModule(root.Get("GridVScrollView"), "M_Nothing", sortingLayerName: root.mSortingLayerName);
             }
             empty.gameObject.SetActive(true);
             return;
@@ -172,7 +172,7 @@ public class StoreUIBGHandler : UIHandlerBase
         shopCommons.Clear();
         foreach (var item in datas)
         {
-            var shopCommonData = LGuiGlobal.Mgr.CreateModule(VContent, "Shop_Common", sortingOrder: root.mSortingLayerName);
+            var shopCommonData = LGuiGlobal.Mgr.CreateModule(VContent, "Shop_Common", sortingLayerName: root.mSortingLayerName);
             shopCommons.Add(new ShopCommonData() { shopCommon = shopCommonData, itemId = item.itemId });
 
             (shopCommonData.Get("Icon_Assets_Shop") as LGuiImage).ImageName = item.pic;

@@ -207,7 +207,7 @@ public class StoreUIMediator : Mediator
                     {
                         toggleDaysData.productId = storeItemData.productId;
                         toggleDaysData.coinType = storeItemContentItem.coinType;
-                        toggleDaysData.buyPrice = storeItemData.price;
+                        toggleDaysData.buyPrice = (long)storeItemData.price;
                     }
                 }
 

@@ -86,7 +86,7 @@ public class StoreUIProHandler : UIHandlerBase
         var storeItemData = (StoreItemData)Arguments;
         RefreshItemState(storeItemData);
         // Every icon click is reported, including a click on the item already selected.
-        MonoSingleton<TalnotiaSDK>.Instance.BIReport(((int)user_enum.OPEN_PROP_PANEL).ToString(), new List<string> { storeItemData.productId });
+        MonoSingleton<TalnotiaSDK>.Instance.BIReport(((int)BIEventIDConst.clickStatEventStoreSelectItemItemClick).ToString(), new List<string> { storeItemData.productId });
     }
     public override void RefreshHandler(object data)
     {

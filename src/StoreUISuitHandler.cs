@@ -94,7 +94,7 @@ public class StoreUISuitHandler : UIHandlerBase
         }
         // The report runs on every click, even when the selection did not change, and sends
         // productId, not itemId.
-        MonoSingleton<TalnotiaSDK>.Instance.BIReport(((int)user_enum.OPEN_SUIT_PANEL).ToString(), new List<string> { storeSuitData.productId });
+        MonoSingleton<TalnotiaSDK>.Instance.BIReport(((int)BIEventIDConst.clickStatEventStoreSelectSuitItemClick).ToString(), new List<string> { storeSuitData.productId });
     }
 
     public override void RefreshHandler(object data)

@@ -29,7 +29,7 @@ public class table_game_startSvrCmd : SimpleCommand
         SendNotification("HideLoading");
         //发送开局命令
         TransMgr.Instance.AddTrans("TableGameStartUp", tableProxy.playerDatasList);
-        TransMgr.Instance.AddTrans("ResetOwnCamera");
+        TransMgr.Instance.AddTrans("ResetOwnCamera", null);
 
         string[] handPrefabNameArray = new string[4];
         int[] handTypeArray = new int[4];

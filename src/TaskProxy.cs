@@ -8,7 +8,6 @@ using static GetData;
 using static GameConstDataMgr;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using UICommon;
 
 public class TaskProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
 {

@@ -1,7 +1,6 @@
 using LitJson;
 using System;
 using System.Collections.Generic;
-using UICommon;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -342,7 +342,7 @@ public class UIActivityPanel : BaseUI
 
     private void OnBtnCommon(LGuiBase ReceiveObj, object Arguments, object backArg)
     {
-        CommonArg arg = Arguments as CommonArg;
+        CommonArg arg = (CommonArg)Arguments;
         SelectCommon(arg.index, arg.type);
     }
 

@@ -102,7 +102,7 @@ public class UIBagPanel : BaseUI
 	/// </summary>
 	private IEnumerator ChangeBGCourtine(string bgName)
 	{
-		LGuiImage img = LGuiGlobal.Mgr.CreateImage(BGRoot.gameObject, "bg", bgName, imageIsLocal: true);
+		LGuiImage img = LGuiGlobal.Mgr.CreateImage(BGRoot.gameObject, "bg", bgName, true);
 		// Scales the image to the EventStop height and keeps its aspect ratio. For example, a
 		// 2000x1000 image with a height of 750 becomes 1500x750.
 		img.SizeDelta = new Vector2(img.SizeDelta.x * EventStop.SizeDelta.y / img.SizeDelta.y, EventStop.SizeDelta.y);
@@ -207,7 +207,7 @@ public class UIBagPanel : BaseUI
 
 	private void OnZuanShiClick(LGuiBase ReceiveObj, object Arguments, object backArg)
 	{
-		ApplicationFacade.Instance.CreateUIHandle("ShopUI", null, UIManager.UIOpenAction.DestorySameLayer, reLoad: false);
+		ApplicationFacade.Instance.CreateUIHandle("ShopUI", null, UIManager.UIOpenAction.DestorySameLayer, false);
 		ApplicationFacade.Instance.SendNotification("ShowShop", new ShopTypeData
 		{
 			shopType = ShopType.ZuanShi,

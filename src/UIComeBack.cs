@@ -53,7 +53,7 @@ public class UIComeBack : BaseUI
         btn_Close = rootMgr.Get("btn_Close");
         bg = rootMgr.Get("bg");
 
-        btn_Close.AddOnClick(OnBtnClose, null, BtnAnimType.ColorBlack, sound: SoundName.clickInterface);
+        btn_Close.AddOnClick(OnBtnClose, null, BtnAnimType.ColorBlack, soundName: SoundName.clickInterface);
 
         var comegback_btn_1 = LGuiGlobal.Mgr.CreateModule(comegback_btnRoot, "M_huigui_btn", sortingLayerName: SortingLayerName);//累计签到
         var comegback_btn_2 = LGuiGlobal.Mgr.CreateModule(comegback_btnRoot, "M_huigui_btn", sortingLayerName: SortingLayerName);//每日任务
@@ -87,7 +87,7 @@ public class UIComeBack : BaseUI
         foreach (var handle in handlerDic)
         {
             handle.Value.itemButton.AddOnClick(OnHandlerItemClick
-                , handle.Key, sound: SoundName.clickInterface);
+                , handle.Key, soundName: SoundName.clickInterface);
         }
         #endregion
         // Only the sign-in page starts visible; the other pages are shown once their tab is

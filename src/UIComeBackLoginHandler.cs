@@ -73,7 +73,7 @@ public class UIComeBackLoginHandler : UIHandlerBase
             if (qianDaoDic.TryGetValue(itemData.days, out var value))
             {
                 // Clears any earlier click handler so only the claimable day stays clickable.
-                value.lGuiRootMgr.Get("di_qiandao").AddOnClick(null, null, sound: SoundName.clickInterface);
+                value.lGuiRootMgr.Get("di_qiandao").AddOnClick(null, null, soundName: SoundName.clickInterface);
                 if (itemData.days <= refreshData.receiveCounts)
                 {
                     value.lGuiRootMgr.Get("select_qiandao").gameObject.SetActive(false);

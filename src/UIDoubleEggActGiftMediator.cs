@@ -21,7 +21,7 @@ public class UIDoubleEggActGiftMediator : Mediator
         };
         GetUIPanel.itemBuyCall += (price, proId, displayName, buyType) =>
         {
-            if (buyType == coinType.cash.ToString())
+            if (buyType == "cash")
             {
                 // In both branches a loading tip is shown before the purchase request; the tip is
                 // not closed here.
@@ -38,7 +38,7 @@ public class UIDoubleEggActGiftMediator : Mediator
                 datas.Add(proId);
                 MonoSingleton<TalnotiaSDK>.Instance.BIReport(BIKey.PROP_THROUGH_INTERFACE_PAY.ToString(), datas);
             }
-            else if (buyType == coinType.coin.ToString())
+            else if (buyType == "coin")
             {
                 ApplicationFacade.Instance.CreateUIHandle(nameof(UITipsLoadingPanel), new LoadingTipsData()
                 {

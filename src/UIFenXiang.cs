@@ -41,7 +41,7 @@ public class UIFenXiang : BaseUI
         StopEvent();
         // Every mgr.Get below depends on this module being created first, so this line must stay
         // ahead of them.
-        mgr = LGui.LGuiGlobal.Mgr.CreateModule(Root, "End_Dahu", callbackSortingLayerName: SortingLayerName);
+        mgr = LGui.LGuiGlobal.Mgr.CreateModule(Root, "End_Dahu", sortingLayerName: SortingLayerName);
         vContent = mgr.Get("VContent");
         des = mgr.Get("Text1") as LGui.LGuiText;
 
@@ -53,16 +53,16 @@ public class UIFenXiang : BaseUI
         shareTxt = mgr.Get("Tx_Back") as LGuiImageNum;
         Next_End = mgr.Get("Next_End");
         btn_xiangqing = mgr.Get("btn_xiangqing");
-        btn_xiangqing.AddOnClick(OnXiangQingBtnClick, useAnimationType: BtnAnimType.Scale1114, playSoundType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
+        btn_xiangqing.AddOnClick(OnXiangQingBtnClick, btnAnimType: BtnAnimType.Scale1114, clickType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
 
         shareQRPic = mgr.Get("shareQRPic") as LGui.LGuiImage;
         // The share picture stays hidden until HideBtnOnSharePic shows it for the screenshot.
         shareQRPic.gameObject.SetActive(false);
-        btn_back.AddOnClick(OnBackBtnClick, useAnimationType: BtnAnimType.Scale1114, playSoundType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
-        Next_End.AddOnClick(OnNextBtnClick, useAnimationType: BtnAnimType.Scale1114, playSoundType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
+        btn_back.AddOnClick(OnBackBtnClick, btnAnimType: BtnAnimType.Scale1114, clickType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
+        Next_End.AddOnClick(OnNextBtnClick, btnAnimType: BtnAnimType.Scale1114, clickType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
 
         share.gameObject.SetActive(true);
-        share.AddOnClick(OnShareBtnClick, useAnimationType: BtnAnimType.Scale1114, playSoundType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
+        share.AddOnClick(OnShareBtnClick, btnAnimType: BtnAnimType.Scale1114, clickType: LGui.ClickType.Open, soundName: SoundName.clickInterface);
 
 
 
@@ -480,7 +480,7 @@ public class UIFenXiang : BaseUI
     /// <param name="scrollView"></param>
     void CreateNoramlLiuShuiItem(DetailDes detailDes, LGui.LGuiScrollView scrollView)
     {
-        var m_Score_Me = LGui.LGuiGlobal.Mgr.CreateModule(vContent, "M_Score_Me", callbackSortingLayerName: SortingLayerName);
+        var m_Score_Me = LGui.LGuiGlobal.Mgr.CreateModule(vContent, "M_Score_Me", sortingLayerName: SortingLayerName);
         m_Score_Me.Get("Tx_Score1").GetComponent<LGui.LGuiText>().Text = detailDes.des;
         m_Score_Me.Get("Tx_Score2").GetComponent<LGui.LGuiText>().Text = detailDes.times;
         int score = detailDes.score;
@@ -493,7 +493,7 @@ public class UIFenXiang : BaseUI
 
     void Create2v2LiuShuiItem(DetailDes detailDes, LGui.LGuiScrollView scrollView)
     {
-        var m_Score_Me = LGui.LGuiGlobal.Mgr.CreateModule(vContent, "M_Score_Me", callbackSortingLayerName: SortingLayerName);
+        var m_Score_Me = LGui.LGuiGlobal.Mgr.CreateModule(vContent, "M_Score_Me", sortingLayerName: SortingLayerName);
         m_Score_Me.Get("Tx_Score1").GetComponent<LGui.LGuiText>().Text = detailDes.des;
         int score = detailDes.score;
         m_Score_Me.Get("Tx_Score2").GetComponent<LGui.LGuiText>().Text = score > 0 ? "+" + score : score.ToString();

@@ -98,7 +98,7 @@ public class UIHaiDiLaoYue : BaseUI
     /// </summary>
     public override void OnCreate(ShowUIArg createUIMsg)
     {
-        mgr = LGuiGlobal.Mgr.CreateModule(CenterRoot, "Haidilaoyue", SortingLayerName: SortingLayerName);
+        mgr = LGuiGlobal.Mgr.CreateModule(CenterRoot, "Haidilaoyue", sortingLayerName: SortingLayerName);
         ApplicationFacade.Instance.CreateUIModule("UIHaiDiLaoYueShop", mgr.gameObject, this, Name);
         panel = mgr.Get("di_haidilaoyue");
         countdonwTime = mgr.Get("daoshu") as LGuiText;
@@ -133,7 +133,7 @@ public class UIHaiDiLaoYue : BaseUI
         consumeNum = mgr.Get("text_shuzi") as LGuiText;
         successTips = mgr.Get("text_shuoming2") as LGuiText;
 
-        panel.AddOnClick(OnClickPanel, animType: BtnAnimType.None);
+        panel.AddOnClick(OnClickPanel, btnAnimType: BtnAnimType.None);
         btn.AddOnClick(OnBtnSkip);
         leftIconDi.AddOnClick(OnBtnCardClick);
 

@@ -33,7 +33,7 @@ public class UIHaiDiLaoYueShop : ModuleUI
     public override void OnCreate(object arg)
     {
         BaseUI baseUI = arg as BaseUI;
-        mgr = LGuiGlobal.Mgr.CreateModule(baseUI.Root, "haidilaoyue_get", SortingLayerName: baseUI.SortingLayerName);
+        mgr = LGuiGlobal.Mgr.CreateModule(baseUI.Root, "haidilaoyue_get", sortingLayerName: baseUI.SortingLayerName);
         VContent = mgr.Get("di_haidi");
         btnClose = mgr.Get("btn_Close");
         zuanshi = mgr.Get("zuanshi");
@@ -41,7 +41,7 @@ public class UIHaiDiLaoYueShop : ModuleUI
 
         // A click handler with no action on the background stops taps from reaching the panel
         // underneath.
-        mgr.Get("BG").AddOnClick(null, animType: BtnAnimType.None);
+        mgr.Get("BG").AddOnClick(null, btnAnimType: BtnAnimType.None);
         btnClose.AddOnClick(OnBtnClosePanel);
         
         zuanshi.gameObject.SetActive(true);
@@ -97,7 +97,7 @@ public class UIHaiDiLaoYueShop : ModuleUI
                 continue;
             }
             
-            LGuiRootMgr mgr = LGuiGlobal.Mgr.CreateModule(VContent, "haidilaoyue_Common", SortingLayerName:this.mgr.mSortingLayerName);
+            LGuiRootMgr mgr = LGuiGlobal.Mgr.CreateModule(VContent, "haidilaoyue_Common", sortingLayerName:this.mgr.mSortingLayerName);
             (mgr.Get("Title") as LGuiText).Text = item.Value.displayName;
             (mgr.Get("Icon_Prize") as LGuiImage).ImageName = item.Value.pic;
             (mgr.Get("Tx_Get") as LGuiImageNum).Text = contentItem.priceDiamond.ToString();
@@ -107,7 +107,7 @@ public class UIHaiDiLaoYueShop : ModuleUI
             mgr.Get("Lable_youhui").gameObject.SetActive(!string.IsNullOrEmpty(youhuiStr));
             (mgr.Get("tx_youhui") as LGuiText).Text = youhuiStr;
 
-            mgr.Get("btn_Get").AddOnClick(OnBuyItemClick, item.Value, animType: BtnAnimType.Scale);
+            mgr.Get("btn_Get").AddOnClick(OnBuyItemClick, item.Value, btnAnimType: BtnAnimType.Scale);
         }
     }
 

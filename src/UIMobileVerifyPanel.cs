@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using UnityEngine;
 using LGui;
-using LGui_Enum;
 
 /// <summary>
 /// Panel for entering a phone number and SMS code; showArg must be an TalnotiaSDK.SmsCodeType.

@@ -223,7 +223,7 @@ public class UINewYearDailyTaskHandler : MonoBehaviour
             }
             // Handlers are set again on every refresh.
             btn.AddOnClick(OnBtnGoToPlay, taskData);
-            btn2.AddOnClick(OnBtnGet, new DoubleTaskRewardArg(completeDetail.taskId,completeDetail.kindId));
+            btn2.AddOnClick(OnBtnGet, new DoubleTaskRewardArg(completeDetail.taskId,completeDetail.kindId, 0));
         }
         else
         {

@@ -51,7 +51,7 @@ public class UIYuyinPanel : ModuleUI
         shengyin = mgr.Get("Yuyinxianshi");
         yuyinNode.AddOnPressDown(OnYuYinBtnPressDown);
         yuyinNode.AddOnPressUp(OnYuYinBtnPressUp); 
-        yuyinNode.AddOnClick(AClick: null);
+        yuyinNode.AddOnClick(call: null);
         for (int i = 0; i < volumnMax; i++)
         {
             shengyin.transform.Find("yuyin_image_" + (i + 1)).gameObject.SetActive(false);

@@ -248,7 +248,7 @@ public class Xueliuhongzhong_winSvrCmd : winSvrCmd
             {
                 int seat = item.Key;
                 Patterns patterns = item.Value;
-                string specialFanName = GameConstDataMgr.SpecialHuConfigData.normalHuTypes[patterns.fan];
+                FxDetailConfig specialFanName = GameConstDataMgr.SpecialHuConfigData.normalHuTypes[patterns.fan];
                 int localSeat = this.mGameTableProxy.GetViewPos(seat);
                 // Add throws if two seats map to the same view position.
                 data.speciallocalSeatIds.Add(localSeat, patterns.fan);

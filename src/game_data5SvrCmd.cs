@@ -203,7 +203,7 @@ public class game_data5SvrCmd : SimpleCommand
                 {
                     if (!roleProxy.isSameAvatar(serverAvatarId))
                     {
-                        roleProxy.UpdateAvatarData(avatarData[0].ToInt32(), avatarData[1].ToInt32(), avatarData[3].ToInt32(), avatarData[2].ToInt32());
+                        roleProxy.UpdateAvatarData(avatarData[0].ToInt32(), avatarData[1].ToInt32(), avatarData[3].ToInt32(), avatarData[2].ToInt32(), null);
                         roleProxy.GetData.ChangeAvatarPrefab(serverAvatarId);
                         if (roleProxy.WearTypeProperty == RoleProxy.WearType.main)
                         {

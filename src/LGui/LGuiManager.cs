@@ -504,12 +504,12 @@ namespace LGui
             return CreateSlider(parent.gameObject,name);
         }
 
-        public LGuiRootMgr CreateModule(LGuiBase parent, string name, int canvasIndex, string sortingName)
+        public LGuiRootMgr CreateModule(LGuiBase parent, string name, int canvasIndex = 0, string sortingLayerName = "")
         {
-            return CreateModule( parent.gameObject,  name,  canvasIndex, sortingName);
+            return CreateModule( parent.gameObject,  name,  canvasIndex, sortingLayerName);
         }
 
-        public LGuiRootMgr CreateModule(GameObject parent, string name, int canvasIndex, string sortingName)
+        public LGuiRootMgr CreateModule(GameObject parent, string name, int canvasIndex = 0, string sortingName = "")
         {
             UIModule mod = null;
             // A module freed by ClearModule keeps its entry but has a null asset, so it is rebuilt

@@ -54,6 +54,8 @@ namespace DG.Tweening
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) => Anchor(target, endValue, duration, AxisConstraint.None, snapping);
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false) => Anchor(target, new Vector2(endValue, 0), duration, AxisConstraint.X, snapping);
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false) => Anchor(target, new Vector2(0, endValue), duration, AxisConstraint.Y, snapping);
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false) =>
+            DOTween.To(() => target.anchoredPosition3D, v => target.anchoredPosition3D = v, endValue, duration).SetOptions(AxisConstraint.None, snapping).SetTarget(target);
 
         // Moves the position along straight lines from where it is through each waypoint, at an even speed.
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)

@@ -104,12 +104,13 @@ namespace UnityEngine
             }
             return null;
         }
-        // A data file becomes a TextAsset; without one, asked for no type, the path is taken for a prefab.
-        public static Object Load(string path) => (Object)ReadText(path) ?? Placeholder(path, typeof(GameObject));
+        // A data file becomes a TextAsset and a view file a prefab; without either, asked for no type, the path is taken for a prefab (art that is not shipped).
+        public static Object Load(string path) => (Object)ReadText(path) ?? Views.Load(path) ?? Placeholder(path, typeof(GameObject));
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (systemTypeInstance == typeof(TextAsset)) return ReadText(path);
             if (systemTypeInstance == typeof(Object)) return Load(path);
+            if (systemTypeInstance == typeof(GameObject)) return Views.Load(path) ?? Placeholder(path, systemTypeInstance);
             return Placeholder(path, systemTypeInstance);
         }
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -126,14 +127,35 @@ namespace UnityEngine
         }
     }
 
+    // Bundles are not shipped: a bundle file <streamingAssets>/<dir>/<file>.unity3d (the loader lowercases the path) holds the assets of the
+    // Resources folder <dir>, matched in any letter case; any other bundle holds the assets at the names asked for.
     public sealed class AssetBundle : Object
     {
-        public static AssetBundle LoadFromFile(string path) => new AssetBundle { name = Path.GetFileName(path) };
+        string dir = "";
+        public static AssetBundle LoadFromFile(string path)
+        {
+            var b = new AssetBundle { name = Path.GetFileName(path) };
+            string s = Application.streamingAssetsPath + "/";
+            if (path.StartsWith(s)) b.dir = ResourceDir(Path.GetDirectoryName(path.Substring(s.Length)));
+            return b;
+        }
         public static AssetBundle LoadFromMemory(byte[] binary) => new AssetBundle();
-        public Object LoadAsset(string name) => Resources.Load(name);
-        public Object LoadAsset(string name, Type type) => Resources.Load(name, type);
-        public T LoadAsset<T>(string name) where T : Object => Resources.Load<T>(name);
+        public Object LoadAsset(string name) => Resources.Load(dir + name);
+        public Object LoadAsset(string name, Type type) => Resources.Load(dir + name, type);
+        public T LoadAsset<T>(string name) where T : Object => Resources.Load<T>(dir + name);
         public void Unload(bool unloadAllLoadedObjects) { }
+
+        // The folder under Resources named by dir in any letter case, as "A/B/" ("" for none).
+        static string ResourceDir(string dir)
+        {
+            string root = Path.Combine(AppContext.BaseDirectory, "Resources"), now = root;
+            foreach (var part in dir.Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var hit = Directory.Exists(now) ? Directory.EnumerateDirectories(now).FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase)) : null;
+                now = hit ?? Path.Combine(now, part);
+            }
+            return now == root ? "" : Path.GetRelativePath(root, now).Replace('\\', '/') + "/";
+        }
     }
 }
 

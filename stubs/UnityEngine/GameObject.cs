@@ -78,6 +78,7 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        public T GetComponentInParent<T>() { for (Transform t = transform; t != null; t = t.parent) if (t.gameObject.GetComponent(typeof(T)) is Component c) return (T)(object)c; return default; }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var list = new List<Component>();
