@@ -33,7 +33,7 @@ namespace Game.Tests
         }
 
         // What the game server sends: the body compressed, scrambled with seed + body length, after its length in 4 hex digits.
-        static byte[] ServerFrame(int seed, string json)
+        internal static byte[] ServerFrame(int seed, string json)
         {
             byte[] body = new Security(seed).Encrypt(Common.ZlibCompress.CompressBytesAddOne(Encoding.UTF8.GetBytes(json)));
             byte[] frame = new byte[4 + body.Length];
