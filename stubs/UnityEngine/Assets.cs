@@ -1,4 +1,4 @@
-// Stand-in for Unity's assets and Resources: TextAsset from data files under <Game assembly dir>/Resources/, other art as blank placeholders named after the path.
+// Stand-in for Unity's assets, Resources and AssetBundle: TextAsset from data files and prefabs from view files (Views.cs) under <Game assembly dir>/Resources/, other art as blank placeholders named after the path.
 using System;
 using System.IO;
 using System.Linq;
