@@ -2,6 +2,7 @@
 // and answer it from a JSON reply file. It holds no game rules.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -12,19 +13,31 @@ public static class Program
 {
     static JsonNode replies;
 
+    // A later reply file adds to the earlier ones, and replaces their entries of the same name.
+    static void Merge(JsonNode file)
+    {
+        if (replies == null) { replies = file; return; }
+        foreach (var section in file.AsObject().ToList())
+        {
+            replies[section.Key] ??= new JsonObject();
+            foreach (var entry in section.Value.AsObject().ToList())
+                replies[section.Key][entry.Key] = entry.Value.DeepClone();
+        }
+    }
+
     public static int Main(string[] args)
     {
         if (args.Length < 1)
         {
-            Console.Error.WriteLine("usage: GameServer REPLYFILE [--http PORT] [--socket PORT]");
+            Console.Error.WriteLine("usage: GameServer REPLYFILE [MORE REPLYFILES] [--http PORT] [--socket PORT]");
             return 2;
         }
-        replies = JsonNode.Parse(File.ReadAllText(args[0]));
         int httpPort = 18080, socketPort = 18081;
-        for (int i = 1; i + 1 < args.Length; i += 2)
+        for (int i = 0; i < args.Length; i++)
         {
-            if (args[i] == "--http") httpPort = int.Parse(args[i + 1]);
-            else if (args[i] == "--socket") socketPort = int.Parse(args[i + 1]);
+            if (args[i] == "--http") httpPort = int.Parse(args[++i]);
+            else if (args[i] == "--socket") socketPort = int.Parse(args[++i]);
+            else Merge(JsonNode.Parse(File.ReadAllText(args[i])));
         }
 
         var http = new HttpListener();
