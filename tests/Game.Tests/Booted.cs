@@ -27,7 +27,12 @@ namespace Game.Tests
             new GameObject("GameLaunch").AddComponent<GameLaunch>();
             SceneManager.FirstSceneLoaded();
             Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Login);
+            Frames(() => UIManager.GetUI<LoginUI>() != null);
+            LoginScreen = UIManager.GetUI<LoginUI>().gameObject;
         }
+
+        // The login screen the start showed (job 1), kept for its test.
+        public static GameObject LoginScreen;
 
         // Runs frames until done, for at most 5 seconds.
         public static void Frames(Func<bool> done, [CallerArgumentExpression(nameof(done))] string what = null)

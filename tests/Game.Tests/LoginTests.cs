@@ -13,6 +13,12 @@ namespace Game.Tests
             $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{port}}},\"wsport\":0}}"}""");
 
         [Fact]
+        public void StartShowsTheLoginScreenWithItsButtons()
+        {
+            Assert.NotNull(Booted.LoginScreen.transform.Find("canvasRoot_Top/Root/Login_Anim/loginBtn"));
+        }
+
+        [Fact]
         public void GuestLoginReplyFillsTheAccountAndConnectsToItsServer()
         {
             // The real-name gate (job 6) stays on: the device's survey answer lets LoginSucCmd connect.
