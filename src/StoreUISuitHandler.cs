@@ -141,7 +141,7 @@ public class StoreUISuitHandler : UIHandlerBase
             {
                 shopCommon.Get("btn_Assets_Shop").gameObject.SetActive(true);
                 shopCommon.Get("btn_Assets_Shop").AddOnClick(OnBuyItemClick, storeAvatar.Value, BtnAnimType.Scale, ClickType.Open, SoundName.clickInterface);
-                (shopCommon.Get("Tx_Assets_Shop_goumai") as LGuiText).Text = storeAvatar.Value.BuyButton;
+                (shopCommon.Get("Tx_Assets_Shop_goumai") as LGuiImageNum).Text = storeAvatar.Value.BuyButton;
                 shopCommon.Get("di_Tips").gameObject.SetActive(false);
             }
             else
