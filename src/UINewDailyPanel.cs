@@ -128,8 +128,8 @@ public class UINewDailyPanel : BaseUI
 
             var dot_off = mgr.Get("dot0" + (i + 1) + "_off");
 
-            dot_on.GetComponentInChildren<UnityEngine.UI.Text>().text = setPoints[i] + "";
-            dot_off.GetComponentInChildren<UnityEngine.UI.Text>().text = setPoints[i] + "";
+            dot_on.GetComponentInChildren<UnityEngine.UI.Text>(true).text = setPoints[i] + "";
+            dot_off.GetComponentInChildren<UnityEngine.UI.Text>(true).text = setPoints[i] + "";
 
 
             Dot dot = new Dot();
