@@ -74,16 +74,7 @@ namespace DG.Tweening
             if (loopType == LoopType.Yoyo && idx % 2 == 1) frac = 1 - frac;
             complete = done;
             Render(frac);
-            if (done) { onComplete?.Invoke(); Kill(); }
-        }
-
-        public void Kill(bool complete = false)
-        {
-            if (!active || parent != null) return;
-            if (complete) Complete();
-            if (!active) return;
-            active = false;
-            DOTween.tweens.Remove(this);
+            if (done) { onComplete?.Invoke(); this.Kill(); }
         }
 
         public void Complete() { if (active && parent == null && loops >= 0 && !complete) Goto(Span); }
@@ -253,6 +244,19 @@ namespace DG.Tweening
         public static int Restart(object target, bool includeDelay = true) => Each(target, t => t.Restart(includeDelay));
         public static int Rewind(object target) => Each(target, t => { t.complete = false; t.Goto(0); t.playing = false; });
         public static int TogglePause(object target) => Each(target, t => t.playing = !t.playing);
+    }
+
+    public static class TweenExtensions
+    {
+        // As in DOTween, killing a null tween does nothing.
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t == null || !t.active || t.parent != null) return;
+            if (complete) t.Complete();
+            if (!t.active) return;
+            t.active = false;
+            DOTween.tweens.Remove(t);
+        }
     }
 
     public static class TweenSettingsExtensions

@@ -19,3 +19,13 @@ public class DragRecognizer : MonoBehaviour
     public bool IsExclusive;
     public Action<DragGesture> OnGesture;
 }
+
+// The touch input that the asset reads: a tap (finger down, then up) reaches every live detector with the touched object as the raycast selection.
+public static class FingerTouch
+{
+    public static void Tap(GameObject selection, Vector2 position)
+    {
+        foreach (var d in UnityEngine.Object.FindObjectsOfType<FingerDownDetector>()) d.OnFingerDown?.Invoke(new FingerDownEvent { Selection = selection, Position = position });
+        foreach (var d in UnityEngine.Object.FindObjectsOfType<FingerUpDetector>()) d.OnFingerUp?.Invoke(new FingerUpEvent { Selection = selection, Position = position });
+    }
+}

@@ -28,8 +28,8 @@ public static class Program
             return 1;
         }
         StandIn.DeviceSdk.Install(replies);
-        // The first scene: its object, then sceneLoaded once Awake and OnEnable have run.
-        new GameObject("GameLaunch").AddComponent(t);
+        // The first scene: its object (named GameStart, as AvatarManager finds it), then sceneLoaded once Awake and OnEnable have run.
+        new GameObject("GameStart").AddComponent(t);
         SceneManager.FirstSceneLoaded();
 
         var input = new BlockingCollection<string>();
@@ -102,7 +102,7 @@ public static class Program
         return null;
     }
 
-    // A pointer down, up and click on go, sent as Unity's input module sends them.
+    // A pointer down, up and click on go, sent as Unity's input module sends them; a tap for the gesture detectors on a 3D object.
     static void Click(GameObject go)
     {
         var rt = go.transform as RectTransform;
@@ -113,6 +113,8 @@ public static class Program
             position = cam != null ? (Vector2)cam.WorldToScreenPoint(world) : (Vector2)world,
             button = PointerEventData.InputButton.Left, clickCount = 1,
         };
+        // A 3D object (one with a collider) is hit by the gesture raycast, not by the UI.
+        if (go.GetComponent<Collider>() != null) { FingerTouch.Tap(go, e.position); return; }
         GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
         e.pointerPress = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler) ?? clickHandler;
         if (e.pointerPress == null) { Console.WriteLine("Player: nothing at " + go.name + " handles a click"); return; }

@@ -118,14 +118,16 @@ namespace UnityEngine
     {
         public bool isPlaying => false;
         public AnimationState this[string name] => new AnimationState { name = name };
-        public AnimationClip GetClip(string name) => new AnimationClip { name = name };
+        // The clip art is not there: a clip of one second that has ended as soon as it is played.
+        public AnimationClip GetClip(string name) => new AnimationClip { name = name, length = 1 };
         public bool Play() => true;
         public bool Play(string animation) => true;
     }
 
     public class Renderer : Component
     {
-        public Material sharedMaterial;
+        // The art is not there: a renderer starts with a blank material, as one from a scene or prefab has its own.
+        public Material sharedMaterial = new Material();
         public Material material { get => sharedMaterial ??= new Material(); set => sharedMaterial = value; }
         public Material[] sharedMaterials { get => sharedMaterial == null ? new Material[0] : new[] { sharedMaterial }; set => sharedMaterial = value.Length > 0 ? value[0] : null; }
         public string sortingLayerName = "Default";

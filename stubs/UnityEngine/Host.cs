@@ -41,12 +41,13 @@ namespace UnityEngine
         internal static void Track(MonoBehaviour mb) { if (!mb.tracked) { mb.tracked = true; behaviours.Add(mb); } }
         internal static void DestroyLater(Object o, float t) => destroys.Add((o, Time.time + t));
 
-        // Runs one frame: time, Start, Update, Invoke timers, coroutines, LateUpdate, OnFrame, Canvas.willRenderCanvases, end-of-frame coroutines, destroys, posted actions.
+        // Runs one frame: time, Start, FixedUpdate (one fixed step a frame), Update, Invoke timers, coroutines, LateUpdate, OnFrame, Canvas.willRenderCanvases, end-of-frame coroutines, destroys, posted actions.
         public static void Frame(float deltaTime)
         {
             Time.Advance(deltaTime);
             var live = behaviours.ToArray();
             foreach (var mb in live) if (mb.live && !mb.started) { mb.started = true; mb.RunStart(); }
+            foreach (var mb in live) if (mb.live && mb.started && mb.Has("FixedUpdate")) mb.Call("FixedUpdate");
             foreach (var mb in live) if (mb.live && mb.started && mb.Has("Update")) mb.Call("Update");
             foreach (var t in invokes.ToArray())
             {

@@ -24,7 +24,7 @@ namespace Game.Tests
         public Booted()
         {
             StandIn.DeviceSdk.Install(Path.Combine(AppContext.BaseDirectory, "replies.json"));
-            new GameObject("GameLaunch").AddComponent<GameLaunch>();
+            new GameObject("GameStart").AddComponent<GameLaunch>();
             SceneManager.FirstSceneLoaded();
             Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Login);
             Frames(() => UIManager.GetUI<LoginUI>() != null);
@@ -55,7 +55,12 @@ namespace Game.Tests
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         TcpClient client;
 
-        public ServerSide() => listener.Start();
+        public ServerSide()
+        {
+            // A previous session's close starts reconnects; they are dropped as a logout drops them.
+            MonoSingleton<ReconnectHelper>.Instance.Dispose();
+            listener.Start();
+        }
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
         public void Accept()
