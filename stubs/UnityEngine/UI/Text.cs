@@ -8,7 +8,7 @@ namespace UnityEngine.UI
         TextGenerator m_TextCache, m_TextCacheForLayout;
 
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public Font font { get; set; }
+        public Font font { get; set; } = new Font(); // a prefab text always has its font
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; }
         public float lineSpacing { get; set; } = 1;
