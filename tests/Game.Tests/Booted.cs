@@ -28,11 +28,12 @@ namespace Game.Tests
             SceneManager.FirstSceneLoaded();
             Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Login);
             Frames(() => UIManager.GetUI<LoginUI>() != null);
-            LoginScreen = UIManager.GetUI<LoginUI>().gameObject;
+            LoginButtonShown = UIManager.GetUI<LoginUI>().transform.Find("canvasRoot_Top/Root/Login_Anim/loginBtn") != null;
         }
 
-        // The login screen the start showed (job 1), kept for its test.
-        public static GameObject LoginScreen;
+        // Whether the login screen the start showed (job 1) had its login button, kept for its test
+        // (later tests may leave and rebuild that screen).
+        public static bool LoginButtonShown;
 
         // Runs frames until done, for at most 5 seconds.
         public static void Frames(Func<bool> done, [CallerArgumentExpression(nameof(done))] string what = null)

@@ -15,7 +15,7 @@ namespace Game.Tests
         [Fact]
         public void StartShowsTheLoginScreenWithItsButtons()
         {
-            Assert.NotNull(Booted.LoginScreen.transform.Find("canvasRoot_Top/Root/Login_Anim/loginBtn"));
+            Assert.True(Booted.LoginButtonShown);
         }
 
         [Fact]
