@@ -1,38 +1,15 @@
-using System.Linq;
-using LitJson;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 49-52: sign-in, bonus centre, tasks and the activity centre, through their commands and SvrCmds.
     [Collection("Program")]
     public class ActivityTests
     {
-        static ServerSide Session()
-        {
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            Assert.Equal("bind_user5", server.Next()["cmd"].ToString());
-            return server;
-        }
-
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
-        }
-
         static GameData Game => ApplicationFacade.Instance.RetrieveProxyAndRegister<GameDataProxy>().GetData;
 
         [Fact]
         public void DailyLoginReplyMarksTheDaysNotYetClaimed()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             _ = Game;
             DailyLoginData daily = ApplicationFacade.Instance.RetrieveProxyAndRegister<DailyLoginProxy>().GetData;
             server.Send("""{"cmd":"daily_login","result":{"action":"query","accumulateDays":3,"lastReceiveDays":1}}""");
@@ -43,10 +20,10 @@ namespace Game.Tests
         [Fact]
         public void ReliefFundClaimUpdatesTheChips()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             RoleData role = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>().GetData;
             ApplicationFacade.Instance.SendNotification("GetDailyGive", "recieve");
-            NextOf(server, "daily_free_give", "recieve");
+            server.NextOf("daily_free_give", "recieve");
             server.Send("""{"cmd":"daily_free_give","result":{"action":"recieve","ok":1,"deltaChip":2000,"finalChip":52000}}""");
             Booted.Frames(() => role.chip == 52000);
         }
@@ -54,16 +31,16 @@ namespace Game.Tests
         [Fact]
         public void TaskClaimSendsTheTaskAndKind()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.SendNotification("happyBag", new TaskGetRewardData { action = "getreward", taskId = 2, kindId = 101002 });
-            var claim = NextOf(server, "happybag5", "getreward");
+            var claim = server.NextOf("happybag5", "getreward");
             Assert.Equal((2, 101002, 0), (claim["taskId"].ToInt32(), claim["itemId"].ToInt32(), claim["double"].ToInt32()));
         }
 
         [Fact]
         public void TaskCheckReplyListsTheTargetActivityWithItsConfiguredTasks()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             Game.activityDatas = null;
             server.Send("""
                 {"cmd":"happybag5","result":{"action":"task_check","activitys":[{"name":"对局达人","desc":"d","activityType":2,"IsNew":1,"IsHot":0,

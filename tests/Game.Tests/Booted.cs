@@ -1,16 +1,21 @@
-using System;
+global using System;
+global using System.Collections.Generic;
+global using System.IO;
+global using System.Linq;
+global using System.Net;
+global using System.Net.Sockets;
+global using System.Text;
+global using System.Threading;
+global using LitJson;
+global using LNet;
+global using PureMVC.Interfaces;
+global using PureMVC.Patterns.Mediator;
+global using PureMVC.Patterns.Observer;
+global using UnityEngine;
+global using Xunit;
 using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using System.Text;
-using System.Threading;
-using LitJson;
-using LNet;
-using UnityEngine;
 using UnityEngine.SceneManagement;
-using Xunit;
 
 // The tests share the program's singletons (facade, proxies, socket gate): they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,6 +35,9 @@ namespace Game.Tests
             Frames(() => UIManager.GetUI<LoginUI>() != null);
             LoginButtonShown = UIManager.GetUI<LoginUI>().transform.Find("canvasRoot_Top/Root/Login_Anim/loginBtn") != null;
         }
+
+        // A server message as its SvrCmd gets it.
+        public static Notification Reply(string json) => new Notification("", new JsonResponse { data = JsonMapper.ToObject(json) });
 
         // Whether the login screen the start showed (job 1) had its login button, kept for its test
         // (later tests may leave and rebuild that screen).
@@ -64,12 +72,42 @@ namespace Game.Tests
         }
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
+        // Reconnects dropped and the last session's socket let close, so that the next connects afresh.
+        public static void Closed()
+        {
+            MonoSingleton<ReconnectHelper>.Instance.Dispose();
+            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
+        }
+
+        // A logged-in guest session on its own server end, its requests read up to bind_user5
+        // (JsonRequest sends nothing before it).
+        public static ServerSide LoggedIn()
+        {
+            Closed();
+            var server = new ServerSide();
+            server.Login();
+            server.SendSeed();
+            Assert.Equal("bind_user5", server.Next()["cmd"].ToString());
+            return server;
+        }
+
+        // The device SDK's answer to a guest login with this end's port, as SDKMediator gets it; its connection accepted.
+        public void Login()
+        {
+            TalnotiaSDK.Instance.onCallScriptFunction(
+                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{Port}}},\"wsport\":0}}"}""");
+            Accept();
+        }
+
         public void Accept()
         {
             var accept = listener.AcceptTcpClientAsync();
             Booted.Frames(() => accept.IsCompleted);
             client = accept.Result;
         }
+
+        // Resets the connection from the server's end, as a network drop does.
+        public void Drop() => client.Client.Close(0);
 
         public void SendSeed() => client.GetStream().Write(Encoding.ASCII.GetBytes(Seed.ToString("x4")));
         public void Send(string json) => client.GetStream().Write(LNetTests.ServerFrame(Seed, json));
@@ -87,6 +125,13 @@ namespace Game.Tests
             return JsonMapper.ToObject(Encoding.UTF8.GetString(body));
         }
 
+        // The params of the next request of this cmd and action, skipping the others.
+        public JsonData NextOf(string cmd, string action)
+        {
+            for (JsonData r = Next(); ; r = Next())
+                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
+        }
+
         public void Dispose()
         {
             SocketGate.Instance.Close();
@@ -94,5 +139,15 @@ namespace Game.Tests
             client?.Dispose();
             listener.Stop();
         }
+    }
+
+    // Registered on the program's facade, it keeps the notifications of these names it hears.
+    sealed class Heard : Mediator
+    {
+        readonly string[] names;
+        public readonly List<INotification> Notes = new List<INotification>();
+        public Heard(params string[] names) : base("Heard") { this.names = names; ApplicationFacade.Instance.RegisterMediator(this); }
+        public override string[] ListNotificationInterests() => names;
+        public override void HandleNotification(INotification n) => Notes.Add(n);
     }
 }

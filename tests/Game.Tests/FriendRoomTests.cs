@@ -1,17 +1,8 @@
-using System.Collections.Generic;
-using System.Linq;
-using LitJson;
-using PureMVC.Interfaces;
-using PureMVC.Patterns.Mediator;
-using PureMVC.Patterns.Observer;
-using UnityEngine;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 37-40: joining a friend room, robots, the dissolve result and table chat.
     [Collection("Program")]
-    public class FriendRoomTests : System.IDisposable
+    public class FriendRoomTests : IDisposable
     {
         readonly RoomData room = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>().GetData;
         readonly GameTypeData hallType;
@@ -23,29 +14,8 @@ namespace Game.Tests
             room.gameTypeData = hallType;
             room.friendRoomData = null;
             ApplicationFacade.Instance.RemoveProxy(GameTableProxy.NAME);
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
+            ServerSide.Closed();
         }
-
-        // A guest session on its own server end, past bind_user5.
-        static ServerSide Session()
-        {
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            while (server.Next()["cmd"].ToString() != "bind_user5") { }
-            return server;
-        }
-
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
-        }
-
-        static Notification Reply(string json) => new Notification("", new JsonResponse { data = JsonMapper.ToObject(json) });
 
         // A friend table with the own seat 1 and a robot in seat 2, as table_info and sit leave it.
         GameTableProxy Table()
@@ -59,27 +29,18 @@ namespace Game.Tests
             return table;
         }
 
-        class Heard : Mediator
-        {
-            readonly string[] names;
-            public readonly List<object> Bodies = new List<object>();
-            public Heard(params string[] names) : base("FriendRoomTests.Heard") { this.names = names; ApplicationFacade.Instance.RegisterMediator(this); }
-            public override string[] ListNotificationInterests() => names;
-            public override void HandleNotification(INotification n) => Bodies.Add(n.Body);
-        }
-
         // Job 37: the typed room number is asked for; the server's enter_game task leads to join_custom_table and on into that table.
         [Fact]
         public void JoiningByNumberFollowsTheServersTaskIntoTheTable()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.SendNotification(FriendRoomNotification.SendFriendRoomRequest, new FriendRoomRequestData { action = "enter_friend_table", ftId = "123456" });
-            Assert.Equal("123456", NextOf(server, "game", "enter_friend_table")["ftId"].ToString());
+            Assert.Equal("123456", server.NextOf("game", "enter_friend_table")["ftId"].ToString());
             server.Send("""{"cmd":"todo_tasks","result":{"tasks":[{"action":"enter_game","params":{"gameId":201,"enter_param":{"type":"game","pluginParams":{"ftId":"123456","gameType":"xueliu"}}}}]}}""");
-            var join = NextOf(server, "game", "join_custom_table");
+            var join = server.NextOf("game", "join_custom_table");
             Assert.Equal(("123456", 201), (join["createTableNo"].ToString(), join["gameId"].ToInt32()));
             server.Send("""{"cmd":"join_custom_table","result":{"gameId":201,"roomId":2015011000,"tableId":20150110009,"playMode":"xueliu"}}""");
-            NextOf(server, "user5", "loc");
+            server.NextOf("user5", "loc");
             Assert.Equal(("123456", 2015011000L, 20150110009L), (room.friendRoomData.ftId, room.friendRoomData.roomId, room.friendRoomData.tableId));
             MonoSingleton<EnterTableManager>.Instance.ResetTimer();
         }
@@ -88,10 +49,10 @@ namespace Game.Tests
         [Fact]
         public void AddingARobotAsksForTheFriendTable()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             room.friendRoomData = new FriendRoomData { playMode = "xueliu", roomId = 2015011000, tableId = 20150110009 };
             ApplicationFacade.Instance.SendNotification(FriendRoomNotification.SendAddRobotRequest);
-            var robot = NextOf(server, "table_call", "add_robot");
+            var robot = server.NextOf("table_call", "add_robot");
             Assert.Equal(("xueliu", 2015011000L, 20150110009L), (robot["playMode"].ToString(), robot["roomId"].ToLong(), robot["tableId"].ToLong()));
         }
 
@@ -101,7 +62,7 @@ namespace Game.Tests
         {
             var table = Table();
             room.friendRoomData = new FriendRoomData { roundState = FriendRoomrRoundState.PLAYING };
-            new GamingLeaveDisplayBudgetSvrCmd().Execute(Reply("""
+            new GamingLeaveDisplayBudgetSvrCmd().Execute(Booted.Reply("""
                 {"cmd":"gaming_leave_display_budget","result":{"playMode":"xueliu","calcTime":"2026-12-13 22:30","terminate":1,
                  "create_table_extend_info":{"create_table_no":"123456","hostUserId":10001,"create_total_cardcount":8},
                  "detail":[{"sid":1,"total_delta_score":-4,"head_mark":"","statistics":[]},{"sid":2,"total_delta_score":4,"head_mark":"","statistics":[{"desc":"自摸","value":1}]}]}}
@@ -122,10 +83,10 @@ namespace Game.Tests
             var heard = new Heard("ShowEmotions", "ShowFriendContent");
             try
             {
-                new table_chatSvrCmd().Execute(Reply("""{"cmd":"table_chat","result":{"userId":10001,"seatId":1,"msg":"16","isFace":false}}"""));
-                new table_chatSvrCmd().Execute(Reply("""{"cmd":"table_chat","result":{"userId":20002,"seatId":2,"msg":{"type":0,"seatId":2,"chatType":0,"content":"快点出牌"}}}"""));
-                var phrase = (RequestTableChatData)heard.Bodies[0];
-                var chat = (RequestTableChatData)heard.Bodies[1];
+                new table_chatSvrCmd().Execute(Booted.Reply("""{"cmd":"table_chat","result":{"userId":10001,"seatId":1,"msg":"16","isFace":false}}"""));
+                new table_chatSvrCmd().Execute(Booted.Reply("""{"cmd":"table_chat","result":{"userId":20002,"seatId":2,"msg":{"type":0,"seatId":2,"chatType":0,"content":"快点出牌"}}}"""));
+                var phrase = (RequestTableChatData)heard.Notes[0].Body;
+                var chat = (RequestTableChatData)heard.Notes[1].Body;
                 Assert.Equal((16, 1), (phrase.msgId, phrase.targetLocalSeatId));
                 Assert.Equal(("快点出牌", 2), (chat.content, chat.sendLocalSeatId));
             }

@@ -1,8 +1,4 @@
-using System.Linq;
-using LitJson;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
 
 namespace Game.Tests
 {
@@ -10,29 +6,10 @@ namespace Game.Tests
     [Collection("Program")]
     public class GiftBagTests
     {
-        static ServerSide Session()
-        {
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            Assert.Equal("bind_user5", server.Next()["cmd"].ToString());
-            return server;
-        }
-
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
-        }
-
         [Fact]
         public void CoinOfferInTheHallAsksToChargeWhenDiamondsAreShort()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             server.Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":500,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0},"firstPay":1,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
             Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Hall && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
             // The server's answer to a room entry the coins don't cover: 60 diamonds' worth, 20 held.
@@ -47,16 +24,16 @@ namespace Game.Tests
         [Fact]
         public void DailyCardRewardIsClaimedFromTheVipPanel()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.RetrieveProxyAndRegister<GameDataProxy>().GetData.svrTime = 1767225600;
             // Registered in the hall by its first monthcard reply.
             VIPData vip = ApplicationFacade.Instance.RetrieveProxyAndRegister<VIPProxy>().GetData;
             ApplicationFacade.Instance.CreateUIHandle("UIVIPPanel");
-            NextOf(server, "monthcard", "panel");
+            server.NextOf("monthcard", "panel");
             server.Send("""{"cmd":"monthcard","params":{"action":"panel"},"result":{"vipinfo":{"curamount":6,"1":{"time":1769817600,"dailyvipreward":true}}}}""");
             Booted.Frames(() => vip.canGetDailyAward[0]);
             ApplicationFacade.Instance.SendNotification(VIPNotification.RequestAward);
-            NextOf(server, "monthcard", "reward");
+            server.NextOf("monthcard", "reward");
             server.Send("""{"cmd":"monthcard","params":{"action":"reward"},"result":{"success":true}}""");
             Booted.Frames(() => UIManager.GetUI<UITipsPrizePanel>() != null);
             // VIP1's daily gift from the VIP config.

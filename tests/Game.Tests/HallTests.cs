@@ -1,41 +1,15 @@
-using LitJson;
-using UnityEngine;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 8-11 and 61: the hall's server replies through their SvrCmds into the proxies, and logging out.
     [Collection("Program")]
     public class HallTests
     {
-        // A logged-in session on the server's end, its requests read up to the ones the hall sends.
-        static ServerSide Session()
-        {
-            // The last session's close starts reconnects; they are dropped as a logout drops them.
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            Assert.Equal("bind_user5", server.Next()["cmd"].ToString());
-            return server;
-        }
-
-        // The next request of this cmd and action, skipping the others.
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
-        }
-
         static RoleData Role => ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>().GetData;
 
         [Fact]
         public void RoomOnlineReplySumsTheHallsPlayerCounts()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             var rooms = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>();
             server.Send("""{"cmd":"user5","result":{"action":"room_online","roomOnline":{"201":{"201101":[1200],"201201":[3400],"201202":[600]}}}}""");
             Booted.Frames(() => rooms.GetOnlineRoomSumNum("xueliu") == 4000);
@@ -45,9 +19,9 @@ namespace Game.Tests
         [Fact]
         public void GameInfoReplyFillsTheOwnProfile()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.SendNotification("Send_game_info", 10001);
-            Assert.Equal(10001, NextOf(server, "user5", "game_info")["reqUserId"].ToInt32());
+            Assert.Equal(10001, server.NextOf("user5", "game_info")["reqUserId"].ToInt32());
             Role.userDetailInfo = null;
             server.Send("""
                 {"cmd":"user5","result":{"action":"game_info","userId":10001,"reqUserId":10001,"udata":{"name":"Guest10001","sex":1,"isbind":0,"phonenumber":"","bindMobile":"","purl":"","diamond":20,"myCardNo":"","myRealCardNumber":"","myRealName":"","antiAddictionSwitch":0,"chip":50000},
@@ -63,20 +37,20 @@ namespace Game.Tests
         [Fact]
         public void ClaimedMailAttachmentIsThenDeleted()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>();
             ApplicationFacade.Instance.SendNotification("RequestReceiveMailAward", 7);
-            Assert.Equal(7, NextOf(server, "message5", "receive")["msgid"].ToInt32());
+            Assert.Equal(7, server.NextOf("message5", "receive")["msgid"].ToInt32());
             server.Send("""{"cmd":"message5","result":{"action":"receive","msgid":7,"ok":1,"assetChange":[{"itemId":"user:chip","count":1000}]}}""");
-            Assert.Equal(7, NextOf(server, "message5", "delete")["msgid"].ToInt32());
+            Assert.Equal(7, server.NextOf("message5", "delete")["msgid"].ToInt32());
         }
 
         [Fact]
         public void BagListReplyFillsTheBag()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.SendNotification("item5List", new BagRequestData { action = "list", itemId = -1 });
-            NextOf(server, "item5", "list");
+            server.NextOf("item5", "list");
             Role.bagData = null;
             server.Send("""{"cmd":"item5","result":{"action":"list","items":[[102,5002,1,0],[105,4513,3,0]],"outDateItems":[4602]}}""");
             Booted.Frames(() => Role.bagData != null);
@@ -86,7 +60,7 @@ namespace Game.Tests
         [Fact]
         public void QuitGameFromTheHallClearsTheLoginAndReturnsToLogin()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             server.Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":50000,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0,"202":0,"203":0,"207":0,"282":0,"7216":0,"7220":0},"firstPay":0,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
             Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Hall && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
             PlayerPrefs.SetString("loginType", "Guest");

@@ -1,13 +1,5 @@
-using System;
 using System.Collections.Concurrent;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.InteropServices;
-using System.Text;
-using System.Threading;
-using LNet;
-using Xunit;
 
 namespace Game.Tests
 {

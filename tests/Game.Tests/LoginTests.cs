@@ -1,6 +1,3 @@
-using System.Threading;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 2 and 3: the device's login callback through the project's command chain to the game socket,
@@ -8,10 +5,6 @@ namespace Game.Tests
     [Collection("Program")]
     public class LoginTests
     {
-        // The device SDK's answer to a guest login, as SDKMediator gets it.
-        static void LoginCallback(int port) => TalnotiaSDK.Instance.onCallScriptFunction(
-            $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{port}}},\"wsport\":0}}"}""");
-
         [Fact]
         public void StartShowsTheLoginScreenWithItsButtons()
         {
@@ -23,8 +16,7 @@ namespace Game.Tests
         {
             // The real-name gate (job 6) stays on: the device's survey answer lets LoginSucCmd connect.
             using var server = new ServerSide();
-            LoginCallback(server.Port);
-            server.Accept();
+            server.Login();
             AccountData account = ApplicationFacade.Instance.RetrieveProxyAndRegister<AccountProxy>().GetData;
             Assert.Equal((10001, "code1", "Guest10001"), (account.userId, account.authorCode, account.UserName));
             // Kept for reconnects (job 58).
@@ -35,8 +27,7 @@ namespace Game.Tests
         public void SessionBindsFirstThenUserInfoFillsTheRole()
         {
             using var server = new ServerSide();
-            LoginCallback(server.Port);
-            server.Accept();
+            server.Login();
             server.SendSeed();
             Thread.Sleep(100);
             // Sent before bind_user5: JsonRequest drops it.

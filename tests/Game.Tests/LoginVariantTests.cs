@@ -1,11 +1,4 @@
-using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.Json.Nodes;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {

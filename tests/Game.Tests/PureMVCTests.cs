@@ -1,21 +1,8 @@
-using System.Collections.Generic;
-using PureMVC.Interfaces;
-using PureMVC.Patterns.Mediator;
-using Xunit;
-
 namespace Game.Tests
 {
     [Collection("Program")]
     public class PureMVCTests
     {
-        class RecordingMediator : Mediator
-        {
-            public readonly List<string> Seen = new List<string>();
-            public RecordingMediator() : base("PureMVCTests.RecordingMediator") { }
-            public override string[] ListNotificationInterests() => new[] { "QuickStartCliSend", "ReqQuickStartCliSend" };
-            public override void HandleNotification(INotification notification) => Seen.Add(notification.Name);
-        }
-
         [Fact]
         public void NotificationByNameReachesRegisteredCommandAndMediator()
         {
@@ -24,16 +11,15 @@ namespace Game.Tests
             // ReqQuickStartCommand (registered for "QuickStartCliSend") answers with "ReqQuickStartCliSend";
             // the network command behind that name is taken out so that only the mediator sees it.
             facade.RemoveCommand("ReqQuickStartCliSend");
-            var mediator = new RecordingMediator();
-            facade.RegisterMediator(mediator);
+            var mediator = new Heard("QuickStartCliSend", "ReqQuickStartCliSend");
             try
             {
                 facade.SendNotification("QuickStartCliSend");
                 // The command was registered first, so it runs first and its notification arrives before the original.
-                Assert.Equal(new[] { "ReqQuickStartCliSend", "QuickStartCliSend" }, mediator.Seen);
+                Assert.Equal(new[] { "ReqQuickStartCliSend", "QuickStartCliSend" }, mediator.Notes.Select(n => n.Name));
                 facade.RemoveMediator(mediator.MediatorName);
                 facade.SendNotification("QuickStartCliSend");
-                Assert.Equal(2, mediator.Seen.Count);
+                Assert.Equal(2, mediator.Notes.Count);
             }
             finally
             {

@@ -1,30 +1,16 @@
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 12, 13 and 15: choosing a room in the hall, over a bound game session.
     [Collection("Program")]
     public class RoomTests
     {
-        // A guest session on its own server end, past bind_user5 (JsonRequest sends nothing before it).
-        static ServerSide Session()
-        {
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            while (server.Next()["cmd"].ToString() != "bind_user5") { }
-            return server;
-        }
-
         static RoomData Rooms => ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>().GetData;
 
         // Job 13: a mode button asks for that mode's room list; the reply selects the room recommended for the player's chips.
         [Fact]
         public void ModeAsksItsRoomListAndTheReplySelectsTheRecommendedRoom()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             RoleData role = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>().GetData;
             long chip = role.chip;
             try
@@ -52,7 +38,7 @@ namespace Game.Tests
         [Fact]
         public void QuickStartAsksWhereThePlayerSits()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             try
             {
                 var room = new EnterTableManager.SelectRoomData { selectRoomId = 2011011000, modeName = "xuezhan" };
@@ -72,7 +58,7 @@ namespace Game.Tests
         [Fact]
         public void TwoVsTwoRoomListIsKeptUnderXueliu()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             Rooms.gameTypeData = GameConstDataMgr.gameTypeDic["xueliu2v2_room"];
             server.Send("""
                 {"cmd":"room_list","result":{"play_mode":"xueliu","recommendRoomId":2013011000,"2v2_room":[

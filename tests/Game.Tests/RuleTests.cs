@@ -1,22 +1,9 @@
-using System.Collections.Generic;
-using PureMVC.Interfaces;
-using PureMVC.Patterns.Mediator;
-using Xunit;
-
 namespace Game.Tests
 {
     // Rules the jobs rest on.
     [Collection("Program")]
     public class RuleTests
     {
-        class Seen : Mediator
-        {
-            public readonly List<string> Names = new List<string>();
-            public Seen() : base("RuleTests.Seen") { }
-            public override string[] ListNotificationInterests() => new[] { "QuickStartCliSend" };
-            public override void HandleNotification(INotification n) => Names.Add(n.Name);
-        }
-
         // Job 12: with no table to return to (the loc answer -1), a player under 2000 chips is quick-started
         // even when the chosen room's limits would let him in.
         [Fact]
@@ -25,14 +12,13 @@ namespace Game.Tests
             var facade = ApplicationFacade.Instance;
             facade.RetrieveProxyAndRegister<RoomProxy>();
             facade.RetrieveProxyAndRegister<RoleProxy>().GetData.chip = 1999;
-            var seen = new Seen();
-            facade.RegisterMediator(seen);
+            var seen = new Heard("QuickStartCliSend");
             try
             {
                 var room = new EnterTableManager.SelectRoomData { selectRoomId = 2012000001, modeName = "xueliu", minCoin = 1000, maxCoin = 100000 };
                 EnterTableManager.Instance.RequestEnterTable(room, null);
                 EnterTableManager.Instance.EnterTableByRoomId(-1);
-                Assert.Equal(new[] { "QuickStartCliSend" }, seen.Names);
+                Assert.Equal(new[] { "QuickStartCliSend" }, seen.Notes.Select(n => n.Name));
             }
             finally
             {

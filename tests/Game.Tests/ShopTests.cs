@@ -1,7 +1,3 @@
-using LitJson;
-using UnityEngine;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 44, 45 and 48: a real-money charge answered unpaid by the device, a diamond exchange delivered by the
@@ -9,32 +5,12 @@ namespace Game.Tests
     [Collection("Program")]
     public class ShopTests
     {
-        // A logged-in session (the device's survey answer allows charging), its requests read up to bind_user5.
-        static ServerSide Session()
-        {
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            Assert.Equal("bind_user5", server.Next()["cmd"].ToString());
-            return server;
-        }
-
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
-        }
-
         static RoleChargeData Charge => ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleChargeDataProxy>().DataObject;
 
         [Fact]
         public void DiamondPackChargeAnsweredUnpaidEndsAsAFailedPayment()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             // As ShopZuanShiUIPanel's pack button asks for it.
             ChargeCmd.ChargeRequest(new ChargeRuestData { chargeType = ChargeRequestType.Charge, productId = "TY9999D0006001", displayName = "60钻石", price = 6 });
             Assert.Equal("TY9999D0006001", Charge.chargeRuestData.productId);
@@ -47,19 +23,19 @@ namespace Game.Tests
         [Fact]
         public void DiamondExchangeIsDeliveredAndTheStoreReloads()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             // Registered in the hall (user_info5, store5 and monthcard replies); the delivery reaches all three.
             RoleData role = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>().GetData;
             ApplicationFacade.Instance.RetrieveProxyAndRegister<StoreProxy>();
             ApplicationFacade.Instance.RetrieveProxyAndRegister<VIPProxy>();
             // As ShopJinBiUIPanel's coin pack asks for it with enough diamonds.
             ChargeCmd.ChargeRequest(new ChargeRuestData { chargeType = ChargeRequestType.Change, productId = "TY9999D0006011", displayName = "1万金币" });
-            Assert.Equal("TY9999D0006011", NextOf(server, "store5", "in_app_diamond_buy")["prodId"].ToString());
+            Assert.Equal("TY9999D0006011", server.NextOf("store5", "in_app_diamond_buy")["prodId"].ToString());
 
             server.Send("""{"cmd":"update_notify5","result":{"changes":["item"],"changeDetails":{"item":{"user:chip":[10000,60000],"user:diamond":[-10,10]}}}}""");
             server.Send("""{"cmd":"prod_delivery5","result":{"prodId":"TY9999D0006011","assetItems":[["user:chip",10000]]}}""");
-            NextOf(server, "store5", "history");
-            NextOf(server, "store5", "ui");
+            server.NextOf("store5", "history");
+            server.NextOf("store5", "ui");
             Assert.Equal((60000L, 10L), (role.chip, role.diamond));
             Assert.Null(Charge.chargeRuestData.productId);
             UIManager.DestroyUI(UITipsPrizePanel.Name);
@@ -68,10 +44,10 @@ namespace Game.Tests
         [Fact]
         public void MonthCardPanelReplyFillsTheVipState()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.RetrieveProxyAndRegister<GameDataProxy>().GetData.svrTime = 1767225600;
             ApplicationFacade.Instance.SendNotification(VIPNotification.RequestState);
-            NextOf(server, "monthcard", "panel");
+            server.NextOf("monthcard", "panel");
             server.Send("""{"cmd":"monthcard","params":{"action":"panel"},"result":{"vipinfo":{"curamount":12,"1":{"time":1769817600,"dailyvipreward":true},"privilegetag":{"1":{"time":1769817600}}}}}""");
             VIPData vip = ApplicationFacade.Instance.RetrieveProxyAndRegister<VIPProxy>().GetData;
             Booted.Frames(() => vip.curRechargeAmount == 12);

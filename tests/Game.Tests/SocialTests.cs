@@ -1,44 +1,17 @@
-using LitJson;
-using UnityEngine;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 36 and 41-43: friends, world chat, invitations and creating a friend room, over a bound game session.
     [Collection("Program")]
-    public class SocialTests : System.IDisposable
+    public class SocialTests : IDisposable
     {
         // The closed session starts reconnects; they are dropped so that the next test connects afresh.
-        public void Dispose()
-        {
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
-        }
-
-        // A guest session on its own server end, past bind_user5 (JsonRequest sends nothing before it).
-        static ServerSide Session()
-        {
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            while (server.Next()["cmd"].ToString() != "bind_user5") { }
-            return server;
-        }
-
-        // The params of the next request of this cmd and action, skipping the others.
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
-        }
+        public void Dispose() => ServerSide.Closed();
 
         // Job 41: the apply list reply fills the friend proxy; agreeing to one asks hall_friend for that user.
         [Fact]
         public void ApplyListReplyFillsTheProxyAndAgreeingAsksForThatUser()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             var friends = ApplicationFacade.Instance.RetrieveProxyAndRegister<FriendSystemProxy>().GetData;
             friends.ApplyFriendList = null;
             server.Send("""{"cmd":"hall_friend","result":{"action":"apply_interface_query","friend_apply_list":[{"userId":20004,"name":"Player20004","purl":"","status":1}]}}""");
@@ -46,7 +19,7 @@ namespace Game.Tests
             Assert.Equal((20004, "Player20004", 1), (friends.ApplyFriendList[0].userId, friends.ApplyFriendList[0].name, friends.ApplyFriendList[0].status));
 
             ApplicationFacade.Instance.SendNotification("SendAgreeApplyFriend", new QueryFriendData { queryUserId = 20004 });
-            var agree = NextOf(server, "hall_friend", "agree_apply");
+            var agree = server.NextOf("hall_friend", "agree_apply");
             Assert.Equal((20004, 0), (agree["targetUserId"].ToInt32(), agree["operateAll"].ToInt32()));
         }
 
@@ -54,16 +27,16 @@ namespace Game.Tests
         [Fact]
         public void ChannelListMarqueeGoesWithTheNextTeamUpPost()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.SendNotification("speedUpNotice5");
-            NextOf(server, "notice5", "channel_list");
+            server.NextOf("notice5", "channel_list");
             server.Send("""{"cmd":"notice5","result":{"action":"marquee","marqueeId":7,"content":[]}}""");
             var game = (ApplicationFacade.Instance.RetrieveProxy(GameDataProxy.NAME) as GameDataProxy).GetData;
             Booted.Frames(() => game.vMarqueeId == 7);
 
             ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>().GetData.room2v2GroupData.groupID = "300001";
             ApplicationFacade.Instance.SendNotification("RequestTeamUp2v2Room", new Room2v2ReqTeamUpData { content = "2v2" });
-            var post = NextOf(server, "notice5", "channel_chat");
+            var post = server.NextOf("notice5", "channel_chat");
             Assert.Equal((4, 7L, "300001"), (post["channel"].ToInt32(), post["marqueeId"].ToLong(), post["extInfo"]["groupId"].ToString()));
         }
 
@@ -71,9 +44,9 @@ namespace Game.Tests
         [Fact]
         public void InvitingAFriendSendsThePersonalMessageWithTheGroup()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             ApplicationFacade.Instance.SendNotification("SendInviteFriend", new FriendReqTeamUpData { uid = 20001, content = "来打2v2", groupId = "300001", roomType = "2v2_room", gameMode = "xueliu", gameId = 201 });
-            var invite = NextOf(server, "notice5", "personal_msg");
+            var invite = server.NextOf("notice5", "personal_msg");
             Assert.Equal((20001, "300001", "xueliu"), (invite["targetUserId"].ToInt32(), invite["extInfo"]["groupId"].ToString(), invite["extInfo"]["gameMode"].ToString()));
         }
 
@@ -81,12 +54,12 @@ namespace Game.Tests
         [Fact]
         public void CreatedFriendTableIsKeptAndEntered()
         {
-            using var server = Session();
+            using var server = ServerSide.LoggedIn();
             var rooms = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>().GetData;
             ApplicationFacade.Instance.SendNotification(FriendRoomNotification.SendFriendRoomRequest, new FriendRoomRequestData { action = "get_create_room_config" });
-            NextOf(server, "game", "get_create_room_config");
+            server.NextOf("game", "get_create_room_config");
             server.Send("""{"cmd":"create_table_ok","result":{"gameId":201,"roomId":2015011000,"tableId":20150110009,"ftId":"123456","playMode":"xueliu"}}""");
-            NextOf(server, "user5", "loc");
+            server.NextOf("user5", "loc");
             Assert.Equal(("123456", 20150110009L), (rooms.friendRoomData.ftId, rooms.friendRoomData.tableId));
             Assert.True(rooms.gameTypeData.isFriendType());
             MonoSingleton<EnterTableManager>.Instance.ResetTimer();

@@ -1,9 +1,3 @@
-using System;
-using System.Collections.Generic;
-using LitJson;
-using PureMVC.Patterns.Observer;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 19-35: the table's requests through their CliCmds to the game server, and its server messages
@@ -40,29 +34,13 @@ namespace Game.Tests
             Timer.CancelAllRegisteredTimers();
         }
 
-        static Notification Reply(string json) => new Notification("", new JsonResponse { data = JsonMapper.ToObject(json) });
-
         // A bound guest session, seated at table 20110110001 of room 2011011000.
         ServerSide Session()
         {
-            MonoSingleton<ReconnectHelper>.Instance.Dispose();
-            Booted.Frames(() => !SocketGate.Instance.IsConnecting && !SocketGate.Instance.IsConnected);
-            var server = new ServerSide();
-            TalnotiaSDK.Instance.onCallScriptFunction(
-                $$$"""{"cmd":"native_login_success","responseData":"{\"userId\":10001,\"authorCode\":\"code1\",\"userName\":\"Guest10001\",\"token\":\"tok\",\"tcpsrv\":{\"ip\":\"127.0.0.1\",\"port\":{{{server.Port}}},\"wsport\":0}}"}""");
-            server.Accept();
-            server.SendSeed();
-            Assert.Equal("bind_user5", server.Next()["cmd"].ToString());
+            var server = ServerSide.LoggedIn();
             var loc = rooms.GetData.locData;
             (loc.gameId, loc.roomId, loc.tableId, loc.seatId) = (201, 2011011000, 20110110001, 1);
             return server;
-        }
-
-        // The params of the next request of this cmd and action, skipping the others.
-        static JsonData NextOf(ServerSide server, string cmd, string action)
-        {
-            for (JsonData r = server.Next(); ; r = server.Next())
-                if (r["cmd"].ToString() == cmd && r["params"]["action"]?.ToString() == action) return r["params"];
         }
 
         static List<int> Ints(JsonData list)
@@ -78,7 +56,7 @@ namespace Game.Tests
         {
             using var server = Session();
             new playCliCmd().Execute(new Notification("SendPlay", new PlayData { tile = 8, is_ting = true }));
-            var play = NextOf(server, "table_call", "play");
+            var play = server.NextOf("table_call", "play");
             Assert.Equal((8, 7, true, 20110110001L), (play["tile"].ToInt32(), play["action_id"].ToInt32(), play["ting"].ToBool(), play["tableId"].ToLong()));
             Assert.Equal(8, Table.lastDropMJV);
         }
@@ -89,7 +67,7 @@ namespace Game.Tests
         {
             using var server = Session();
             new pengCliCmd().Execute(new Notification("Send_peng", 5));
-            var peng = NextOf(server, "table_call", "peng");
+            var peng = server.NextOf("table_call", "peng");
             Assert.Equal(new[] { 5, 5, 5 }, Ints(peng["pattern"]));
             Assert.Equal((5, 7), (peng["tile"].ToInt32(), peng["action_id"].ToInt32()));
         }
@@ -100,7 +78,7 @@ namespace Game.Tests
         {
             using var server = Session();
             new huCliCmd().Execute(new Notification("Send_hu", 8));
-            var win = NextOf(server, "table_call", "win");
+            var win = server.NextOf("table_call", "win");
             Assert.Equal((8, 7, 2011011000L), (win["tile"].ToInt32(), win["action_id"].ToInt32(), win["roomId"].ToLong()));
         }
 
@@ -108,11 +86,11 @@ namespace Game.Tests
         [Fact]
         public void TrusteeMessagesOfTheOwnSeatSwitchAutoPlay()
         {
-            new set_trusteeSvrCmd().Execute(Reply("""{"cmd":"set_trustee","result":{"seatId":1}}"""));
+            new set_trusteeSvrCmd().Execute(Booted.Reply("""{"cmd":"set_trustee","result":{"seatId":1}}"""));
             Assert.True(Table.isTrustee);
-            new remove_trusteeSvrCmd().Execute(Reply("""{"cmd":"remove_trustee","result":{"seatId":2}}"""));
+            new remove_trusteeSvrCmd().Execute(Booted.Reply("""{"cmd":"remove_trustee","result":{"seatId":2}}"""));
             Assert.True(Table.isTrustee);
-            new remove_trusteeSvrCmd().Execute(Reply("""{"cmd":"remove_trustee","result":{"seatId":1}}"""));
+            new remove_trusteeSvrCmd().Execute(Booted.Reply("""{"cmd":"remove_trustee","result":{"seatId":1}}"""));
             Assert.False(Table.isTrustee);
         }
 
@@ -122,16 +100,16 @@ namespace Game.Tests
         {
             using var server = Session();
             new ask_huanPaiCliCmd().Execute(new Notification("Send_ask_huanPai", new List<int> { 11, 12, 17 }));
-            Assert.Equal(new[] { 11, 12, 17 }, Ints(NextOf(server, "table_call", "ask_huanPai")["tiles"]));
+            Assert.Equal(new[] { 11, 12, 17 }, Ints(server.NextOf("table_call", "ask_huanPai")["tiles"]));
             new ding_absenceCliCmd().Execute(new Notification("Send_ding_absence", 2));
-            Assert.Equal(2, NextOf(server, "table_call", "ding_absence")["color"].ToInt32());
+            Assert.Equal(2, server.NextOf("table_call", "ding_absence")["color"].ToInt32());
         }
 
         // Job 25: the shown wild tiles become the table's laizi.
         [Fact]
         public void ShownLaiziTilesBecomeTheTablesWildTiles()
         {
-            new show_laizi_tilesSvrCmd().Execute(Reply("""{"cmd":"show_laizi_tiles","result":{"banker_seat":1,"table_laizi_tiles":[35],"table_laizi_factors":[35]}}"""));
+            new show_laizi_tilesSvrCmd().Execute(Booted.Reply("""{"cmd":"show_laizi_tiles","result":{"banker_seat":1,"table_laizi_tiles":[35],"table_laizi_factors":[35]}}"""));
             Assert.Equal(new[] { 35 }, Table.Laizi);
         }
 
@@ -139,7 +117,7 @@ namespace Game.Tests
         [Fact]
         public void StartHorseSetsTheHorseCount()
         {
-            new show_start_horseSvrCmd().Execute(Reply("""{"cmd":"show_start_horse","result":{"banker_seat":1,"maCount":2,"maimaConfig":1}}"""));
+            new show_start_horseSvrCmd().Execute(Booted.Reply("""{"cmd":"show_start_horse","result":{"banker_seat":1,"maCount":2,"maimaConfig":1}}"""));
             Assert.Equal((2, 1), (Table.horseConfig.maCount, Table.horseConfig.maimaConfig));
         }
 
@@ -149,7 +127,7 @@ namespace Game.Tests
         {
             using var server = Session();
             new send_laPaoZuoCliCmd().Execute(new Notification("sendLaPaoZuo", new LaPaoZuoItemData { laCount = 1, paoCount = 2, zuoCount = 0 }));
-            var bet = NextOf(server, "table_call", "zuo_la_pao");
+            var bet = server.NextOf("table_call", "zuo_la_pao");
             Assert.Equal((1, 2, 0), (bet["la"].ToInt32(), bet["pao"].ToInt32(), bet["zuo"].ToInt32()));
         }
 
@@ -157,7 +135,7 @@ namespace Game.Tests
         [Fact]
         public void TwoVsTwoRoundResultKeepsTheTeamCoinChange()
         {
-            new xueliu2v2_round_resultSvrCmd().Execute(Reply("""
+            new xueliu2v2_round_resultSvrCmd().Execute(Booted.Reply("""
                 {"cmd":"round_result","result":{"playMode":"xueliu","gameId":201,"roomId":2013011000,"tableId":1,"gameFlow":true,"timestamp":1767225600,"create_final":0,"recordUrl":"",
                  "infos":[{"userId":10001,"seatId":1,"totalFan":4,"totalRankScore":0,"totalScore":400,"bankrupt":false,"total2v2DeltaCoin":-300,"isMaxScoreWinner":0,"detailDescList":[],"patternInfo":[],
                            "tilesInfo":{"tiles":[1,1],"gang":[],"chi":[],"peng":[],"tile":[1]}}]}}
@@ -170,10 +148,10 @@ namespace Game.Tests
         public void ChargingWaitsAndGivingUpSendsAFailedCharge()
         {
             using var server = Session();
-            new table_callSvrCmd().Execute(Reply("""{"cmd":"table_call","result":{"action":"charging","seatId":1,"timeout":30}}"""));
+            new table_callSvrCmd().Execute(Booted.Reply("""{"cmd":"table_call","result":{"action":"charging","seatId":1,"timeout":30}}"""));
             Assert.Equal(0, Table.ChargStatus);
             ApplicationFacade.Instance.SendNotification("ChargedQuit");
-            var charge = NextOf(server, "table_call", "charge");
+            var charge = server.NextOf("table_call", "charge");
             Assert.Equal((-1, 20110110001L), (charge["result"].ToInt32(), charge["tableId"].ToLong()));
         }
 
@@ -183,7 +161,7 @@ namespace Game.Tests
         {
             using var server = Session();
             new leaveCliCmd().Execute(new Notification("LeaveTable"));
-            var leave = NextOf(server, "table_call", "leave");
+            var leave = server.NextOf("table_call", "leave");
             Assert.Equal((2011011000L, 20110110001L, 1), (leave["roomId"].ToLong(), leave["tableId"].ToLong(), leave["seatId"].ToInt32()));
         }
 
@@ -191,7 +169,7 @@ namespace Game.Tests
         [Fact]
         public void RoundResultFillsTheOwnResult()
         {
-            new round_resultSvrCmd().Execute(Reply("""
+            new round_resultSvrCmd().Execute(Booted.Reply("""
                 {"cmd":"round_result","result":{"playMode":"xuezhan","gameId":201,"roomId":2011011000,"tableId":1,"gameFlow":true,"timestamp":1767225600,"create_final":0,"recordUrl":"",
                  "infos":[{"userId":20002,"seatId":2,"totalFan":0,"totalRankScore":0,"totalScore":-800,"bankrupt":false,"tilesInfo":{"tiles":[2,3],"gang":[],"chi":[],"peng":[],"tile":[]}},
                           {"userId":10001,"seatId":1,"totalFan":8,"totalRankScore":0,"totalScore":800,"bankrupt":false,"patternInfo":["清一色"],
@@ -220,14 +198,14 @@ namespace Game.Tests
         {
             using var server = Session();
             ApplicationFacade.Instance.SendNotification("SendShuangbeiBoapei", 1);
-            Assert.Equal(1, NextOf(server, "game5", "use_win_lose_item")["win"].ToInt32());
+            Assert.Equal(1, server.NextOf("game5", "use_win_lose_item")["win"].ToInt32());
         }
 
         // Job 34: the haidilaoyue info marks the mini-game for after the round.
         [Fact]
         public void HaiDiLaoYueInfoMarksTheMiniGame()
         {
-            new HaiDiLaoYueSvrCmd().Execute(Reply("""{"cmd":"haidilaoyue","result":{"action":"hdlyInfo","consumeCnt":1,"remainCnt":3,"maxFanCoin":5000,"canTouch":1,"maxFanTile":[5,8]}}"""));
+            new HaiDiLaoYueSvrCmd().Execute(Booted.Reply("""{"cmd":"haidilaoyue","result":{"action":"hdlyInfo","consumeCnt":1,"remainCnt":3,"maxFanCoin":5000,"canTouch":1,"maxFanTile":[5,8]}}"""));
             Assert.True(Table.showHaiDiLaoYue);
             Assert.Equal((5000, 3, true), (Table.hdlyData.coin, Table.hdlyData.left, Table.hdlyData.canTouch));
         }
@@ -236,7 +214,7 @@ namespace Game.Tests
         [Fact]
         public void ScoreChangeStartsAtTheOwnSeat()
         {
-            new scoreSvrCmd().Execute(Reply("""{"cmd":"score","result":{"delta":[0,300,-100,-200],"tableCoin":[1000,1300,900,800],"scoreChangeReason2":"hu_score"}}"""));
+            new scoreSvrCmd().Execute(Booted.Reply("""{"cmd":"score","result":{"delta":[0,300,-100,-200],"tableCoin":[1000,1300,900,800],"scoreChangeReason2":"hu_score"}}"""));
             Assert.Equal(new long[] { 300, -100, -200, 0 }, Table.flyScoreData.deltaScores);
             Assert.Equal(new long[] { 1300, 900, 800, 1000 }, Table.tableCoins);
         }

@@ -1,9 +1,3 @@
-using System;
-using System.Collections.Generic;
-using LitJson;
-using PureMVC.Patterns.Observer;
-using Xunit;
-
 namespace Game.Tests
 {
     // Jobs 17 and 18: the table's server messages through their commands into the table proxy.
@@ -31,12 +25,10 @@ namespace Game.Tests
             Singleton<TransMgr>.instance.Dispose();
         }
 
-        static Notification Reply(string json) => new Notification("", new JsonResponse { data = JsonMapper.ToObject(json) });
-
         [Fact]
         public void InitTilesDealsTheOwnHand()
         {
-            new init_tilesSvrCmd().Execute(Reply("""{"cmd":"init_tiles","result":{"playMode":"xuezhan","gameId":201,"roomId":2011011000,"tableId":1,"header_seat_id":1,"startDirect":1,"directPos":6,"seatId":1,"tiles":[1,2,3,5,5,11,12,13,17,21,22,23,29]}}"""));
+            new init_tilesSvrCmd().Execute(Booted.Reply("""{"cmd":"init_tiles","result":{"playMode":"xuezhan","gameId":201,"roomId":2011011000,"tableId":1,"header_seat_id":1,"startDirect":1,"directPos":6,"seatId":1,"tiles":[1,2,3,5,5,11,12,13,17,21,22,23,29]}}"""));
             var hand = table.GetSelfPlayerData.standup_tiles;
             hand.Sort();
             Assert.Equal(new[] { 1, 2, 3, 5, 5, 11, 12, 13, 17, 21, 22, 23, 29 }, hand);
@@ -45,7 +37,7 @@ namespace Game.Tests
         [Fact]
         public void SendTileSetsTheTurnAndTheWallCount()
         {
-            new send_tileSvrCmd().Execute(Reply("""{"cmd":"send_tile","result":{"seatId":1,"tile":8,"action_id":3,"remained_count":55,"timeout":15}}"""));
+            new send_tileSvrCmd().Execute(Booted.Reply("""{"cmd":"send_tile","result":{"seatId":1,"tile":8,"action_id":3,"remained_count":55,"timeout":15}}"""));
             Assert.Equal((3, 55), (table.GetGameTableData.AcitonId, table.GetGameTableData.remainedCount));
         }
     }
