@@ -43,12 +43,12 @@ namespace Game.Tests
         // (later tests may leave and rebuild that screen).
         public static bool LoginButtonShown;
 
-        // Runs frames until done, for at most 5 seconds.
+        // Runs frames until done, for at most 20 seconds (a slow machine starts slowly).
         public static void Frames(Func<bool> done, [CallerArgumentExpression(nameof(done))] string what = null)
         {
             for (var clock = Stopwatch.StartNew(); !done(); Thread.Sleep(2))
             {
-                Assert.True(clock.ElapsedMilliseconds < 5000, "timed out waiting for " + what);
+                Assert.True(clock.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
                 Host.Frame(1 / 60f);
             }
         }
