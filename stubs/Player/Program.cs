@@ -45,13 +45,20 @@ public static class Program
             while (now >= waitUntil && input.TryTake(out var line))
             {
                 double wait = Command(line.Trim());
-                if (wait < 0) return 0;
+                if (wait < 0) return Quit();
                 waitUntil = now + wait;
             }
-            if (input.IsCompleted && now >= waitUntil) return 0;
+            if (input.IsCompleted && now >= waitUntil) return Quit();
             int ms = (int)(1000 / 60.0 - (clock.Elapsed.TotalSeconds - now) * 1000);
             if (ms > 0) Thread.Sleep(ms);
         }
+        return Quit();
+    }
+
+    // Unity saves the PlayerPrefs when the player quits.
+    static int Quit()
+    {
+        PlayerPrefs.Save();
         return 0;
     }
 
@@ -93,12 +100,22 @@ public static class Program
         }
     }
 
-    // The live object at a hierarchy path such as Canvas/LoginUI/loginBtn (the first part names a root).
-    static GameObject Find(string path)
+    // The live object at a hierarchy path such as Canvas/LoginUI/loginBtn (the first part names a root); a part NAME#N
+    // names the Nth object of that name there (1 = the first), a plain NAME the first under which the rest is found.
+    static GameObject Find(string path) => Find(Host.Roots().Select(r => r.transform).ToList(), path.Trim('/').Split('/'), 0)?.gameObject;
+
+    static Transform Find(System.Collections.Generic.List<Transform> here, string[] parts, int i)
     {
-        string[] p = path.Trim('/').Split('/', 2);
-        foreach (var r in Host.Roots())
-            if (r.name == p[0] && (p.Length == 1 ? r.transform : r.transform.Find(p[1])) is Transform t) return t.gameObject;
+        string[] p = parts[i].Split('#', 2);
+        int n = p.Length > 1 && int.TryParse(p[1], out var k) ? k : 0;
+        var named = here.Where(t => t.name == p[0]).ToList();
+        if (n > 0) named = named.Skip(n - 1).Take(1).ToList();
+        foreach (var t in named)
+        {
+            if (i == parts.Length - 1) return t;
+            var below = Find(Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList(), parts, i + 1);
+            if (below != null) return below;
+        }
         return null;
     }
 
