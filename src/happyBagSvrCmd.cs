@@ -208,6 +208,7 @@ public class happyBagSvrCmd : SimpleCommand
             }
             gameDataProxy.GetData.isAllActivityFinish = allActivityFinished;
             taskProxy.UpdateActivityData(activityDatas);
+            SendNotification(ApplicationFacade.CreateActivityPanel, activityDatas);
         }
     }
 }
