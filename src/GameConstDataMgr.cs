@@ -1975,6 +1975,8 @@ public static class GameConstDataMgr
                     data1.presentPrice = item1["presentPrice"].ToInt32();
                 }
                 data1.itemId = item1["itemId"].ToString();
+                data1.productId = (item1["productId"] ?? item["productId"]).ToString();
+                data1.displayName = (item1["displayName"] ?? item["displayName"]).ToString();
                 if (item1["coinType"] != null)
                 {
                     data1.coinType = item1["coinType"].ToString();
