@@ -342,9 +342,9 @@ public class TaskProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
             foreach (var shuiPianData in shuiPianDatas)
             {
                 int status = (int)shuiPianData.exchangeStatus;
-                // Both status and canFinishNum hold the raw exchange status value; the config data
-                // is left null.
-                TaskCompleteDetail tempDetail = new TaskCompleteDetail { kindId = shuiPianData.id, progress = shuiPianData.pieceCnt, status = status, canFinishNum = (int)shuiPianData.exchangeStatus };
+                // status, pieceStatus and canFinishNum hold the raw exchange status value; the
+                // config data is left null.
+                TaskCompleteDetail tempDetail = new TaskPieceCompleteDetail { kindId = shuiPianData.id, progress = shuiPianData.pieceCnt, status = status, pieceStatus = status, canFinishNum = (int)shuiPianData.exchangeStatus };
                 normalActivity.subTask.Add(new RefreshTaskData { taskCompleteDetail = tempDetail });
             }
             SendNotification("RefreshShuiPianActivitySubTask", shuiPianDatas);

@@ -71,9 +71,9 @@ public class UIComeBack : BaseUI
         (comegback_btn_3.Get("text_select_1") as LGuiText).Text = "特惠礼包";
 
         // Object names double as red-point node ids, so they must be set before SetNodeUI below.
-        comegback_btn_1.gameObject.name = "M_huigui_btn_" + UITabType.Login;
-        comegback_btn_2.gameObject.name = "M_huigui_btn_" + UITabType.Task;
-        comegback_btn_3.gameObject.name = "M_huigui_btn_" + UITabType.Bag;
+        comegback_btn_1.gameObject.name = "M_huigui_btn_" + (int)UITabType.Login;
+        comegback_btn_2.gameObject.name = "M_huigui_btn_" + (int)UITabType.Task;
+        comegback_btn_3.gameObject.name = "M_huigui_btn_" + (int)UITabType.Bag;
         Singleton<RedPointManager>.instance.SetNodeUI("RedPointComeBackSystem", comegback_btn_1.gameObject.name, comegback_btn_1.Get("Content"), RedPointType.kelingIcon);
         Singleton<RedPointManager>.instance.SetNodeUI("RedPointComeBackSystem", comegback_btn_2.gameObject.name, comegback_btn_2.Get("Content"), RedPointType.kelingIcon);
         Singleton<RedPointManager>.instance.SetNodeUI("RedPointComeBackSystem", comegback_btn_3.gameObject.name, comegback_btn_3.Get("Content"), RedPointType.redPoint);
