@@ -1,7 +1,9 @@
-// Stand-in for the device SDK's answers behind AndroidJavaObject: a native command gets its callback, and a
-// query its value, from the "sdk" section of the server stand-in's reply file. Callbacks reach the SDK
-// listener object on the main thread, as the device's UnitySendMessage does.
+// Stand-in for the device SDK's answers behind AndroidJavaObject: a native command gets its callback (or a
+// list of callbacks, sent in order), and a query its value, from the "sdk" section of the server stand-in's
+// reply file. Callbacks reach the SDK listener object on the main thread, as the device's UnitySendMessage
+// does. The ad SDK (AdboxManager's calls) starts, and plays each reward video to its end.
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 
@@ -22,17 +24,30 @@ namespace StandIn
 
         static object Answer(string className, string member, object[] args)
         {
+            if (member == "InitAdBox" || member == "OpenRewardVideo")
+            {
+                string[] calls = member == "InitAdBox" ? new[] { "OnAdboxInitSuccess" }
+                    : new[] { "OnRewardedVideoStarted", "OnRewardedVideoCompleted", "OnRewardedVideoClosed" };
+                foreach (string call in calls)
+                {
+                    Host.Post(() => GameObject.Find("AdboxManager")?.SendMessage(call, "{}"));
+                }
+                return null;
+            }
             if (member != "onCallJavaFunction")
             {
                 return answers?[member]?.ToString();
             }
             string cmd = (string)JsonNode.Parse((string)args[0])["cmd"];
-            string reply = cmd == "pay"
-                ? (PayPaid ? "{\"cmd\":\"native_pay_success\"}" : "{\"cmd\":\"native_pay_failed\",\"code\":0,\"responseMsg\":\"支付失败\"}")
-                : answers?[cmd]?.ToJsonString();
-            if (reply != null)
+            string[] replies = cmd == "pay"
+                ? new[] { PayPaid ? "{\"cmd\":\"native_pay_success\"}" : "{\"cmd\":\"native_pay_failed\",\"code\":0,\"responseMsg\":\"支付失败\"}" }
+                : answers?[cmd] is JsonArray list ? list.Select(c => c.ToJsonString()).ToArray() : new[] { answers?[cmd]?.ToJsonString() };
+            foreach (string reply in replies)
             {
-                Host.Post(() => GameObject.Find("TySDKListener")?.SendMessage("onCallScriptFunction", reply));
+                if (reply != null)
+                {
+                    Host.Post(() => GameObject.Find("TySDKListener")?.SendMessage("onCallScriptFunction", reply));
+                }
             }
             return null;
         }
