@@ -1,0 +1,55 @@
+namespace Game.Tests
+{
+    // Jobs 59, 60: the newcomer's hall guide and account deletion.
+    [Collection("Program")]
+    public class TeachGuideTests
+    {
+        [Fact]
+        public void NewPlayersHallGuideStartsAndSavesItsStep()
+        {
+            using var server = ServerSide.LoggedIn();
+            // The guide as a logout leaves it for the next player.
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<TeachGuideProxy>().Reset();
+            server.Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":50000,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0,"202":0,"203":0,"207":0,"282":0,"7216":0,"7220":0},"firstPay":0,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
+
+            try
+            {
+                // A player with no saved steps starts the hall guide, and the step reached is saved: the hall (view 0) at Choose,
+                // whose tip the hall then shows.
+                JsonData save = server.NextOf("client", "save_data");
+                Assert.Equal("TeachGuide", save["save_type"].ToString());
+                var views = Enumerable.Range(0, save["datas"]["viewId"].Count).Select(i => save["datas"]["viewId"][i].ToInt32()).ToList();
+                Assert.Equal((int)MainStep.Choose, save["datas"]["processId"][views.IndexOf((int)TeachGuideViewType.MainUI)].ToInt32());
+                Booted.Frames(() => UIManager.GetUI<TeachGuideUI>()?.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "选一个玩法吧！") == true);
+            }
+            finally
+            {
+                // Out of the hall and logged in again at the login screen, where the tests after this one start.
+                Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Hall && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
+                ApplicationFacade.Instance.SendNotification("QuitGame");
+                Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Login && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
+                ServerSide.LoggedIn().Dispose();
+            }
+        }
+
+        [Fact]
+        public void AccountDeletionAsksForItsSignAndOpensThePageWithIt()
+        {
+            using var server = ServerSide.LoggedIn();
+            ApplicationFacade.Instance.CreateUIHandle(UISettingPanel.Name);
+            Booted.Frames(() => UIManager.GetUI<UISettingPanel>() != null);
+            try
+            {
+                UIManager.GetUI<UISettingPanel>().OnBtnUserLogoutClickCall();
+                Assert.Contains("uid=10001", server.NextOf("user5", "app_account_cancellation")["raw_str"].ToString());
+                server.Send("""{"cmd":"user5","params":{"action":"app_account_cancellation"},"result":{"sign_str":"sign1"}}""");
+                var account = ApplicationFacade.Instance.RetrieveProxyAndRegister<AccountProxy>();
+                Booted.Frames(() => account.UserLogoutURL.EndsWith("%26sign%3Dsign1"));
+            }
+            finally
+            {
+                UIManager.DestroyUI(UISettingPanel.Name);
+            }
+        }
+    }
+}
