@@ -241,9 +241,8 @@ namespace Game.Tests
             Seats("xuezhan", 1, 2);
             Played(12);
             var store = ApplicationFacade.Instance.RetrieveProxyAndRegister<StoreProxy>().GetData.storeItemDatas;
-            // A haidilaoyue card pack in the store's items (Config/StoreConfig, which store5 picks them from, has none).
-            store["TYHDLY"] = new StoreItemData { productId = "TYHDLY", displayName = "捞月券", pic = "icon_4520", tag = "",
-                storeItemContent = new StoreItemContent { storeItemContentItems = new List<StoreItemContentItem> { new StoreItemContentItem { itemId = "item:4520", priceDiamond = 30, coinType = "diamond" } } } };
+            // The haidilaoyue card pack as store5's item tab picks it from Config/StoreConfig.
+            store["TY9999D0006077"] = GameConstDataMgr.storeConfig.storeItemDatas["TY9999D0006077"];
             try
             {
                 new HaiDiLaoYueSvrCmd().Execute(Booted.Reply("""{"cmd":"haidilaoyue","result":{"action":"hdlyInfo","consumeCnt":1,"remainCnt":3,"maxFanCoin":5000,"canTouch":1,"maxFanTile":[5,8]}}"""));
@@ -256,9 +255,9 @@ namespace Game.Tests
                 Tap(view.Get("icon_di_1"));
                 var pack = Views(ui, "haidilaoyue_Common")[0];
                 Assert.True(shop.gameObject.activeSelf);
-                Assert.Equal(("捞月券", "30"), (Txt(pack, "Title"), Num(pack, "Tx_Get")));
+                Assert.Equal(("捞月券x5", "30"), (Txt(pack, "Title"), Num(pack, "Tx_Get")));
             }
-            finally { store.Remove("TYHDLY"); }
+            finally { store.Remove("TY9999D0006077"); }
         }
     }
 }
