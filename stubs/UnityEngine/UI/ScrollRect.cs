@@ -11,10 +11,12 @@ namespace UnityEngine.UI
         public enum MovementType { Unrestricted, Elastic, Clamped }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
+        [SerializeField] RectTransform m_Content;
+        [SerializeField] RectTransform m_Viewport;
         Vector2 m_NormalizedPosition = new Vector2(0, 1);
 
-        public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
+        public RectTransform content { get => m_Content; set => m_Content = value; }
+        public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public MovementType movementType { get; set; } = MovementType.Elastic;
