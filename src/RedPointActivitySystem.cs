@@ -37,8 +37,7 @@ public class RedPointActivitySystem : RedPointSystemBase
     }
 
     /// <summary>
-    /// Leaves are matched by flat order across all activities' subtasks. Type 1 adds no leaves, so
-    /// a type 1 activity before others shifts the mapping.
+    /// Leaves are matched by flat order across all activities' subtasks.
     /// </summary>
     void RefreshNodeState(List<ActivityData> activityDatas)
     {
@@ -115,7 +114,9 @@ public class RedPointActivitySystem : RedPointSystemBase
                                 break;
                             case 1://halfmonth_task     半月累充
                                 {
-                                    string btnStr = "M_Activity_Achieve_" + acIndex + "/btn_get";
+                                    string btnStr = "M_Activity_Redress_" + acIndex + "/btn_get";
+                                    leafNodeName.Add(btnStr);
+                                    CreateListUnderSpecificNode(keName, new List<string> { btnStr });
                                 }
                                 break;
                             case 2://halfmonth_four_task //累计消费
