@@ -35,6 +35,9 @@ namespace Game.Tests
             var names = panel.GetComponentsInChildren<LGui.LGuiRootMgr>(true).Select(m => m.name).ToList();
             Assert.Contains("M_Activity_Encourage_0", names);
             Assert.Contains("M_Activity_Redress_1", names);
+            // The claimable redress task lights its own tab.
+            var redressTab = panel.GetComponentsInChildren<LGui.LGuiRootMgr>(true).First(m => m.name == "Activity_Common_1").transform;
+            Booted.Frames(() => redressTab.Find("Content/KeLingIcon")?.gameObject.activeSelf == true);
             UIManager.DestroyUI(UIActivityPanel.Name);
         }
 
