@@ -11,7 +11,7 @@ namespace Game.Tests
         {
             using var server = ServerSide.LoggedIn();
             server.Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":500,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0},"firstPay":1,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
-            Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Hall && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
+            Booted.Loaded(SceneName.Hall);
             // The server's answer to a room entry the coins don't cover: 60 diamonds' worth, 20 held.
             server.Send("""{"cmd":"coin_buy_info","result":{"buyType":"buycoin","diamondProduceId":"TY9999D0006021","buyCoin":80000,"needDiamond":60}}""");
             Booted.Frames(() => UIManager.GetUI<UINotEnoughPanel>() != null);

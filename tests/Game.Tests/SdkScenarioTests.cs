@@ -14,15 +14,9 @@ namespace Game.Tests
         {
             if (SceneMgr.Instance.CurrentSceneName != SceneName.Login)
             {
-                ToLogin();
+                Booted.QuitToLogin();
                 ServerSide.LoggedIn().Dispose();
             }
-        }
-
-        static void ToLogin()
-        {
-            ApplicationFacade.Instance.SendNotification("QuitGame");
-            Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Login && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
         }
 
         // Job 6: a login that must give its real name first; once the typed name and ID are verified the game session opens.
@@ -31,7 +25,7 @@ namespace Game.Tests
         {
             if (SceneMgr.Instance.CurrentSceneName != SceneName.Login)
             {
-                ToLogin();
+                Booted.QuitToLogin();
             }
             ServerSide.Closed();
             using var server = new ServerSide();
@@ -86,8 +80,8 @@ namespace Game.Tests
         public void AcceptedInvitationEntersTheInvitersGroup()
         {
             using var server = ServerSide.LoggedIn();
-            server.Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":50000,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0,"202":0,"203":0,"207":0,"282":0,"7216":0,"7220":0},"firstPay":0,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
-            Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Hall && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
+            server.SendNewPlayerGameData();
+            Booted.Loaded(SceneName.Hall);
             // Registered in the hall by its first hall_friend reply.
             ApplicationFacade.Instance.RetrieveProxyAndRegister<FriendSystemProxy>();
             server.Send("""{"cmd":"notice5","result":{"action":"personal_msg","msgInfo":{"userId":20001,"nick":"Friend20001","purl":"","sex":1,"content":"来打2v2","extInfo":{"groupId":"300001","roomType":"2v2_room","gameMode":"xueliu"}}}}""");

@@ -10,7 +10,7 @@ namespace Game.Tests
             using var server = ServerSide.LoggedIn();
             // The guide as a logout leaves it for the next player.
             ApplicationFacade.Instance.RetrieveProxyAndRegister<TeachGuideProxy>().Reset();
-            server.Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":50000,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0,"202":0,"203":0,"207":0,"282":0,"7216":0,"7220":0},"firstPay":0,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
+            server.SendNewPlayerGameData();
 
             try
             {
@@ -25,9 +25,8 @@ namespace Game.Tests
             finally
             {
                 // Out of the hall and logged in again at the login screen, where the tests after this one start.
-                Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Hall && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
-                ApplicationFacade.Instance.SendNotification("QuitGame");
-                Booted.Frames(() => SceneMgr.Instance.CurrentSceneName == SceneName.Login && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
+                Booted.Loaded(SceneName.Hall);
+                Booted.QuitToLogin();
                 ServerSide.LoggedIn().Dispose();
             }
         }
