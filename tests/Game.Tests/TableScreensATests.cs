@@ -231,6 +231,43 @@ namespace Game.Tests
             rooms.GetData.chatLocalHistory.chatList.Clear();
         }
 
+        // Issue 23, job 26 (jipinghu): guo_hu shows the seat's pass-hu count on its head, and the won round's horse
+        // result (queued by game_over behind the 3D table's steps, from the win message's horseResult) lays out each
+        // seat's horse tiles in its row.
+        [Fact]
+        public void PassHuCountAndEachSeatsHorseTilesShow()
+        {
+            Enter("jipinghu", "Guest10001", "B", "C", "D");
+            new guo_huSvrCmd().Execute(Booted.Reply("""{"cmd":"guo_hu","result":{"guo_hu_seatId":2,"guo_hu_count":2,"max_guo_hu_count":3,"rate_cfg":2}}"""));
+            // The 3D table's step ahead of it, done at once as its zero delay is.
+            Singleton<TransMgr>.instance.TransCompleted("CommonDelayNotify");
+            var right = UIManager.GetUI<GameUIPanel>().GetComponentsInChildren<LGuiRootMgr>(true).Single(h => h.name == "playing_Headicon" && h.transform.parent.name == "CenterRight");
+            Assert.Equal("2", (right.Get("Guohu_Num") as LGuiImageNum).Text);
+            // The steps left for the 3D table are dropped here and after the win.
+            Singleton<TransMgr>.instance.Dispose();
+            new guangdong_winSvrCmd().Execute(Booted.Reply("""
+                {"cmd":"win","result":{"seatId":1,"userId":10001,"winMode":2,"tile":9,"lastSeatId":1,"win_seatIds":[1],"loose_seatIds":[0,2,3],
+                 "newFanPattern":[["自摸",2,0]],"huSimpleDesc":[["自摸","2倍"]],"horseResult":[[[11],[21,22],[31],[]]]}}
+                """));
+            Singleton<TransMgr>.instance.Dispose();
+            // As guangdong_game_over queues it.
+            ApplicationFacade.Instance.SendNotification("ShowBuyHorseResult", table.GetGameTableData.tableWinData);
+            var kaima = View("Kaima_Common").transform;
+            string[] Rows() => Enumerable.Range(1, 4).Select(i => kaima.Find($"Player_0{i}/ma_0{i}_1")).Select(r => r == null ? null : string.Join(",", r.Cast<Transform>().Select(t => t.GetComponent<MJItem>().mjV))).ToArray();
+            Booted.Frames(() => Rows().Any(r => r?.Length > 0) || thrown.Count > 0);
+            Assert.Equal(new[] { "21,22", "31", "", "11" }, Rows());
+        }
+
+        // Issue 23, job 38: the friend room's ready screen, opened with the friend table, labels its ready button.
+        [Fact]
+        public void FriendRoomReadyButtonShowsItsLabel()
+        {
+            Enter("xuezhanfriend_room", "Guest10001");
+            var ready = View("Haoyoufang_zhunbei");
+            Host.Frame(1 / 60f);
+            Assert.Equal((true, "准备"), (Shown(ready, "btn_get"), (ready.Get("Tx_get_1") as LGuiImageNum).Text));
+        }
+
         // Item 5: table_game_start shows the two erren players' names, facing each other.
         [Fact]
         public void ErrenStartShowsBothPlayersNames()
