@@ -741,6 +741,9 @@ public class MainUIMediator : PureMVC.Patterns.Mediator.Mediator
                     PlayHandUI();
                 }
                 break;
+            case "TeachGuideFlyFx":
+                SendNotification("FinishGetMoney");
+                break;
             case "RefreshHallRecomRoom":
                 GetMainPanel.RefreshHallRecomTxt(roomProxy.GetData.HallRecomTxt);
                 break;

@@ -101,8 +101,8 @@ namespace Game.Tests
             return server;
         }
 
-        // A new player's game data, as game_data5 follows the bind: it takes the session into the hall.
-        public void SendNewPlayerGameData() => Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":50000,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0,"202":0,"203":0,"207":0,"282":0,"7216":0,"7220":0},"firstPay":0,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]}}}""");
+        // A new player's game data, as game_data5 follows the bind: it takes the session into the hall. More fields may follow.
+        public void SendNewPlayerGameData(string more = "") => Send("""{"cmd":"game_data5","result":{"svrTime":1767225600,"clientDatas":{},"gdata":{"chip":50000,"diamond":20,"coupon":0,"exp":0,"createTime":"2026-01-01 00:00:00","createTimeTS":1767225600,"vipInfo":{"level":0,"name":"VIP0","exp":0,"expCurrent":0,"expNext":100},"lvlId":1,"playGameCount":{"201":0,"202":0,"203":0,"207":0,"282":0,"7216":0,"7220":0},"firstPay":0,"groupId":"","avatar":[],"tableSkin":[],"backgroundSkin":[]""" + more + "}}}");
 
         // The device SDK's answer to a guest login with this end's port, as SDKMediator gets it; its connection accepted.
         public void Login()

@@ -10,12 +10,17 @@ namespace Game.Tests
             using var server = ServerSide.LoggedIn();
             // The guide as a logout leaves it for the next player.
             ApplicationFacade.Instance.RetrieveProxyAndRegister<TeachGuideProxy>().Reset();
-            server.SendNewPlayerGameData();
+            // A new player with the new-user reward (newuser.json's game data).
+            server.SendNewPlayerGameData(""","new_user_reward5":{"chip":3000,"nday":1,"data":[["user:chip",3000],["item:4513",1]],"rewardHistory":[]}""");
 
             try
             {
-                // A player with no saved steps starts the hall guide, and the step reached is saved: the hall (view 0) at Choose,
-                // whose tip the hall then shows.
+                // A player with no saved steps starts the hall guide at its reward page; the claim shows the player's coins in
+                // the top-right bar, and the step reached is saved: the hall (view 0) at Choose, whose tip the hall then shows.
+                Transform claim = null;
+                Booted.Frames(() => (claim = UIManager.GetUI<TeachGuideUI>()?.transform.Find("canvasRoot_Top/Root/M_xinshoulingqu/btn_Get")) != null);
+                claim.GetComponent<LGui.LGuiBase>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                Booted.Frames(() => UIManager.GetUI<FixTopRightUI>().Tx_jinbi.Text == "5万");
                 JsonData save = server.NextOf("client", "save_data");
                 Assert.Equal("TeachGuide", save["save_type"].ToString());
                 var views = Enumerable.Range(0, save["datas"]["viewId"].Count).Select(i => save["datas"]["viewId"][i].ToInt32()).ToList();
