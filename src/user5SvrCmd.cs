@@ -37,6 +37,7 @@ public class user5SvrCmd : SimpleCommand
         if (result["action"].ToString() == "loc")
         {
             HandleLocState(result);
+            SendNotification("GetLockReturn");
             return;
         }
 

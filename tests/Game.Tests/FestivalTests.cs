@@ -56,6 +56,21 @@ namespace Game.Tests
             Click(day1.Find("Libao_c/Libaodi2"));
             JsonData claim = server.NextOf("happybag5", "getreward");
             Assert.Equal((51, 108001), ((int)claim["taskId"], (int)claim["itemId"]));
+
+            // The 快乐2v2 tab's button asks where the player sits; sitting nowhere, it enters the 2v2 room.
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>();
+            Transform tab = panel.Find("VContent_2").Cast<Transform>().First(t => t.Find("btn_PitchOn/Tx_PitchOn").GetComponent<LGui.LGuiText>().Text == "快乐2v2");
+            Click(tab.Find("btn_PitchOn"));
+            Click(panel.Find("Xueliu2v2/btn_get"));
+            server.NextOf("user5", "loc");
+            server.Send("""{"cmd":"user5","result":{"action":"loc","locs":[]}}""");
+            server.NextOf("room_list", null);
+            server.Send("""
+                {"cmd":"room_list","result":{"play_mode":"xueliu","recommendRoomId":2013001000,"2v2_room":[
+                [2013001000,4,"新手场",0,0,{"extType":"","extInfo":"","rankScenceBase":1,"min_coin":1000,"max_coin":30000,"base_chip":100,"service_fee":10,"nameDesc":"2v2"}]]}}
+                """);
+            Assert.Equal("2v2_room", server.NextOf("hall_room", "enter")["roomType"].ToString());
+            UIManager.DestroyUI("Room2v2UI");
             UIManager.DestroyUI(UINewYearActivityPanel.Name);
         }
     }
