@@ -54,6 +54,9 @@ namespace Game.Tests
         }
 
         // Runs frames until this scene is loaded.
+        // A tap on the widget at t, as the event system hands it on.
+        public static void Click(Transform t) => t.GetComponent<LGui.LGuiBase>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+
         public static void Loaded(SceneName scene) => Frames(() => SceneMgr.Instance.CurrentSceneName == scene && SceneMgr.Instance.State == SceneMgr.SceneState.Loaded);
 
         // Quits the game as the hall's quit does, back to the login scene.

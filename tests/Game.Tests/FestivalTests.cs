@@ -1,13 +1,9 @@
-using UnityEngine.EventSystems;
-
 namespace Game.Tests
 {
     // Job 13's booking screen and job 53's New Year panel, opened as their buttons open them.
     [Collection("Program")]
     public class FestivalTests
     {
-        static void Click(Transform t) => t.GetComponent<LGui.LGuiBase>().OnPointerClick(new PointerEventData(EventSystem.current));
-
         [Fact]
         public void BookingAModeSendsItsAppointmentAndShowsTheSuccessTip()
         {
@@ -19,9 +15,9 @@ namespace Game.Tests
             Assert.Equal(2, booking.Find("VContent_1").childCount);
 
             // The first mode's details, then its book button: the saved appointments mark index 0.
-            Click(first.Find("di_Booking_Btn"));
+            Booted.Click(first.Find("di_Booking_Btn"));
             Assert.Equal("贵阳捉鸡", booking.Find("M_Booking_Details/Tx_Name").GetComponent<LGui.LGuiText>().Text);
-            Click(booking.Find("M_Booking_Details/btn_Book_2"));
+            Booted.Click(booking.Find("M_Booking_Details/btn_Book_2"));
             JsonData save = server.NextOf("client", "save_data");
             Assert.Equal(("Yuyue", "[1,0]"), (save["save_type"].ToString(), save["datas"]["appointment"].ToJson()));
 
@@ -53,15 +49,15 @@ namespace Game.Tests
             // The signed-in first day is claimable; claiming it asks for that task's reward.
             Transform day1 = panel.Find("Qiandao/gift_parent").GetChild(0).GetChild(0);
             Assert.True(day1.Find("Libao_c").gameObject.activeSelf);
-            Click(day1.Find("Libao_c/Libaodi2"));
+            Booted.Click(day1.Find("Libao_c/Libaodi2"));
             JsonData claim = server.NextOf("happybag5", "getreward");
             Assert.Equal((51, 108001), ((int)claim["taskId"], (int)claim["itemId"]));
 
             // The 快乐2v2 tab's button asks where the player sits; sitting nowhere, it enters the 2v2 room.
             ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>();
             Transform tab = panel.Find("VContent_2").Cast<Transform>().First(t => t.Find("btn_PitchOn/Tx_PitchOn").GetComponent<LGui.LGuiText>().Text == "快乐2v2");
-            Click(tab.Find("btn_PitchOn"));
-            Click(panel.Find("Xueliu2v2/btn_get"));
+            Booted.Click(tab.Find("btn_PitchOn"));
+            Booted.Click(panel.Find("Xueliu2v2/btn_get"));
             server.NextOf("user5", "loc");
             server.Send("""{"cmd":"user5","result":{"action":"loc","locs":[]}}""");
             server.NextOf("room_list", null);

@@ -27,7 +27,7 @@ namespace Game.Tests
             ApplicationFacade.Instance.RetrieveProxyAndRegister<VIPProxy>();
             ApplicationFacade.Instance.CreateUIHandle(UIMonthlyBag.Name);
             Booted.Frames(() => UIManager.GetUI<UIMonthlyBag>() != null);
-            UIManager.GetUI<UIMonthlyBag>().transform.Find("canvasRoot_Top/Root/Shenmilibao/btn_get").GetComponent<LGui.LGuiBase>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            Booted.Click(UIManager.GetUI<UIMonthlyBag>().transform.Find("canvasRoot_Top/Root/Shenmilibao/btn_get"));
             Assert.Equal("TY9999D0006041", server.NextOf("store5", "coinbuy")["prodId"].ToString());
             JsonData answer = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "giftbags.json")))["socket"]["store5/coinbuy"];
             for (int i = 0; i < answer.Count; i++) server.Send(answer[i].ToJson());

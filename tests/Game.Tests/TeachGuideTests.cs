@@ -19,7 +19,7 @@ namespace Game.Tests
                 // the top-right bar, and the step reached is saved: the hall (view 0) at Choose, whose tip the hall then shows.
                 Transform claim = null;
                 Booted.Frames(() => (claim = UIManager.GetUI<TeachGuideUI>()?.transform.Find("canvasRoot_Top/Root/M_xinshoulingqu/btn_Get")) != null);
-                claim.GetComponent<LGui.LGuiBase>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                Booted.Click(claim);
                 Booted.Frames(() => UIManager.GetUI<FixTopRightUI>().Tx_jinbi.Text == "5万");
                 JsonData save = server.NextOf("client", "save_data");
                 Assert.Equal("TeachGuide", save["save_type"].ToString());
