@@ -203,6 +203,7 @@ public class AdboxManager : MonoSingleton<AdboxManager>
         MonoSingleton<SoundManager>.Instance.UnMuteMusic();
         MonoSingleton<SoundManager>.Instance.UnMuteSound();
         Debug.LogWarning("adbox:OnRewardedVideoShowFailed " + msg);
+        ApplicationFacade.Instance.SendNotification("HideTipsLoading");
     }
 
     /// <summary>Adbox初始化完成</summary>

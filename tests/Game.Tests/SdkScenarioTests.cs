@@ -75,6 +75,32 @@ namespace Game.Tests
             UIManager.DestroyUI(UITipsPrizePanel.Name);
         }
 
+        // Job 50: an ad that the device fails to show takes its loading screen (which blocks input) away again.
+        [Fact]
+        public void BonusAdThatFailsToShowTakesItsLoadingAway()
+        {
+            using var server = ServerSide.LoggedIn();
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>();
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<LotteryProxy>();
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>();
+            ApplicationFacade.Instance.CreateUIHandle(UIBonus.Name);
+            Booted.Frames(() => UIManager.GetInAcitveUIList(UIBonus.Name) != null);
+            var device = AndroidJavaObject.OnCall;
+            AndroidJavaObject.OnCall = (className, member, args) =>
+            {
+                if (member != "OpenRewardVideo") return device(className, member, args);
+                Host.Post(() => GameObject.Find("AdboxManager").SendMessage("OnRewardedVideoShowFailed", "show failed"));
+                return null;
+            };
+            try
+            {
+                ((UIBonus)UIManager.GetInAcitveUIList(UIBonus.Name)).OnBtnAdGetClickCall();
+                Assert.NotNull(UIManager.GetUI<UITipsLoadingPanel>());
+                Booted.Frames(() => UIManager.GetUI<UITipsLoadingPanel>() == null);
+            }
+            finally { AndroidJavaObject.OnCall = device; }
+        }
+
         // Job 43: a friend's invitation pushed in the hall pops up; accepting it enters the friend's 2v2 group.
         [Fact]
         public void AcceptedInvitationEntersTheInvitersGroup()
