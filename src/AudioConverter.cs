@@ -164,7 +164,7 @@ public class AudioConverter
     public static byte[] ToWavBytes(AudioClip clip)
     {
         int headerOffset = 44;
-        float[] samples = new float[clip.samples];
+        float[] samples = new float[clip.samples * clip.channels];
         clip.GetData(samples, 0);
         short[] signed = new short[samples.Length];
         byte[] content = new byte[samples.Length * 2];
