@@ -58,17 +58,18 @@ public class AvatarResPool
                 return;
             }
 
+            Action<string, object, object> queued = callback == null ? null : (Action<string, object, object>)((n, o, a) => callback(n, o, arg));
             if (m_WaitUnloadObjs.ContainsKey(name))
             {
                 lock (m_WaitUnloadObjs[name])
                 {
-                    m_WaitUnloadObjs[name].Enqueue(callback);
+                    m_WaitUnloadObjs[name].Enqueue(queued);
                 }
             }
             else
             {
                 Queue<Action<string, object, object>> callbackList = new Queue<Action<string, object, object>>();
-                callbackList.Enqueue(callback);
+                callbackList.Enqueue(queued);
                 m_WaitUnloadObjs[name] = callbackList;
             }
 
