@@ -14,25 +14,30 @@ public class BIReportManager : Singleton<BIReportManager>
             ResReqHelper resReqHelper = new ResReqHelper ();
             Singleton<WebRequestManager>.instance.AddWebRequestAgentHelper (new ResReqHelper ());
         }
-        // The result is matched to this request by SerialId. The success handler unsubscribes
-        // itself, but the failure handler stays attached on every call.
+        // The result is matched to this request by SerialId. Whichever handler fires for it
+        // unsubscribes both handlers.
         int mId = WebRequestManager.instance.AddWebRequest(url, Encoding.UTF8.GetBytes(content), 5, 3);
         EventHandler<WebRequestSuccessEventArgs> success = null;
+        EventHandler<WebRequestFailureEventArgs> failure = null;
         success = delegate (object sender, WebRequestSuccessEventArgs args)
         {
             if (args.SerialId == mId)
             {
                 WebRequestManager.instance.WebRequestSuccess -= success;
+                WebRequestManager.instance.WebRequestFailure -= failure;
                 byte[] bytes = args.GetWebResponseBytes();
             }
         };
         WebRequestManager.instance.WebRequestSuccess += success;
-        WebRequestManager.instance.WebRequestFailure += delegate (object sender, WebRequestFailureEventArgs args) {
+        failure = delegate (object sender, WebRequestFailureEventArgs args) {
             if (args.SerialId == mId)
             {
+                WebRequestManager.instance.WebRequestSuccess -= success;
+                WebRequestManager.instance.WebRequestFailure -= failure;
                 UnityEngine.Debug.LogError(args.ErrorMessage);
             }
         };
+        WebRequestManager.instance.WebRequestFailure += failure;
     }
 
 
