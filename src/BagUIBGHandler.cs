@@ -76,9 +76,9 @@ public class BagUIBGHandler : UIHandlerBase
                     var Arg = new BtnDetailArguments();
                     Arg.itemKindId = curItemList[i].itemKindId;
                     Arg.itemId = curItemList[i].itemId;
-                    // Stores the index in curItemList, but OnBtnDetail compares it with positions
-                    // in shopCommonDatas. The two match only when no earlier item was skipped.
-                    Arg.index = i;
+                    // Stores this cell's position in shopCommonDatas, which OnBtnDetail compares
+                    // with positions in that list.
+                    Arg.index = shopCommonDatas.Count - 1;
                     LGuiRootMgr.Get("Shop_Common").AddOnClick(OnBtnDetail, Arg, BtnAnimType.Scale, LGui.ClickType.Open, SoundName.clickInterface);
 
                     ItemConfig itemConfigData = GameConstDataMgr.itemConfig["item:" + curItemList[i].itemKindId];
