@@ -122,7 +122,7 @@ public class BagUISuitHandler : UIHandlerBase
                 BtnDetailArguments arguments = new BtnDetailArguments();
                 arguments.itemKindId = curItemList[i].itemKindId;
                 arguments.itemId = curItemList[i].itemId;
-                arguments.index = i;
+                arguments.index = itemContent.Count - 1;
                 module0.Get("Shop_Common").AddOnClick(OnBtnDetail, arguments, BtnAnimType.Scale, ClickType.Open, SoundName.clickInterface);
                 (module0.Get("Icon_Assets_Shop") as LGuiImage).ImageName = itemConfig.picUrl;
                 (module0.Get("Title_Assets_Shop") as LGuiText).Text = itemConfig.itemName;

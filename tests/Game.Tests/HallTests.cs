@@ -57,6 +57,23 @@ namespace Game.Tests
             Assert.Equal((5002, 3, 4602), (Role.bagData.details[0].itemKindId, Role.bagData.details[1].itemNum, Role.bagData.outDateId[0]));
         }
 
+        // A suit without its config gets no tile in the bag; a tap on the next suit's tile highlights that tile.
+        [Fact]
+        public void TappedSuitInTheBagIsTheHighlightedOne()
+        {
+            using var server = ServerSide.LoggedIn();
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>();
+            ApplicationFacade.Instance.CreateUIHandle(UIBagPanel.Name);
+            Booted.Frames(() => UIManager.GetUI<UIBagPanel>() != null);
+            server.Send("""{"cmd":"item5","result":{"action":"list","items":[[103,5500,1,0],[102,5002,1,0],[101,5001,1,0]],"outDateItems":[]}}""");
+            var suits = UIManager.GetUI<UIBagPanel>().handlerDic[UIBagPanel.BagHandleType.suit].uIHandlerBase;
+            List<LGui.LGuiRootMgr> Tiles() => suits.GetComponentsInChildren<LGui.LGuiRootMgr>(true).Where(m => m.Get("Pitch_on") != null).ToList();
+            Booted.Frames(() => Tiles().Count == 2);
+            Booted.Click(Tiles()[1].Get("Shop_Common").transform);
+            Assert.Equal(new[] { false, true }, Tiles().Select(t => t.Get("Pitch_on").gameObject.activeSelf));
+            UIManager.DestroyUI(UIBagPanel.Name);
+        }
+
         [Fact]
         public void QuitGameFromTheHallClearsTheLoginAndReturnsToLogin()
         {
