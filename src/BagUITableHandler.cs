@@ -131,7 +131,7 @@ public class BagUITableHandler : UIHandlerBase
                 var arguments = new BtnDetailArguments();
                 arguments.itemKindId = curItemList[i].itemKindId;
                 arguments.itemId = curItemList[i].itemId;
-                arguments.index = i;
+                arguments.index = shopCommonDatas.Count - 1;
                 module0.Get("Shop_Common").AddOnClick(OnBtnDetail, arguments, BtnAnimType.Scale, ClickType.Open, SoundName.clickInterface);
                 LGuiImage icon = (module0.Get("Icon_Assets_Shop") as LGuiImage);
                 // Table art is forced to 124x124, whatever the prefab's icon size is.
