@@ -166,7 +166,6 @@ public abstract class BaseUI : Panel
                 {
                     onShowPlayEnd?.Invoke();
                     onShowPlayEnd = null;
-                    onShowMaxPlayAnim = null;
                     playAnimType = PlayAnimType.NULL;
                 }
             }
@@ -179,7 +178,6 @@ public abstract class BaseUI : Panel
                     (onHideMaxPlayAnim.animation[onHideMaxPlayAnim.clipName].normalizedTime <= 0.01f && !onHideMaxPlayAnim.animation.isPlaying))
                 {
                     onHidePlayEnd?.Invoke();
-                    onHideMaxPlayAnim = null;
                     playAnimType = PlayAnimType.NULL;
                 }
             }
