@@ -39,7 +39,7 @@ public class CDNChannelConfig{
 			}
 		}
 
-		if(CommonChannelConfig != null && CommonChannelConfig.IntClientId.Equals(IntClientId.ToString()))
+		if(CommonChannelConfig != null && IntClientId.ToString().Equals(CommonChannelConfig.IntClientId))
 		{
 			reusltItem = CommonChannelConfig;
 			return true;
