@@ -197,7 +197,7 @@ public class CDNConfigData
 		bool isTest = IsTestDevice();
 		string pathA = configItem.pathA;
 		string pathB = configItem.pathB;
-		string testPath = configItem.testPath;
+		string testPath = configItem.testPath ?? string.Empty;
 		
 		if(isTest){
 			if(testPath.Equals("PathA"))
