@@ -114,13 +114,13 @@ public class CameraMgrPanel : Panel
         float v_Zoffset = v_distance * Mathf.Cos(angel);
         float v_Yoffset = v_distance * Mathf.Sin(angel);
         // typeState is 0 for wall indexes 0 and 1 and 1 for indexes 2 and 3. Even indexes offset
-        // along x and odd ones along z, with the z sign set by typeState.
+        // along x and odd ones along z, with the sign set by typeState.
         int typeState = wallIndex / 2;
         //偶数
         if (wallIndex %2 == 0)
         {
-            // Both branches give the same x, so typeState has no effect for even indexes.
-            temp_vector3d.x = typeState == 1 ? position.x + v_Zoffset : position.x + v_Zoffset;
+            // typeState sets the x sign for even indexes.
+            temp_vector3d.x = typeState == 1 ? position.x + v_Zoffset : position.x - v_Zoffset;
             temp_vector3d.z = position.z;
             temp_vector3d.y = position.y + v_Yoffset;
         }
