@@ -523,12 +523,15 @@ public class CdnDownLoadManager : MonoSingleton<CdnDownLoadManager>
 		Dictionary<string, SurveyInfoModel> localDataConfig = GetLocalDownLoadConfig();
 		//value都是是否下载了，false表示没有下载完成。true为下载完成
 		Dictionary<string, bool> needDownLoadTask = new Dictionary<string, bool>();
+		for (int i = 0; i < filesNames.Count; i++)
+		{
+			needDownLoadTask.Add(filesNames[i].GeneratedFileName, false);
+		}
 		
 		for (int i = 0; i < filesNames.Count; i++)
 		{
 			int localSaveFileVersion = 0;
 			string saveFileName = filesNames[i].GeneratedFileName;
-			needDownLoadTask.Add(saveFileName, false);
 			// 比较本地保存版本和远程版本的大小
 			if (localDataConfig != null)
 			{
