@@ -85,7 +85,7 @@ public class CountDownPanel : Panel {
         if (mTimer != null) {
             // The current value is shown at once on resume, so the display never waits a full
             // second.
-            SetTime();
+            if (startTime >= -1) setTimeMeshTexture(startTime + 1);
             Timer.Resume(mTimer);
         }
         TransMgr.Instance.TransCompleted("ResumeCountTimeDown");
