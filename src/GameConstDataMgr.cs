@@ -1069,7 +1069,7 @@ public static class GameConstDataMgr
             {
                 string key = jsonData["roomNameDic"][i]["key"].ToString();
                 string value = jsonData["roomNameDic"][i]["name"].ToString();
-                vRoomNameDic[value] = value;
+                vRoomNameDic[key] = value;
             }
         }
         MiniPool.JsonDataPool.Instance.Push(jsonData);
