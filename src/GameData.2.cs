@@ -273,7 +273,7 @@ public class GameData
         }
 
         set {
-           isUseLaiziCard = true;
+           isUseLaiziInit = true;
             isUseLaiziCard = value;
         }
     }
