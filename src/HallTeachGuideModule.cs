@@ -44,8 +44,7 @@ public class HallTeachGuideModule : TeachGuideModuleBase
     /// </summary>
     private Dictionary<TeachStepType, Vector2> posiDic = new Dictionary<TeachStepType, Vector2>();
     /// <summary>
-    /// Parent transform per main step; PopReward and QuickStart have no entry, so a MainUI call
-    /// with those steps throws at the SetParent lookup.
+    /// Parent transform per main step.
     /// </summary>
     private Dictionary<MainStep, Transform> InfoParentDic = new Dictionary<MainStep, Transform>();
 
@@ -64,7 +63,9 @@ public class HallTeachGuideModule : TeachGuideModuleBase
 
         InfoParentDic.Add(MainStep.Start, root.transform);
         InfoParentDic.Add(MainStep.Choose, root.Get("Right").transform);
+        InfoParentDic.Add(MainStep.QuickStart, root.Get("Right").transform);
         InfoParentDic.Add(MainStep.More, root.Get("Right").transform);
+        InfoParentDic.Add(MainStep.PopReward, root.transform);
         InfoParentDic.Add(MainStep.End, root.transform);
 
         text = root.Get("text01") as LGuiText;
