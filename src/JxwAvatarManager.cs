@@ -107,8 +107,16 @@ public class JxwAvatarManager : MonoSingleton<JxwAvatarManager>
                 JxwAniBehaviorTree jbt = avatarBody.gameObject.AddComponent<JxwAniBehaviorTree>();
                 jbt.SetTreeType(panelName);
             }
-            // Registered only in the load callback; Add throws if the panel already has an entry
-            // by then.
+            // Registered only in the load callback; a model registered for the panel by an earlier
+            // load is destroyed and replaced.
+            if (avatarRootDic.ContainsKey(panelName))
+            {
+                GameObject.DestroyImmediate(avatarRootDic[panelName].avatarRoot);
+                GameObject.DestroyImmediate(avatarBodyDic[panelName]);
+                avatarRootDic.Remove(panelName);
+                avatarBodyDic.Remove(panelName);
+                hatDic.Remove(panelName);
+            }
             avatarRootDic.Add(panelName, new AvatarInfo() { avatarRoot = avatarRoot });
             avatarBodyDic.Add(panelName, avatarBody);
 
@@ -224,12 +232,13 @@ public class JxwAvatarManager : MonoSingleton<JxwAvatarManager>
     }
 
     /// <summary>
-    /// Only forgets the hat entry; the hat object stays on the model until the model is destroyed.
+    /// Destroys the panel's hat object and forgets the hat entry.
     /// </summary>
     public void RemoveHat(string panel)
     {
         if (hatDic.ContainsKey(panel))
         {
+            GameObject.DestroyImmediate(hatDic[panel].hat);
             hatDic.Remove(panel);
         }
     }
