@@ -199,7 +199,12 @@ namespace LGui{
         }
         public LGuiOnDrag AddOnDrag(FEventHandleLGui call, object arg)
         {
-            gameObject.AddComponent<LGuiDragEvent>().LBase = this;
+            LGuiDragEvent dragEvent = gameObject.GetComponent<LGuiDragEvent>();
+            if (dragEvent == null)
+            {
+                dragEvent = gameObject.AddComponent<LGuiDragEvent>();
+            }
+            dragEvent.LBase = this;
             return doAdd<LGuiOnDrag>(LGuiEventType.LGuiOnDrag, call, arg);
         }
         public LGuiOnEndDrag AddOnEndDrag(FEventHandleLGui call, object arg)
