@@ -145,7 +145,7 @@ namespace LGui
         protected override void Init()
         {
             m_initPos = Vector3.zero;
-            if (!m_isDoingScale)
+            if (!m_isDoingScale && m_widget != null)
             {
                 m_initScale = m_widget.CachedRectTransform.localScale;
             }
