@@ -41,7 +41,8 @@ namespace LGui
                 lguiBase.m_pointDown = OnPointerDownEx;
                 lguiBase.m_pointUp = OnPointerUpEx;
             }
-            // Added on every enable, so enabling the object again adds the listener once more.
+            // Removed before adding so enabling the object again keeps a single listener.
+            CachedInput.onValueChanged.RemoveListener(OnValueChangedEx);
             CachedInput.onValueChanged.AddListener(OnValueChangedEx);
         }
 
