@@ -699,7 +699,7 @@ namespace LGui
                 string content = LGuiGlobal.Tool.LoadText("Tweener/" + jsonName);
                 // Returns null for an empty file; only a parse that succeeds is cached, so a
                 // missing file is looked up again on every call.
-                if (content != string.Empty)
+                if (!string.IsNullOrEmpty(content))
                 {
                     JsonData jd = JsonMapper.ToObject(content);
                     tweeners = new LGuiTweenerBase[jd.Count];
