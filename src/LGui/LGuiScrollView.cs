@@ -229,20 +229,22 @@ namespace LGui {
 				if (nowAllPos - m_nowPage > 0.4) {
 					// When the drag is more than a whole page away, m_isSelectPage makes the next
 					// refresh rebuild all cells.
-					if (nowAllPos - m_nowPage > 1) {
+					bool isFar = nowAllPos - m_nowPage > 1;
+					NextPage();
+					if (isFar) {
 						m_isSelectPage = true;
 					}
-					NextPage();
 				} else {
 					SelectPage(m_nowPage);
 					m_isSelectPage = false;
 				}
 			} else {
 				if (m_nowPage - nowAllPos > 0.4) {
-					if (m_nowPage - nowAllPos > 1) {
+					bool isFar = m_nowPage - nowAllPos > 1;
+					PrePage();
+					if (isFar) {
 						m_isSelectPage = true;
 					}
-					PrePage();
 				} else {
 					SelectPage(m_nowPage);
 					m_isSelectPage = false;
