@@ -63,9 +63,9 @@ namespace LGui
                 // assumes the slider runs from 0 to 1.
                 float min = m_ExMinValue / this.Rect.width;
                 if (m_value < min)
-                    m_slider.value = min;
+                    CachedSlider.value = min;
                 else
-                    m_slider.value = m_value;
+                    CachedSlider.value = m_value;
             }
         }
 
