@@ -67,7 +67,9 @@ namespace LGui
             {
                 //自动添加一个ContentSizeFitter
                 //这样设置了text属性之后，ui的点击检测范围会自动减小到和text的宽高一致
-                m_Fitter = gameObject.AddComponent<ContentSizeFitter>();
+                m_Fitter = gameObject.GetComponent<ContentSizeFitter>();
+                if (m_Fitter == null)
+                    m_Fitter = gameObject.AddComponent<ContentSizeFitter>();
                 m_Fitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
                 m_Fitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
                 LayoutRebuilder.ForceRebuildLayoutImmediate(CachedRectTransform);
@@ -84,7 +86,9 @@ namespace LGui
             {
                 //自动添加一个ContentSizeFitter
                 //这样设置了text属性之后，ui的点击检测范围会自动减小到和text的宽高一致
-                m_Fitter = gameObject.AddComponent<ContentSizeFitter>();
+                m_Fitter = gameObject.GetComponent<ContentSizeFitter>();
+                if (m_Fitter == null)
+                    m_Fitter = gameObject.AddComponent<ContentSizeFitter>();
             }
             m_Fitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
             m_Fitter.verticalFit = ContentSizeFitter.FitMode.Unconstrained;
@@ -103,7 +107,9 @@ namespace LGui
             {
                 //自动添加一个ContentSizeFitter
                 //这样设置了text属性之后，ui的点击检测范围会自动减小到和text的宽高一致
-                m_Fitter = gameObject.AddComponent<ContentSizeFitter>();
+                m_Fitter = gameObject.GetComponent<ContentSizeFitter>();
+                if (m_Fitter == null)
+                    m_Fitter = gameObject.AddComponent<ContentSizeFitter>();
             }
             if (isHorizontalFit)
                 m_Fitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
