@@ -480,8 +480,8 @@ namespace LGui
     }
 
     /// <summary>
-    /// Z-only move with no increment option. For UI targets the tween goes to the full vector
-    /// (0,0,ToZ), so anchored X and Y also move toward 0.
+    /// Z-only move with no increment option. For UI targets the anchored X and Y keep the values
+    /// they have when the tween is built.
     /// </summary>
     public class LGuiTweenerPosZ : LGuiTweenerBase
     {
@@ -514,7 +514,8 @@ namespace LGui
 
             if (rectTran != null)//UI
             {
-                tween = rectTran.DOAnchorPos3D(new Vector3(0, 0, ToZ), mTime, ToPosSnapping);
+                var cur = rectTran.anchoredPosition3D;
+                tween = rectTran.DOAnchorPos3D(new Vector3(cur.x, cur.y, ToZ), mTime, ToPosSnapping);
             }
             else//非UI
             {
@@ -785,9 +786,8 @@ namespace LGui
     }
 
     /// <summary>
-    /// Adds ToFillAmount to the current fill. The sum is stored back into the field, so each play
-    /// adds to it again: 0.2 on a fill of 0.5 first aims at 0.7, and a second play from 0.7 aims at
-    /// 1.6.
+    /// Adds ToFillAmount to the current fill. The field keeps only the change, so 0.2 on a fill of
+    /// 0.5 aims at 0.7, and a second play from 0.7 aims at 0.9.
     /// </summary>
     public class LGuiTweenerFillAmountChange : LGuiTweenerBase
     {
@@ -811,11 +811,10 @@ namespace LGui
             var sp = target.GetComponent<LGuiImage>();
             if (sp != null)
             {
-                // Because the sum is stored in the field, a ToJson after playing writes the end
-                // value instead of the change.
-                ToFillAmount += sp.FillAmount;
+                // The sum is kept in a local, so a ToJson after playing still writes the change.
+                var endFill = ToFillAmount + sp.FillAmount;
 
-                var tween = DOTween.To(() => sp.FillAmount, x => sp.FillAmount = x, ToFillAmount, mTime);
+                var tween = DOTween.To(() => sp.FillAmount, x => sp.FillAmount = x, endFill, mTime);
                 tween.SetTarget(target);
                 SetEaseLoop(tween);
 
