@@ -157,6 +157,7 @@ public class LGuiImageNum : LGuiBase
         // centre. Example: left element width 20, two digits width 30, Space 4: left at 10, digits
         // at 35 and 69, end at 88.
         float imageShiftPos = 0f;
+        int imageIndex = 0;
         if (LeftElement != null && LeftElement.gameObject.activeSelf)
         {
             imageShiftPos += LeftElement.SizeDelta.x;
@@ -174,16 +175,16 @@ public class LGuiImageNum : LGuiBase
                 imageName = value ?? "";
 
                 LGuiImage image = null;
-                // Children are reused by character index; new images are created only when there
-                // are more characters than children.
-                if (m_childs.Count <= i)
+                // Children are reused by image index; new images are created only when there
+                // are more images than children.
+                if (m_childs.Count <= imageIndex)
                 {
                     image = LGuiGlobal.Mgr.CreateImage(m_numRoot.gameObject, imageName, imageName, isLoadFirst);
                     m_childs.Add(image);
                 }
                 else
                 {
-                    image = m_childs[i] as LGuiImage;
+                    image = m_childs[imageIndex] as LGuiImage;
                     image.gameObject.SetActive(true);
                     image.ImageNameAutoScale = imageName;
                 }
@@ -208,6 +209,7 @@ public class LGuiImageNum : LGuiBase
                 // Space is added after every image, including the last, so the total width
                 // includes one trailing Space.
                 imageShiftPos += Space + image.SizeDelta.x / 2.0f;
+                imageIndex++;
             }
         }
 
@@ -241,7 +243,7 @@ public class LGuiImageNum : LGuiBase
 
         // Children left over from a longer earlier Text are hidden, not destroyed, so they can be
         // reused.
-        for (int i = m_Text.Length; i < m_childs.Count; i++)
+        for (int i = imageIndex; i < m_childs.Count; i++)
         {
             m_childs[i].gameObject.SetActive(false);
         }
