@@ -20,7 +20,9 @@ public class LGuiMathf
 
         if (relativeTo != null)
         {
-            Vector3 size = relativeTo.InverseTransformPoint(bounds.size);
+            Vector3 size = relativeTo.InverseTransformVector(bounds.size);
+            size.x = Mathf.Abs(size.x);
+            size.y = Mathf.Abs(size.y);
             // Bounds are flattened to the UI plane.
             size.z = 0;
             bounds.size = size;
