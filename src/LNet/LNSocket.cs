@@ -312,7 +312,9 @@ namespace LNet
                 }
                 else
                 {
-                    lnSocket.beginSend(lnSocket.m_sendBuffer, bytesSent);
+                    byte[] remainData = new byte[lnSocket.m_sendSize - bytesSent];
+                    Array.Copy(lnSocket.m_sendBuffer, bytesSent, remainData, 0, remainData.Length);
+                    lnSocket.beginSend(remainData, 0);
                 }
 
             }
