@@ -66,7 +66,7 @@ namespace Loader
         }
 
         /// <summary>
-        /// Pooled instances keep their previous progress callback, because neither Pop nor Push
+        /// Pooled instances do not keep their previous progress callback, because Push
         /// clears mProgressFunc.
         /// </summary>
         public static LoadSession Pop(string _name, string _path, object _param, object _param1, bool _IsChangeSceneBreak)
@@ -124,6 +124,7 @@ namespace Loader
             param.SceneIndex = -1;
             param.Error = null;
             param.IsChangeSceneBreak = false;
+            param.mProgressFunc = null;
             mLoadSessionPool.Enqueue(param);
         }
     }
