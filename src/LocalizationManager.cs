@@ -73,7 +73,7 @@ public class LocalizationManager : Singleton<LocalizationManager>
         TextItem retNewGroup = null;
         foreach (TextItem tmpText in _localizitionText.Values)
         {
-            if (!tmpText._key.Equals(localTextKey))
+            if (tmpText._key.Equals(localTextKey))
             {
                 retList.Add(tmpText._key);
                 retNewGroup = tmpText;
