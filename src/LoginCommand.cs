@@ -175,9 +175,12 @@ public class LoginCommand : SimpleCommand
             Debug.Log("http: LoginCallBack");
             JsonData data = msgData.DataJs;
 
-            // A server error returns silently; no failure notification is sent.
+            // A server error sends a failure notification and stops the login flow.
             if (data.Contains("error"))
             {
+                JsonData errJd = JsonMapper.ToObject("{\"cmd\":\"native_login_failed\",\"code\":1,\"responseMsg\":\"登录失败，请稍后重试。\"}");
+                SendNotification(NotificationName.native_login_failed, errJd);
+                JsonDataPool.Instance.Push(errJd);
                 return;
             }
 

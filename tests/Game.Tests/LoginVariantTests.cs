@@ -77,6 +77,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SavedTokenRefusedByTheServerEndsTheLoadingTip()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using var http = new HttpListener();
+            http.Prefixes.Add($"http://127.0.0.1:{port}/");
+            http.Start();
+            string domain = GameConnectDef.domainIp;
+            GameConnectDef.domainIp = "http://127.0.0.1:" + port;
+            PlayerPrefs.SetString("loginByToken", "expired-token");
+            try
+            {
+                ApplicationFacade.Instance.SendNotification("LoginCommand", null, "Token");
+                var get = http.GetContextAsync();
+                Booted.Frames(() => get.IsCompleted);
+                HttpListenerContext ctx = get.Result;
+                ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("""{"error":"token expired"}"""));
+                ctx.Response.Close();
+
+                Booted.Frames(() => UIManager.GetUI<UITipsLoadingPanel>()?.GetComponentInChildren<UnityEngine.UI.Text>().text == "登录失败，请稍后重试。");
+            }
+            finally { GameConnectDef.domainIp = domain; }
+        }
+
+        [Fact]
         public void SmsLoginFromTheVerifyPanelConnectsWithTheNumber()
         {
             using var server = new ServerSide();
