@@ -911,7 +911,7 @@ public class MainUI : BaseUI
     {
         if (gameData.displayDailyLogin)
         {
-            dailyActIcon.gameObject.SetActive(false);
+            dailyActIcon.gameObject.SetActive(true);
         }
     }
 
