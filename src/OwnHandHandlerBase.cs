@@ -936,12 +936,13 @@ public class OwnHandHandlerBase : MonoBehaviour
             for (int i = mSelectIndex; i <= mInsertIndex; i++)
             {
                 MJItem item = mjItemList[i];
-                if (i == mInsertIndex && item.isMPOffset)
+                if (i == mInsertIndex)
                 {
+                    float offset = item.isMPOffset ? MJOffset : 0f;
                     item.isMPOffset = false;
-                    item.transform.DOLocalMoveX(item.transform.localPosition.x - MJSize.x - MJOffset, moveInterval).OnComplete(() =>
+                    item.transform.DOLocalMoveX(item.transform.localPosition.x - MJSize.x - offset, moveInterval).OnComplete(() =>
                     {
-                        // Completion is reported only by the tween of the offset tile.
+                        // Completion is reported only by the tween of the last tile.
                         TransMgr.Instance.TransCompleted("ArrangeInsertMJ");
                     });
                 }
@@ -1171,8 +1172,8 @@ public class OwnHandHandlerBase : MonoBehaviour
     {
         GameObject mjOwn = null;
         List<int> mjDataList = mJInHandData.mjData;
-        // Counts that do not match are logged only. The loop below indexes the hand by the data
-        // count.
+        // Counts that do not match are logged only. The loop below swaps only as many tiles as
+        // both the hand and the data hold.
         if (mjItemList.Count < mjDataList.Count)
         {
             Debug.LogError("改变手牌，手牌删除错误：手牌不够, localSeat:" + mJInHandData.localSeat);
@@ -1182,7 +1183,7 @@ public class OwnHandHandlerBase : MonoBehaviour
             Debug.LogError("改变手牌，手牌删除错误：手牌多了, localSeat:" + mJInHandData.localSeat);
         }
 
-        for (int i = 0; i < mjDataList.Count; i++)
+        for (int i = 0; i < Mathf.Min(mjItemList.Count, mjDataList.Count); i++)
         {
             MJItem item = mjItemList[i];
             mjOwn = Singleton<MJResMgr>.instance.GetMJRes(mjDataList[i], false, new Vector3());
@@ -1226,7 +1227,7 @@ public class OwnHandHandlerBase : MonoBehaviour
                 {
                     mjItemList[j].ShowLaiziTag(9, 1.0f);
                 }
-                else
+                else if (!laiziValues.Contains(mjItemList[j].mjV))
                 {
                     mjItemList[j].HideLaiziTag();
                 }
