@@ -125,6 +125,7 @@ public class PicLoadManager : Singleton<PicLoadManager>
         // The request id is captured so that the shared success and failure events only react to
         // this request.
         int sid = Singleton<WebRequestManager>.instance.AddWebRequest(url, WebRequestType.Get, 3);
+        EventHandler<WebRequestFailureEventArgs> failure = null;
         EventHandler<WebRequestSuccessEventArgs> success = null;
         success = (sender, args) =>
         {
@@ -133,6 +134,7 @@ public class PicLoadManager : Singleton<PicLoadManager>
                 // The handler unsubscribes itself on its own request so it does not pile up on the
                 // global event.
                 Singleton<WebRequestManager>.instance.WebRequestSuccess -= success;
+                Singleton<WebRequestManager>.instance.WebRequestFailure -= failure;
 
                 // Another request for the same URI may already have filled the cache, so that
                 // texture is reused and the new bytes are discarded.
@@ -154,14 +156,17 @@ public class PicLoadManager : Singleton<PicLoadManager>
 
         };
         Singleton<WebRequestManager>.instance.WebRequestSuccess += success;
-        Singleton<WebRequestManager>.instance.WebRequestFailure += (sender, args) =>
+        failure = (sender, args) =>
         {
             if (args.SerialId == sid)
             {
+                Singleton<WebRequestManager>.instance.WebRequestSuccess -= success;
+                Singleton<WebRequestManager>.instance.WebRequestFailure -= failure;
                 //报错
                 callBack?.Invoke(null);
             }
         };
+        Singleton<WebRequestManager>.instance.WebRequestFailure += failure;
     }
 
     protected override void Init()
