@@ -283,6 +283,8 @@ public class PlayerHands
         // runs first is the only one that reports.
         timers.Add(Timer.Register(0.4f, () =>
         {
+            if (mCurGesData != null && mCurGesData != handGesData)
+                return;
             RightHand.HideMj();
             //这里也要做个保险，有可能出牌动画没播放完就做打出牌的动作了,没做播放动画而已
             ReturnNotify();
@@ -522,6 +524,8 @@ public class PlayerHands
 
         timers.Add(Timer.Register(0.95f, () =>
         {
+            if (mCurGesData != null && mCurGesData != handGesData)
+                return;
             RightHand.HideMj();//这里也要做个保险，有可能出牌动画没播放完就做打出牌的动作了
             ReturnNotify();
         }));
@@ -745,6 +749,8 @@ public class PlayerHands
         // The draw reports completion after a fixed 2 s, independent of the clip.
         timers.Add(Timer.Register(2f, () =>
         {
+            if (mCurGesData != handGesData)
+                return;
             ReturnNotify();
         }));
     }
