@@ -213,11 +213,15 @@ public class PopupManager : MonoSingleton<PopupManager>
             // used to test eligibility.
             if(item.popListType == popListType && Check(item.name) != PupUpCheckResult.NULL && !popupDic.ContainsKey(item.name))
             {
-                // popUpList.Last() throws if the queue is empty, so this path assumes at least one
-                // normal panel was eligible.
+                // An empty queue takes the panel directly, since popUpList.Last() needs one entry.
+                if (popupDic.Count == 0)
+                {
+                    popupDic.Add(item.name, item);
+                    continue;
+                }
                 PopUpUIData lastData = popUpList.Last().Value;
                 // The after-teach panel only takes the place of the current last one when it ranks
-                // strictly better, so the queue size never grows here.
+                // strictly better, so a non-empty queue never grows here.
                 if (item.weight[(int)item.pupUpCheckResult] < lastData.weight[(int)lastData.pupUpCheckResult])
                 {
                     popupDic.Add(item.name, item);
