@@ -209,7 +209,7 @@ public class ProtoManager : Singleton<ProtoManager>,ISocketDataParser
 
         if (mDelegateMapping.ContainsKey(cmd))
         {
-            List<responseDelegate> responseDelegates = mDelegateMapping[cmd];
+            List<responseDelegate> responseDelegates = new List<responseDelegate>(mDelegateMapping[cmd]);
             for (int i = 0; i < responseDelegates.Count; i++)
             {
                 responseDelegates[i].Invoke(jresp);
@@ -235,7 +235,7 @@ public class ProtoManager : Singleton<ProtoManager>,ISocketDataParser
         jresp.Deserialize(data);
         string protocol = jresp.GetProtocol();
         if (mDelegateMapping.ContainsKey (protocol)) {
-            List<responseDelegate> responseDelegates = mDelegateMapping[protocol];
+            List<responseDelegate> responseDelegates = new List<responseDelegate>(mDelegateMapping[protocol]);
             for (int i = 0; i < responseDelegates.Count; i ++) {
                 responseDelegates[i](jresp);
             }
