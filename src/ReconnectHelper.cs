@@ -260,9 +260,12 @@ public class ReconnectHelper:MonoSingleton<ReconnectHelper>
     }
     void SendHeartPack()
     {
-        // Each send restarts the 20-second countdown that Update watches.
-        isStartTimer = true;
-        heartBeatTimer = 0;
+        // A send starts the 20-second countdown that Update watches, unless one is already running.
+        if (!isStartTimer)
+        {
+            isStartTimer = true;
+            heartBeatTimer = 0;
+        }
         ApplicationFacade.Instance.SendNotification("SendHeartBeatCmd");
     }
     //收到心跳包时重置计时器
