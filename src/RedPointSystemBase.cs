@@ -140,33 +140,33 @@ public abstract class RedPointSystemBase
             }
             else
             {
-                SearchAndClearAllNodeUI(root, uiName);
+                SearchAndClearAllNodeUI(redNode, uiName);
             }
         }
     }
 
     private void SearchAndClearAllNodeUI(RedPointNode rootNode, string uiName)
     {
-        if (rootNode != null && rootNode.Equals(uiName))
+        if (rootNode != null && rootNode.redPointKeyName.Equals(uiName))
         {
             rootNode.redPointImage = null;
             rootNode.redPointType = RedPointType.NULL;
-            foreach (RedPointNode child in this.root.childs)
+            foreach (RedPointNode child in rootNode.childs)
             {
-                SearchAndClearAllNodeUI(child, uiName);
+                SearchAndClearAllNodeUI(child, child.redPointKeyName);
             }
         }
     }
     private void SearchAndClearAllNode(RedPointNode rootNode, string uiName)
     {
-        if (rootNode != null && rootNode.Equals(uiName))
+        if (rootNode != null && rootNode.redPointKeyName.Equals(uiName))
         {
             rootNode.isShow = false;
             rootNode.redPointImage = null;
             rootNode.redPointType = RedPointType.NULL;
-            foreach (RedPointNode child in this.root.childs)
+            foreach (RedPointNode child in rootNode.childs)
             {
-                SearchAndClearAllNode(child, uiName);
+                SearchAndClearAllNode(child, child.redPointKeyName);
             }
         }
     }

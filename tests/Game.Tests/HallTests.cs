@@ -85,5 +85,18 @@ namespace Game.Tests
             Assert.Equal("", PlayerPrefs.GetString("loginType"));
             Assert.False(JsonRequest.IsFirstCmdSend);
         }
+
+        [Fact]
+        public void QuitGameFromTheHallHidesItsRedDots()
+        {
+            using var server = ServerSide.LoggedIn();
+            server.SendNewPlayerGameData();
+            Booted.Loaded(SceneName.Hall);
+            var dots = Singleton<RedPointManager>.instance;
+            server.Send("""{"cmd":"piecewise_reward","result":{"action":"get","showpanel":true,"canreceive":true,"times":"12:00:00-14:00:00"}}""");
+            Booted.Frames(() => dots.GetRedPointSystemState("RedPointShakeAwardSystem"));
+            Booted.QuitToLogin();
+            Assert.False(dots.GetRedPointSystemState("RedPointShakeAwardSystem"));
+        }
     }
 }
