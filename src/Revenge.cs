@@ -78,6 +78,13 @@ public class UIRevengePanel : TopPopUIBase
             {
                 // Fires once when the time drops below zero. The handler is then cleared so it
                 // does not repeat every frame.
+                if (noCallBack != null)
+                {
+                    Action timeoutNoCall = noCallBack;
+                    noCallBack = null;
+                    timeoutNoCall();
+                }
+
                 if(OnCountDownOverCall != null)
                 {
                     OnCountDownOverCall();
