@@ -208,7 +208,10 @@ public class RoomData
         // recommendation.
         if (recommend.bestCoinQS > chip )
         {
-            roomDics[recommend.modeName].recommendRoom = recommend;
+            if (recommend.modeName != null && roomDics.ContainsKey(recommend.modeName))
+            {
+                roomDics[recommend.modeName].recommendRoom = recommend;
+            }
             defaultRoom = recommend;
             return recommend;
         }
