@@ -992,8 +992,7 @@ public class SelfOwnHandHandler : OwnHandHandlerBase
 
 	/// <summary>
 	/// Swaps each tile's model in place for the values sent at game end, keeping its transform. A
-	/// count mismatch is only logged. The loop indexes mjItemList by mjData.Count, so a shorter
-	/// hand throws.
+	/// count mismatch is only logged. The loop stops at the shorter of the two lists.
 	/// </summary>
 	public void ChangeSelfMJs(MJInHandData mJInHandData)
 	{
@@ -1006,7 +1005,7 @@ public class SelfOwnHandHandler : OwnHandHandlerBase
 		{
 			Debug.LogError("牌局结束，手牌删除错误：手牌多了");
 		}
-		for (int i = 0; i < mjData.Count; i++)
+		for (int i = 0; i < Math.Min(mjData.Count, this.mjItemList.Count); i++)
 		{
 			MJItem mjitem = this.mjItemList[i];
 			GameObject mjres = Singleton<MJResMgr>.instance.GetMJRes(mjData[i], true, new Vector3(GameConstDef.MjOldSize.x, GameConstDef.MjOldSize.z + OwnHandHandlerBase.mBoxY, GameConstDef.MjOldSize.y), this.SeatId);
