@@ -33,7 +33,7 @@ public class ShopJinBiUIPanel : ModuleUI
         parent = arg as LGuiRootMgr;
         di_Shop_Jinbi = parent.Get("di_Shop_Jinbi").SetTweenType(TweenType.PopUp);
         var btnClose = parent.Get("btn_Close");
-        // Close runs Disable first, then every noCallBack that Show has added since creation.
+        // Close runs Disable first, then the noCallBack of the latest Show.
         closeCallBack += Disable;
         btnClose.AddOnClick((a, b, c) =>
           {
@@ -70,8 +70,7 @@ public class ShopJinBiUIPanel : ModuleUI
 
     public void Show(ShopTypeData shopTypeData)
     {
-        // Show appends to closeCallBack on every call and nothing removes entries, so repeated
-        // shows make one close run several callbacks.
+        closeCallBack = Disable;
         closeCallBack += shopTypeData.noCallBack;
 
         parent.gameObject.SetActive(true);
@@ -111,10 +110,11 @@ public class ShopJinBiUIPanel : ModuleUI
                 // bought with real money.
                 if (shopConstData.priceDiamond > zuanShiNum)
                 {
-                    // This only logs; the next line still reads content.show.
+                    // Without content.show there is no exchange pack to offer, so log and stop.
                     if (shopConstData.content.show == null)
                     {
                         Debug.LogError("itemConstData.content.show  == null");
+                        return;
                     }
 
                     var exchangeData = GameConstDataMgr.shopItem[shopConstData.content.show.exchangeId];
