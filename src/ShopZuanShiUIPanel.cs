@@ -58,6 +58,7 @@ public class ShopZuanShiUIPanel : ModuleUI
     public void Show(ShopTypeData shopTypeData)
     {
         // A null noCallBack is skipped here, unlike the coin panel.
+        closeCallBack = Disable;
         if (shopTypeData.noCallBack != null)
         {
             closeCallBack += shopTypeData.noCallBack;
