@@ -99,6 +99,7 @@ public class Speaker
 
     public static AudioClip StopRecordAndEncode()
     {
+        if (RecordingClip == null || Datas == null) { return null; }
         int durationPos = Microphone.GetPosition(null);
         // A position of 0 is treated as a full clip.
         if (durationPos == 0) { durationPos = RecordingClip.samples; }
