@@ -30,6 +30,11 @@ public class StoreBGUI : BaseUI
     /// </summary>
     private GameObject table;
 
+    /// <summary>
+    /// Bumped on every load, close and dispose; a load callback only applies if it still matches.
+    /// </summary>
+    private int loadVersion = 0;
+
     public override void OnCreate(ShowUIArg createUIMsg)
     {
         parent = LGuiGlobal.Mgr.CreateModule(Root, "PLaying_Common", 0, SortingLayerName);
@@ -66,10 +71,18 @@ public class StoreBGUI : BaseUI
     {
         isIconLoading = true;
         iconLoading.gameObject.SetActive(true);
+        int version = ++loadVersion;
         // The load runs asynchronously; the callback hides the spinner and swaps the table in.
         LGuiGlobal.Tool.Load(assetName, "TalnotiaTable/" + assetName, (name, obj) =>
         {
-            iconLoading.gameObject.SetActive(false);
+            if (version != loadVersion)
+            {
+                return;
+            }
+            if (iconLoading != null)
+            {
+                iconLoading.gameObject.SetActive(false);
+            }
             isIconLoading = false;
             if (table != null)
             {
@@ -88,6 +101,8 @@ public class StoreBGUI : BaseUI
     /// </summary>
     private void OnBtnOutClick(LGuiBase ReceiveObj, object Arguments, object backArg)
     {
+        loadVersion++;
+        isIconLoading = false;
         if (table != null)
         {
             GameObject.DestroyImmediate(table);
@@ -111,6 +126,8 @@ public class StoreBGUI : BaseUI
 
     public override void BeforeDispose()
     {
+        loadVersion++;
+        isIconLoading = false;
         if (table != null)
         {
             GameObject.DestroyImmediate(table);
