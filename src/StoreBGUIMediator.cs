@@ -38,7 +38,7 @@ public class StoreBGUIMediator : Mediator
             };
             GetStoreBGUI.OnBtnOutClickCall += () =>
             {
-                UIManager.DestroyUI("StoreTableUI", true);
+                UIManager.DestroyUI("StoreBGUI", true);
                 ApplicationFacade.Instance.CreateUIHandle("StoreUI", null, UIManager.UIOpenAction.DestorySameLayer, false);
             };
         }
