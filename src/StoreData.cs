@@ -181,6 +181,7 @@ public class StoreProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
         if (isCurEnjoyGift) {
             if (GameConstDataMgr.storeConfig.storeGiftDatas.limitTimeDiscountGift.TryGetValue(storeDiscountGiftData.limitTimeDiscountProId, out StoreDiscountGiftData limitTimeDiscountGiftData)) {
                 GameDataProxy gameDataProxy = Facade.RetrieveProxy(GameDataProxy.NAME) as GameDataProxy;
+                limitTimeDiscountGiftData.pharse = storeDiscountGiftData.pharse;
                 storeDiscountGiftData = limitTimeDiscountGiftData;
                 gameDataProxy.RefreshCliStoreLTBagTriTS();
             } else {
