@@ -283,13 +283,13 @@ public class SvrFieldUtility {
 			}
 		}
         List<int> laizi = (ApplicationFacade.Instance.RetrieveProxy (GameTableProxy.NAME) as GameTableProxy).GetGameTableData.Laizi;
-        // The else branch means that when both tiles are laizi values in one pass, only mj1 is
-        // adjusted for that entry.
+        // Each tile is checked on its own, so when both tiles match one entry, both are adjusted.
         for (int i = 0; i < laizi.Count; i++) {
 
             if (mj1 == laizi[i]) {
                 priority1 -= 100;
-            } else if (mj2 == laizi[i]) {
+            }
+            if (mj2 == laizi[i]) {
                 priority2 -= 100;
             }
         }
@@ -396,7 +396,7 @@ public class SvrFieldUtility {
     public static string GetColorNumber(int value)
     {
         string[] color = { "万", "筒", "条" };
-        string[] zhongfabai = { "东", "南", "西", "北", "中", "发", "条" };
+        string[] zhongfabai = { "东", "南", "西", "北", "中", "发", "白" };
         string[] huaType = { "春", "夏", "秋", "冬", "梅", "兰", "竹", "菊" };
         string[] number = { "一", "二", "三", "四", "五", "六", "七", "八", "九" };
         int xing = Mathf.FloorToInt(value / 10);

@@ -113,6 +113,17 @@ namespace Game.Tests
             Assert.Equal(new[] { 35 }, Table.Laizi);
         }
 
+        // Job 25: the wild tiles sort ahead of the suits, and two of the same wild tile compare equal.
+        [Fact]
+        public void WildTilesSortFirstAndTwoOfThemCompareEqual()
+        {
+            new show_laizi_tilesSvrCmd().Execute(Booted.Reply("""{"cmd":"show_laizi_tiles","result":{"banker_seat":1,"table_laizi_tiles":[35],"table_laizi_factors":[35]}}"""));
+            var hand = new List<int> { 11, 35, 21, 35 };
+            hand.Sort(SvrFieldUtility.Compare);
+            Assert.Equal(new[] { 35, 35, 21, 11 }, hand);
+            Assert.Equal(0, SvrFieldUtility.Compare(35, 35));
+        }
+
         // Job 26: the start-horse message sets how many horses are bought and their rule.
         [Fact]
         public void StartHorseSetsTheHorseCount()
