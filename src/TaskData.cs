@@ -74,8 +74,8 @@ public class TaskData
     }
 
     /// <summary>
-    /// This works like GetGameLittleHeadTask, but it never updates normalHead.isAllFinish, so
-    /// IsNormalTaskAllFinish keeps its initial false value.
+    /// This works like GetGameLittleHeadTask, and it updates normalHead.isAllFinish, which
+    /// IsNormalTaskAllFinish reports.
     /// </summary>
     public List<RefreshTaskData> GetNormalHeadTask(List<RefreshTaskData> refreshTaskDatas)
     {
@@ -95,6 +95,8 @@ public class TaskData
                     }
                     normalHead.headIDic[item.type] = taskDic[kiKindId];
                 }
+
+                normalHead.isAllFinish = !normalHead.headIDic.Values.ToList().Exists(x => x.taskCompleteDetail == null || x.taskCompleteDetail.status != (int)(TaskStatus.RECIVED));
             }
         }
 

@@ -37,6 +37,17 @@ namespace Game.Tests
             Assert.Equal((2, 101002, 0), (claim["taskId"].ToInt32(), claim["itemId"].ToInt32(), claim["double"].ToInt32()));
         }
 
+        // Job 51: the hall's tasks count as all finished once each of them is claimed (status 2), and not before.
+        [Fact]
+        public void TaskListReportsAllTasksFinishedOnlyWhenEachIsClaimed()
+        {
+            TaskData tasks = ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>().GetData;
+            new happyBagSvrCmd().Execute(Booted.Reply("""{"cmd":"happybag5","result":{"action":"list","tasks":[[1,101001,3,2,1],[2,101002,20,2,1],[3,101003,10,2,1]]}}"""));
+            Assert.True(tasks.IsNormalTaskAllFinish);
+            new happyBagSvrCmd().Execute(Booted.Reply("""{"cmd":"happybag5","result":{"action":"list","tasks":[[1,101001,1,0,0],[2,101002,20,1,0],[3,101003,0,0,0]]}}"""));
+            Assert.False(tasks.IsNormalTaskAllFinish);
+        }
+
         [Fact]
         public void TaskCheckReplyListsTheTargetActivityWithItsConfiguredTasks()
         {
