@@ -307,17 +307,16 @@ public class TaskProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
                 filterActivityDatas.Add(datas[i]);
 
             }
-            // Runs inside the loop, so the activity list is rebuilt and both notifications go out
-            // once per incoming activity, not just once at the end; an empty input sends nothing.
-            acDic[ActivityUIType.Normal] = new ActivityUIData()
-            {
-                activityDatas = filterActivityDatas
-            };
-
-            SendNotification("CreateRedPointActivity", filterActivityDatas);
-            SendNotification("CreateActivityUIAfterRedPoint", filterActivityDatas);
-
         }
+        // Runs once after the loop, so the activity list is rebuilt and both notifications go out
+        // once with the full filtered list.
+        acDic[ActivityUIType.Normal] = new ActivityUIData()
+        {
+            activityDatas = filterActivityDatas
+        };
+
+        SendNotification("CreateRedPointActivity", filterActivityDatas);
+        SendNotification("CreateActivityUIAfterRedPoint", filterActivityDatas);
 
     }
 
