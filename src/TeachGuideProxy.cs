@@ -41,7 +41,7 @@ public class TeachGuideData
             {
                 // Moves to the next configured step; after the last step, or when the current step
                 // is not in the list, the view is set to -1, meaning finished.
-                if (stepList.Count > stepList.IndexOf(teachGuideStep) + 1)
+                if (stepList.IndexOf(teachGuideStep) >= 0 && stepList.Count > stepList.IndexOf(teachGuideStep) + 1)
                 {
                     viewTeachDic[teachGuideViewType] = stepList[stepList.IndexOf(teachGuideStep) + 1];
                     return true;
