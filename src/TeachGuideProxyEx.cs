@@ -129,8 +129,8 @@ public class TeachGuideProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigPar
             if (!GetData.viewTeachDic.ContainsKey(TeachGuideViewType.GameUI))
                 return true;
 
-            // Steps below 1, including the finished marker -1, count as not finished.
-            if(GetData.viewTeachDic[TeachGuideViewType.GameUI] < 1)
+            // Steps below 1, except the finished marker -1, count as not finished.
+            if(GetData.viewTeachDic[TeachGuideViewType.GameUI] != -1 && GetData.viewTeachDic[TeachGuideViewType.GameUI] < 1)
             {
                 return false;
             }
