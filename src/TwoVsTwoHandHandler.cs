@@ -168,15 +168,18 @@ public class TwoVsTwoHandHandler : OwnHandHandlerBase
                 }
             }
         }
-        // A wildcard value gets -100 and sorts ahead of all suits. The continue means a tile pair
-        // counts only one side per wildcard entry, so when a equals that entry, b is not checked
-        // against it in the same pass.
+        // A wildcard value gets -100 and sorts ahead of all suits. Both tiles of a pair are checked
+        // against each wildcard entry, so equal wildcards get the same adjustment.
         List<int> laiZiList = ApplicationFacade.Instance.RetrieveProxyAndRegister<GameTableProxy>().GetGameTableData.Laizi;
         for (int i = 0; i < laiZiList.Count; i++)
         {
             if (a == laiZiList[i])
             {
                 t1 -= 100;
+                if (b == laiZiList[i])
+                {
+                    t2 -= 100;
+                }
                 continue;
             }
             if (b == laiZiList[i])
