@@ -208,11 +208,14 @@ public class UIDoubleEggSignInHandler : UIDoubleEggActHandler
             }
         }
         var rewardData = new TaskGetRewardData();
-        // If GetNowTaskIndex returned -1, indexing subTask here throws.
-        rewardData.taskId = activityData.subTask[nowIndex].taskCompleteDetail.taskId;
-        rewardData.kindId = activityData.subTask[nowIndex].taskCompleteDetail.kindId;
-        rewardData.action = "getreward";
-        btnGet.AddOnClick(OnBtnGetReward, rewardData, BtnAnimType.ColorBlack, ClickType.Open, SoundName.clickInterface);
+        // If GetNowTaskIndex returned -1, there is no subtask to bind the claim button to.
+        if (nowIndex >= 0)
+        {
+            rewardData.taskId = activityData.subTask[nowIndex].taskCompleteDetail.taskId;
+            rewardData.kindId = activityData.subTask[nowIndex].taskCompleteDetail.kindId;
+            rewardData.action = "getreward";
+            btnGet.AddOnClick(OnBtnGetReward, rewardData, BtnAnimType.ColorBlack, ClickType.Open, SoundName.clickInterface);
+        }
 
         RefreshTaskSignInItems(nowIndex);
 
