@@ -98,7 +98,7 @@ public class UIFXpanel : ModuleUI
         {
             if (item != null)
             {
-                GameObject.DestroyImmediate(item);
+                GameObject.DestroyImmediate(item.gameObject);
             }
         }
         this.recycleObjes.Clear();
@@ -735,6 +735,7 @@ public class UIFXpanel : ModuleUI
     {
         if (mjValues == null || mjValues.Count <= 0)
         {
+            TransMgr.Instance.TransCompleted("ShowLaiziQueDingAnim");
             return;
         }
 
@@ -819,7 +820,7 @@ public class UIFXpanel : ModuleUI
 
     /// <summary>
     /// Shrinks each tile to half size and moves it to the wildcard slot over 0.5s. The callback
-    /// runs once per tile, so an empty list never calls it. A null list calls it immediately.
+    /// runs once, when the last tile arrives. An empty or null list calls it immediately.
     /// </summary>
     private void PlayMJZoomOutAnim(List<GameObject> mjList, Action callback = null)
     {
@@ -835,17 +836,25 @@ public class UIFXpanel : ModuleUI
         // This is a world position, so DOMove is used, not DOLocalMove, and it works whatever the
         // tiles' parent is.
         Vector3 startVec = mgr.Get("laizi_mj").gameObject.transform.position;
+        if (mjList.Count == 0 && callback != null)
+        {
+            callback();
+        }
         for (int i = 0; i < mjList.Count; i++)
         {
             Vector3 vec = mjList[i].transform.localScale;
             mjList[i].transform.DOScale(vec * 0.5f, 0.5f);
-            mjList[i].transform.DOMove(startVec, 0.5f).OnComplete(() =>
+            Tweener move = mjList[i].transform.DOMove(startVec, 0.5f);
+            if (i == mjList.Count - 1)
             {
-                if (callback != null)
+                move.OnComplete(() =>
                 {
-                    callback();
-                }
-            });
+                    if (callback != null)
+                    {
+                        callback();
+                    }
+                });
+            }
         }
     }
 
