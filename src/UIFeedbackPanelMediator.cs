@@ -85,7 +85,7 @@ public class UIFeedbackPanelMediator : Mediator
                     JsonData jsonData1 = JsonData.New();
                     jsonData1["fankui"] = fankui;
                     jsonData["extra_info"] = jsonData1;
-                    string result = Regex.Unescape(jsonData.ToJson());
+                    string result = jsonData.ToJson();
                     byte[] mByte = Encoding.UTF8.GetBytes(result);
 
                     // The final 10 is the request timeout passed to HttpGate. The result is
