@@ -26,7 +26,10 @@ public class UIFirstChargeGiftPanelMediator : Mediator
         InitData();
         if (viewComponent != null)
         {
-            var product = GameConstDataMgr.shopItem[gameProxy.GetData.firstPayProductId];
+            var productId = gameProxy.GetData.firstPayProductId;
+            var product = string.IsNullOrEmpty(productId) || !GameConstDataMgr.shopItem.ContainsKey(productId)
+                ? null
+                : GameConstDataMgr.shopItem[productId];
             GetUIFirstChargeGiftPanel.OnShowCall += () =>
             {
                 // Every show is saved as a first-charge pop and reported.
@@ -61,7 +64,8 @@ public class UIFirstChargeGiftPanelMediator : Mediator
             };
             // Expects diamonds at items[0] and coins at items[1]. A product with fewer items
             // throws.
-            GetUIFirstChargeGiftPanel.RefreshContent($"{product.content.items[0].count}钻石", $"{product.content.items[1].count}金币");
+            if (product != null)
+                GetUIFirstChargeGiftPanel.RefreshContent($"{product.content.items[0].count}钻石", $"{product.content.items[1].count}金币");
         }
     }
 
