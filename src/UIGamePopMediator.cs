@@ -37,6 +37,7 @@ public class UIGamePopMediator : Mediator
 
                 // openType is not cleared after closing, so a later touch sends the hide for the
                 // last whitelisted popup again.
+                var closingType = this.GetUIGamePopPanel.openType;
                 if (this.GetUIGamePopPanel.openType != "")
                 {
 
@@ -65,7 +66,7 @@ public class UIGamePopMediator : Mediator
                     {
                         SendNotification("HideGameTaskPop");
                     }
-                    this.GetUIGamePopPanel.HandleList(this.GetUIGamePopPanel.openType);
+                    this.GetUIGamePopPanel.HandleList(closingType);
                 }
             };
 
