@@ -156,7 +156,7 @@ public class UIHaiDiLaoYue : BaseUI
         inFx = PlayFx("Avatar/Effects/Fx_UI_Haidilaoyue_In", mgr.transform);
         // The intro effect is pooled, so it is returned after 3 seconds. BeforeDispose returns it
         // again in case the panel closes sooner.
-        AddTimer(Timer.Register(3f, () => { DespawnFX(inFx); }));
+        AddTimer(Timer.Register(3f, () => { DespawnFX(inFx); inFx = null; }));
     }
 
     public override int TypeZ()
@@ -203,14 +203,14 @@ public class UIHaiDiLaoYue : BaseUI
         {
             if (hit.collider != null)
             {
-                // This is -1 when the hit collider is not one of the tile roots, and mjStatus[-1]
-                // would then throw. Hits must land on the tile object itself, not on one of its
+                // This is -1 when the hit collider is not one of the tile roots, and such a hit is
+                // ignored. Hits must land on the tile object itself, not on one of its
                 // children.
                 int index = mjList.IndexOf(hit.collider.gameObject);
 
                 // A touch is sent only while the round is still open, the slot is face down, no
                 // losing flip is animating and no earlier touch is waiting for its result.
-                if (!isEndMoPai && !mjStatus[index] && isNotRotating && !isTouching)
+                if (index >= 0 && !isEndMoPai && !mjStatus[index] && isNotRotating && !isTouching)
                 {
                     OnClickMjCall?.Invoke(index);
                 }
@@ -353,8 +353,8 @@ public class UIHaiDiLaoYue : BaseUI
     }
 
     /// <summary>
-    /// Clearing fx here only changes the local parameter. The caller's field keeps its reference,
-    /// so a later call may try to return the same object again.
+    /// Clearing fx here only changes the local parameter, so the timers that return an effect
+    /// early clear the caller's field themselves.
     /// </summary>
     public void DespawnFX(GameObject fx)
     {
@@ -412,7 +412,7 @@ public class UIHaiDiLaoYue : BaseUI
         {
             DespawnFX(shuziFx);
             shuziFx = PlayFx("Avatar/Effects/Fx_UI_hdly_text_shuzi", consumeNum.transform);
-            AddTimer(Timer.Register(1f, () => { DespawnFX(shuziFx); }));
+            AddTimer(Timer.Register(1f, () => { DespawnFX(shuziFx); shuziFx = null; }));
         }
 
         leftIconText.Text = $"{data.left}";
@@ -488,7 +488,7 @@ public class UIHaiDiLaoYue : BaseUI
                 });
 
                 fanxingFx = PlayFx("Avatar/Effects/Fx_UI_Haidilaoyue_fanxing", fanxingDes.transform);
-                AddTimer(Timer.Register(3f, () => { DespawnFX(fanxingFx); }));
+                AddTimer(Timer.Register(3f, () => { DespawnFX(fanxingFx); fanxingFx = null; }));
 
                 fanxingParent.GetComponent<Animation>().Play("Haidilaoyue_Shuzi_In");
                 jinbiParent.GetComponent<Animation>().Play("Haidilaoyue_Shuzi_In");
