@@ -67,7 +67,7 @@ public class UIJubaopenEndMediator : Mediator
         // If the end animation has not played yet, the counter starts at the amount before this
         // round's savings were added, so the later jump to todaySaveCoin shows the gain. Example:
         // todaySaveCoin 1500 and saveCoinDifferent 300 show 1200 first.
-        if (GetUIPanel.getNumText() != null)
+        if (GetUIPanel.getNumText() != null && !data.isgetReward)
         {
             if (!jubaopenProxy.IsAlreadyShowEndAnim)
             {
