@@ -211,14 +211,19 @@ public class UIJubaopenPanel : BaseUI
     }
     public void ActiveVideoBtnState(bool state)
     {
-        // Only the true branch acts. Passing false changes no button, so disabling happens in the
-        // state methods instead.
+        // Passing true enables the collect buttons and hides the gray ones. Passing false hides
+        // the collect buttons.
         if (state)
         {
             getNormalAwardBtn.GameObject.SetActive(true);
             getOtherAwardBtn.GameObject.SetActive(true);
             getGaryNormalAwardBtn.GameObject.SetActive(false);
             getGaryOtherAwardBtn.GameObject.SetActive(false);
+        }
+        else
+        {
+            getNormalAwardBtn.GameObject.SetActive(false);
+            getOtherAwardBtn.GameObject.SetActive(false);
         }
     }
     public void SetMoreBtnState(bool isShow)
@@ -762,13 +767,12 @@ public class UILaiziSwitchMediator : Mediator
             {
 
 
-                // isSelect is read before the flag is flipped and then passed to RefreshState. So
-                // the arrow shows the value from before the click, while IsUseLaizi holds the new
-                // one.
+                // isSelect is read before the flag is flipped, and the flipped value is passed to
+                // RefreshState, so the arrow matches IsUseLaizi.
                 var level = roleProxy.GetData.HongZhongLaiziCount;
                 var isSelect = gameProxy.GetData.IsUseLaizi;
                 gameProxy.GetData.IsUseLaizi = !isSelect;
-                GetUIPanel.RefreshState(isSelect, level);
+                GetUIPanel.RefreshState(!isSelect, level);
                 //点击激壳后去掉提示界面
                 GetUIPanel.laiziTips.GameObject.SetActive(false);
 

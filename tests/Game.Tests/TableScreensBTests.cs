@@ -105,6 +105,8 @@ namespace Game.Tests
             Assert.True(laizi.gameObject.activeInHierarchy && view.Get("laizi_libao").gameObject.activeSelf);
             Tap(laizi.Get("laizi_bg"));
             Assert.False(ApplicationFacade.Instance.RetrieveProxyAndRegister<GameDataProxy>().GetData.IsUseLaizi);
+            // Its arrow follows the switch.
+            Assert.False(laizi.Get("laizi_s").gameObject.activeSelf);
         }
 
         // Job 31, other modes: the four-seat screen lists each seat's row and the winner's hand and fans from the win message.
