@@ -112,8 +112,6 @@ public class UILiujuGameEndUI : BaseUI
                 mIncreateTimer = null;
                 Singleton<FXManager>.instance.DespawnFX(fx.transform);
                 callback?.Invoke();
-                // The callback is invoked twice in a row.
-                callback?.Invoke();
             });
         }
     }
