@@ -102,6 +102,7 @@ public class UIManager : Singleton<UIManager>
         if (!mZ_SortingLayerNameMap.TryGetValue(canvasZ, out sortingLayerName))
         {
             Debug.LogError($"z = {canvasZ}, not found layerName!!!");
+            sortingLayerName = SortingLayerName;
         }
         ui.SortingLayerName = sortingLayerName;
         ui.CanvasRoot = canvasRoot;
@@ -321,6 +322,7 @@ public class UIManager : Singleton<UIManager>
                 callback += CloseUIWindowCallBack;
             else
                 callback = CloseUIWindowCallBack;
+            callback(UI, objs);
         }
         else                
             CloseUIWindowCallBack(UI, objs);
@@ -497,17 +499,17 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public static void ShowOtherUI(string UIName)
     {
-        // Visits only screens that are already active. Each ShowUI call also destroys other notFix
-        // screens on that layer.
-        List<string> layerNames = new List<string>(s_UIs.Keys);
+        // Visits the hidden screens from a copy of each list. Each ShowUI call leaves the other
+        // screens on that layer alone.
+        List<string> layerNames = new List<string>(s_hideUIs.Keys);
         for (int i = 0; i < layerNames.Count; i++)
         {
-            var list = s_UIs[layerNames[i]];
+            var list = new List<BaseUI>(s_hideUIs[layerNames[i]]);
             for (int j = 0; j < list.Count; j++)
             {
                 if (list[j].UIName != UIName)
                 {
-                    ShowUI(list[j], UIOpenAction.DestorySameLayer);
+                    ShowUI(list[j], UIOpenAction.StayOtherSameLayer);
                 }
             }
         }
