@@ -207,6 +207,7 @@ public class UINewDailyPanel : BaseUI
         bool existDayPlaySign = false;//箭头停靠所需要的参数
 
         int lastReceiveDayDot = 1;
+        bool getClickAdded = false;
         for (int i = 0; i < dots.Count; i++)
         {
             var j = i + 1;
@@ -292,11 +293,15 @@ public class UINewDailyPanel : BaseUI
                 StartGameBtn.gameObject.SetActive(false);
                 btn_get.gameObject.SetActive(true);
                 btn_get_off.gameObject.SetActive(false);
-                btn_get.AddOnClick((ReceiveObj, Arguments, backArg) => {
-                    // Arguments is the i + 1 that was registered with the click, so BtnGetCall
-                    // receives the reward index.
-                    BtnGetCall?.Invoke((int)Arguments,lastReceiveDayDot);
-                }, i + 1, BtnAnimType.ColorBlack, ClickType.Open,SoundName.clickInterface);
+                if (!getClickAdded)
+                {
+                    getClickAdded = true;
+                    btn_get.AddOnClick((ReceiveObj, Arguments, backArg) => {
+                        // Arguments is the i + 1 that was registered with the click, so BtnGetCall
+                        // receives the reward index.
+                        BtnGetCall?.Invoke((int)Arguments,lastReceiveDayDot);
+                    }, i + 1, BtnAnimType.ColorBlack, ClickType.Open,SoundName.clickInterface);
+                }
                 if (gameObject.activeSelf && !btn_get.IsSetHandUI)
                 {
                     
