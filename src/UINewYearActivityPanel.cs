@@ -273,7 +273,7 @@ public class UINewYearActivityPanel : BaseUI
         }
 
 
-        if (tabData1 != null)
+        if (allTabData.Contains(tabData1))
         {
             (activityMgr.Get("Tx_shijian") as LGuiText).Text = "活动时间: " + tabData1.activityData.startTime.Split(' ')[0] + " 到 " + tabData1.activityData.endTime.Split(' ')[0];
         }
@@ -293,7 +293,7 @@ public class UINewYearActivityPanel : BaseUI
     {
         public int tabIndex;
 
-        public ActivityData activityData = new ActivityData();
+        public ActivityData activityData;
 
     }
 

@@ -69,5 +69,21 @@ namespace Game.Tests
             UIManager.DestroyUI("Room2v2UI");
             UIManager.DestroyUI(UINewYearActivityPanel.Name);
         }
+
+        // Without a sign-in activity the panel still fills the others: the daily task lists its task.
+        [Fact]
+        public void NewYearPanelWithoutSignInStillShowsTheDailyTasks()
+        {
+            using var server = ServerSide.LoggedIn();
+            ApplicationFacade.Instance.CreateUIHandle(UINewYearActivityPanel.Name, null, UIManager.UIOpenAction.DestorySameLayer, false);
+            server.NextOf("happybag5", "sign");
+            server.Send("""
+                {"cmd":"happybag5","result":{"action":"sign","activitys":[
+                 {"name":"每日任务","desc":"","activityType":6,"IsNew":0,"IsHot":0,"startTime":"2026-01-01 00:00:00","endTime":"2026-12-31 23:59:59","taskList":[[61,108011,0,0,0]]}]}}
+                """);
+            Transform panel = UIManager.GetUI<UINewYearActivityPanel>().transform.Find("canvasRoot_Top/Root/Yuanxiao");
+            try { Booted.Frames(() => panel.GetComponentsInChildren<Transform>(true).Any(t => t.name == "M_XinnianRenwu_0")); }
+            finally { UIManager.DestroyUI(UINewYearActivityPanel.Name); }
+        }
     }
 }
