@@ -190,7 +190,15 @@ public class UINewYearDailyTaskHandler : MonoBehaviour
         if (GameConstDataMgr.newYearActConfg.DailyTaskKindId.ContainsKey(kindId))
         {
             KindIdData taskData = GameConstDataMgr.newYearActConfg.DailyTaskKindId[kindId];
-            var mgr = mgrs[index];
+            int mgrIndex = 0;
+            for (int i = 0; i < index; i++)
+            {
+                if (GameConstDataMgr.newYearActConfg.DailyTaskKindId.ContainsKey(dailyTaskActData.subTask[i].taskCompleteDetail.kindId.ToString()))
+                {
+                    mgrIndex++;
+                }
+            }
+            var mgr = mgrs[mgrIndex];
             // The reward icon and count come from the first configured reward only.
             if (taskData.rewardContent.Count >0)
             {
