@@ -77,11 +77,11 @@ public class UINewYearGiftHandler : MonoBehaviour
         LGuiBase smallBg = mgr.Get("small_gift_bg_libao" + indexStr);
         // Old items are cleared first so that a second call does not stack them.
         smallBg.DestroyChildren();
-        for (int i = 0; i < data.storeGiftContent.storeGiftContentItems.Count; i++)
+        for (int i = 0; i < data.storeGiftContent.storeGiftContentItems.Count && i < giftItemPos.Length; i++)
         {
             var item = LGuiGlobal.Mgr.CreateModule(smallBg, "M_Shengdan_Libao", 0, null);
             // Each content item takes a fixed slot from giftItemPos, which has four entries, so a
-            // pack with more than four items goes past the array.
+            // pack with more than four items shows only the first four.
             item.transform.GetComponent<RectTransform>().anchoredPosition = giftItemPos[i];
             LGuiImage icon = item.Get("Zuanshi_1") as LGuiImage;
             LGuiText tilte = item.Get("Tx_day_1") as LGuiText;
