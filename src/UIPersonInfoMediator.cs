@@ -333,6 +333,10 @@ public class UIPersonInfoMediator : Mediator
                 }, null);
             }
         }
+        else
+        {
+            ClearAvator();
+        }
     }
 
     //清除形象
