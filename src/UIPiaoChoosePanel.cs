@@ -57,10 +57,8 @@ public class UIPiaoChoosePanel : ModuleUI
         {
             BtnChooseClickCall(dapiaoScore);
         }
-        // The effect target is looked up by the chosen score, not by the clicked button. This only
-        // finds a button when the score equals its name suffix, for example score 3 finds
-        // "beishu_3".
-        Transform target = gameUIPanelMgr.Get("beishu_" + dapiaoScore).transform;
+        // The effect target is the clicked button, whatever score it carries.
+        Transform target = ReceiveObj.transform;
         GameObject go = Singleton<FXManager>.instance.GetFXPrefab("Avatar/Effects/Fx_UI_Dapiao", target);
         if (go != null)
         {
