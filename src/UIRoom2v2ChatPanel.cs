@@ -213,8 +213,12 @@ public class UIRoom2v2ChatPanel : ModuleUI
             }
             totleHeight += chatView.GetComponent<RectTransform>().sizeDelta.y;
         }
-        // Height and scroll offset grow by the new row only, keeping the view on the latest
-        // message.
+        if (chatListContent.transform.childCount > 1)
+        {
+            totleHeight += chatListContent.GetComponent<VerticalLayoutGroup>().spacing;
+        }
+        // Height and scroll offset grow by the new row and its gap only, keeping the view on the
+        // latest message.
         chatListContent.CachedRectTransform.sizeDelta = new Vector2(chatListContent.transform.GetComponent<RectTransform>().sizeDelta.x, chatListContent.transform.GetComponent<RectTransform>().sizeDelta.y + totleHeight);
         chatListContent.CachedRectTransform.anchoredPosition = new Vector2(chatListContent.CachedRectTransform.anchoredPosition.x, chatListContent.CachedRectTransform.anchoredPosition.y + totleHeight);
         LayoutRebuilder.ForceRebuildLayoutImmediate(chatListContent.CachedRectTransform);
