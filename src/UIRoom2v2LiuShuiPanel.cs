@@ -71,6 +71,8 @@ public class UIRoom2v2LiuShuiPanel : ModuleUI
             return;
         }
 
+        mNoDataView.gameObject.SetActive(false);
+
         var recordList = new List<Room2v2RecordItem>();
         foreach (var records in recordData.gameModeRecordDic)
         {
