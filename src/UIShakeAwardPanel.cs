@@ -72,6 +72,7 @@ public class UIShakeAwardPanel : BaseUI
     private const float fakeRate = 1.25f;
     private int curCoins;
     private int maxCoins;
+    private float coinRemainder;
 
     /// <summary>
     /// Labels are redrawn at most every 0.1 s from Update; taps redraw at once and reset the wait.
@@ -226,9 +227,8 @@ public class UIShakeAwardPanel : BaseUI
         // Holds the shaking animation for 0.5 s after the last tap; each new tap restarts that
         // window.
         Invoke("BackToIdle", maxEffectSpan);
-        // Truncated to an int, so when maxCoins is below 40 a tap adds 0 coins, for example 0.025
-        // * 30 = 0.75.
-        curCoins += (int)(percent * maxCoins);
+        // Truncated to an int, but a tap always adds at least 1 coin, even when maxCoins is below 40.
+        curCoins += Math.Max(1, (int)(percent * maxCoins));
         CheckCoins();
         UpdateCTUI(leftTime, curCoins);
         // Starts the pop-up scale of the coin counter, or restarts it when a tap lands mid-tween.
@@ -284,14 +284,16 @@ public class UIShakeAwardPanel : BaseUI
 
     /// <summary>
     /// Time fills the pot by itself: a full maxSpan of frames yields maxCoins, and each frame's
-    /// share is floored.
+    /// fractional share is carried over to the next frame.
     /// </summary>
     private void UpdateCoinsAndTime()
     {
         if (curCoins >= maxCoins) return;
-        // The floor loses the fraction every frame, so with a small maxCoins and a high frame rate
-        // this adds 0 and only taps make progress.
-        curCoins += (int)Math.Floor(Time.deltaTime / maxSpan * maxCoins);
+        // The fraction is kept between frames, so a small maxCoins at a high frame rate still fills.
+        coinRemainder += Time.deltaTime / maxSpan * maxCoins;
+        int wholeCoins = (int)Math.Floor(coinRemainder);
+        coinRemainder -= wholeCoins;
+        curCoins += wholeCoins;
         CheckCoins();
         // Time is derived from coins rather than counted down, so taps shorten the countdown too.
         leftTime = (1 - (float)curCoins / maxCoins) * maxSpan;
@@ -331,6 +333,7 @@ public class UIShakeAwardPanel : BaseUI
     {
         clickArea.gameObject.SetActive(true);
         curCoins = 0;
+        coinRemainder = 0f;
         maxCoins = coins;
     }
 

@@ -1,3 +1,5 @@
+using UnityEngine.UI;
+
 namespace Game.Tests
 {
     // Jobs 54-57: come-back event, treasure bowl, shake award and the 2v2 activity, through their commands and SvrCmds.
@@ -49,6 +51,22 @@ namespace Game.Tests
             server.Send("""{"cmd":"piecewise_reward","result":{"action":"get","showpanel":true,"canreceive":true,"times":"12:00:00-14:00:00;18:00:00-20:00:00"}}""");
             Booted.Frames(() => game.canReceiveAward);
             Assert.Equal((true, "12:00:00-14:00:00;18:00:00-20:00:00"), (game.showPanel, game.saActivityTimes));
+        }
+
+        // A small award fills the pot by time alone and ends in its reward.
+        [Fact]
+        public void ShakeAwardOfFewCoinsFillsByTimeAndShowsTheReward()
+        {
+            using var server = ServerSide.LoggedIn();
+            _ = ApplicationFacade.Instance.RetrieveProxyAndRegister<GameDataProxy>();
+            // A reward pop-up still open from earlier would be reused as it is.
+            while (UIManager.GetUI<UITipsPrizePanel>() != null) UIManager.DestroyUI(UITipsPrizePanel.Name);
+            ApplicationFacade.Instance.CreateUIHandle(nameof(UIShakeAwardPanel));
+            Booted.Frames(() => UIManager.GetUI<UIShakeAwardPanel>() != null);
+            server.Send("""{"cmd":"piecewise_reward","result":{"action":"receive","chip":100}}""");
+            Booted.Frames(() => UIManager.GetUI<UITipsPrizePanel>()?.GetComponentsInChildren<Text>(true).Any(t => t.text == "100金币") == true);
+            UIManager.DestroyUI(UITipsPrizePanel.Name);
+            UIManager.DestroyUI(UIShakeAwardPanel.Name, true);
         }
 
         [Fact]
