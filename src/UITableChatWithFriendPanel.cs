@@ -174,23 +174,22 @@ public partial class UITableChatWithFriendPanel : ModuleUI
     }
 
     /// <summary>
-    /// Builds icon items into the same container as InitFriendQuickChat1. It clears that container
+    /// Builds icon items into the emotion container. It clears that container
     /// first, so only the icons remain.
     /// </summary>
     public void InitFriendQuickChat2()
     {
-        quickViewContent.DestroyChildren();
+        motionViewContent.DestroyChildren();
         for (var index = 0; index < iconSprites.Length; ++index)
         {
-            LGuiRootMgr mgr = LGuiGlobal.Mgr.CreateModule(quickViewContent, "image", 0, "");
+            LGuiRootMgr mgr = LGuiGlobal.Mgr.CreateModule(motionViewContent, "image", 0, "");
             mgr.Get("Image").GetComponent<LGuiImage>().ImageName = iconSprites[index];
             mgr.GetComponent<LGuiBase>().AddOnClick(OnBtnQuickChatClick, index, BtnAnimType.EmotionFX, ClickType.Open, SoundName.clickInterface);
         }
     }
 
     /// <summary>
-    /// The text buttons built here are removed by InitFriendQuickChat2, which OnCreate calls right
-    /// after this one.
+    /// Builds the quick chat text buttons into the quick chat container.
     /// </summary>
     public void InitFriendQuickChat1()
     {
@@ -215,9 +214,9 @@ public partial class UITableChatWithFriendPanel : ModuleUI
     /// </summary>
     private void RefreshBtnStatus()
     {
-        motionOff.gameObject.SetActive(ShowPage == 1);
+        motionOff.gameObject.SetActive(ShowPage != 0);
         motionOn.gameObject.SetActive(ShowPage == 0);
-        quickOff.gameObject.SetActive(ShowPage == 0);
+        quickOff.gameObject.SetActive(ShowPage != 1);
         quickOn.gameObject.SetActive(ShowPage == 1);
         inputOff.gameObject.SetActive(ShowPage == 0 || ShowPage == 1);
         inputOn.gameObject.SetActive(ShowPage == 2);
