@@ -289,9 +289,9 @@ public class UITableInfoPanel : ModuleUI
             }
 
             tingsAction = tings;
-            // Find returns null if the hand object is absent, and GetComponent on null throws
-            // before the ownHand check runs.
-            ownHand = GameObject.Find("OwnMahjongChild_1").GetComponent<SelfOwnHandHandler>();
+            // Find returns null if the hand object is absent, and ownHand is then null, so no
+            // arrows are placed.
+            ownHand = GameObject.Find("OwnMahjongChild_1")?.GetComponent<SelfOwnHandHandler>();
             if (ownHand != null)
             {
                 var myMj = ownHand.GeTMyMjList();
@@ -483,7 +483,7 @@ public class UITableInfoPanel : ModuleUI
                 var go = Singleton<FXManager>.instance.GetFXPrefab("Avatar/Effects/Fx_UI_Finger", parentTransform);
                 Singleton<UIManager>.instance.SetFxOrder(go, 801, null);
 
-                ownHand = GameObject.Find("OwnMahjongChild_1").GetComponent<SelfOwnHandHandler>();
+                ownHand = GameObject.Find("OwnMahjongChild_1")?.GetComponent<SelfOwnHandHandler>();
                 if (ownHand != null)
                 {
                     List<MJItem> selfMJ = ownHand.GeTMyMjList();

@@ -101,6 +101,24 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, tips.Select(t => t.Get("Mahjong_1").gameObject.activeSelf));
         }
 
+        // Job 22: where the own hand is not found, the ting arrows' step still ends and the table's next step runs.
+        [Fact]
+        public void TingArrowStepEndsWithoutTheOwnHand()
+        {
+            var common = View("Playing_Common");
+            Module<UITableInfoPanel>("UITableInfoMediatorName", common);
+            var heard = new Heard(NotificationName.ShowTingInfo);
+            try
+            {
+                var send = JsonMapper.ToObject("""{"seatId":1,"tile":8,"action_id":3,"ting_action":[[8,[[5,2,3],[9,4,0]]]]}""");
+                Singleton<TransMgr>.instance.AddTrans("RefreshArrow", SvrFieldUtility.GetTingActionDatas(send, 0));
+                Singleton<TransMgr>.instance.AddTrans(NotificationName.ShowTingInfo, null);
+                Booted.Frames(() => heard.Notes.Count > 0);
+                Assert.Empty(Items(common, "Playing_arrow"));
+            }
+            finally { ApplicationFacade.Instance.RemoveMediator(heard.MediatorName); }
+        }
+
         // Job 22, jipinghu: more than 13 winning tiles show as one entry with all the tiles left.
         [Fact]
         public void JipinghuTingHintOfMoreThan13TilesShowsOneEntryWithAllTilesLeft()
