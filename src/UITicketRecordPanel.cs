@@ -118,7 +118,7 @@ public class UITicketRecordPanel : ModuleUI
                 _result = "兑换金币成功";
                 break;
             case TicketChargeState.STATE_CHIP_SHIPPING_ERROR:
-                _result = "兑换金币成功";
+                _result = "兑换金币失败";
                 break;
         }
         return _result;
