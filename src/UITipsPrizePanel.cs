@@ -193,6 +193,11 @@ public class UITipsPrizePanel : TopPopUIBase
 
     void OnBtnGetClick(LGuiBase ReceiveObj, object Arguments, object backArg)
     {
+        if (countTimer != null)
+        {
+            Timer.Cancel(countTimer);
+            countTimer = null;
+        }
         OnBtnGetClickCall?.Invoke();
         if (getCallBack != null)
         {
