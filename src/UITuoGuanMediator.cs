@@ -54,8 +54,8 @@ public class UITuoGuanMediator : Mediator
                 GetUITuoGuanPanel.OnReset();
                 break;
             case EventConst.ShowTuoGuan:
-                // The check only logs; the lookup below still throws KeyNotFoundException when the
-                // own seat is missing from playerSeatDic.
+                // The check only logs; the lookup below is skipped when the own seat is missing
+                // from playerSeatDic.
                 if (!gameTableProxy.playerSeatDic.ContainsKey(gameTableProxy.GetGameTableData.selfSeatId))
                 {
                     Debug.LogError("not contian :" + gameTableProxy.GetGameTableData.selfSeatId);
@@ -63,7 +63,8 @@ public class UITuoGuanMediator : Mediator
 
                 // The analytics event is reported only for a player with zero played games, tagged
                 // with the remaining count from the table data.
-                if (gameTableProxy.playerSeatDic[gameTableProxy.GetGameTableData.selfSeatId].play_game_count == 0)
+                if (gameTableProxy.playerSeatDic.ContainsKey(gameTableProxy.GetGameTableData.selfSeatId)
+                    && gameTableProxy.playerSeatDic[gameTableProxy.GetGameTableData.selfSeatId].play_game_count == 0)
                 {
                     //托管弹出 BI上报
                     MonoSingleton<TalnotiaSDK>.Instance.BIReport(19989.ToString(), new List<string>()
