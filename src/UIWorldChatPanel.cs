@@ -162,13 +162,11 @@ public class UIWorldChatPanel : BaseUI
         {
             for (int i = teamUpHanderList.Count; i < chatDatas.Count; i++)
             {
-                // TimeSpan.Hours is the hour part of the span, not the total hours, so this skips
+                // TimeSpan.Hours is the hour part of the span, not the total hours, so this hides
                 // posts 3 to 23 hours old but not older ones at exactly 24 hours and above.
-                if ((DateTime.Now.Subtract(chatDatas[i].receiveTime).Hours) > 2)
-                {
-                    continue;
-                }
+                bool isOld = (DateTime.Now.Subtract(chatDatas[i].receiveTime).Hours) > 2;
                 LGuiRootMgr itemMgr = LGuiGlobal.Mgr.CreateModule(groupVcontent, "M_kjzd", 0, SortingLayerName);
+                itemMgr.gameObject.SetActive(!isOld);
                 UIWorldChatTeamUpItemHandler handler = itemMgr.gameObject.AddComponent<UIWorldChatTeamUpItemHandler>();
                 if (handler != null)
                 {
