@@ -125,6 +125,7 @@ public class UIZaJinZhuPanel : ModuleUI
                 AddTimer(Timer.Register(3.5f, () =>
                 {
                     DespawnFx(fxJinzhuOpen);
+                    fxJinzhuOpen = null;
                     Show(false);
                 }));
 
