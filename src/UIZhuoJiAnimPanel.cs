@@ -31,6 +31,7 @@ public class UIZhuoJiAnimPanel : ModuleUI
     LGuiText countDownText;
 
     bool canClickBg = false;
+    int hideVersion = 0;
     public override void OnCreate(object arg)
     {
         gameUIPanelMgr = arg as LGuiRootMgr;
@@ -51,6 +52,8 @@ public class UIZhuoJiAnimPanel : ModuleUI
     {
         if (canClickBg)
         {
+            canClickBg = false;
+            hideVersion++;
             Hide();
         }
     }
@@ -100,10 +103,14 @@ public class UIZhuoJiAnimPanel : ModuleUI
 
             }));
 
+            int version = hideVersion;
             AddTimer(Timer.Register(showFxDelay + 4, () =>
             {
 
-                Hide();
+                if (version == hideVersion)
+                {
+                    Hide();
+                }
 
             }));
 
