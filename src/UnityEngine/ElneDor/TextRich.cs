@@ -90,12 +90,15 @@ namespace UnityEngine.ElneDor
                 Debug.Log("uv0 " + i + " " + verts[i].uv0);
             }
             int curVertListIndex = 0;
+            IList<UILineInfo> lineInfos = text.cachedTextGenerator.lines;
+            float baseTopY = generator.lines[0].topY;
 
             for (int lV = 0; lV < strArr.Length; ++lV)
             {
                 string strLV = strArr[lV];
                 float startX = 0f;
                 float endX = 0f;
+                int lineStartChar = curVertListIndex;
                 // Assumes one four-vertex quad per character, in text order. Vertex 3 is a glyph's
                 // bottom-left and vertex 2 its bottom-right.
                 for (int i = 0; i < strLV.Length; ++i)
@@ -114,12 +117,19 @@ namespace UnityEngine.ElneDor
                     curVertListIndex++;
                 }
 
+                float lineOffsetY = 0f;
+                int row = 0;
+                while (row + 1 < lineInfos.Count && lineInfos[row + 1].startCharIdx <= lineStartChar)
+                    row++;
+                if (row < lineInfos.Count)
+                    lineOffsetY = lineInfos[row].topY - baseTopY;
+
                 for (int j = 0; j < 4; ++j)
                 {
                     int tempVertsIndex = j & 3;
                     m_TempVerts[j] = verts[j];
                     m_TempVerts[j].color = Color.red;
-                    m_TempVerts[j].position.y = verts[j].position.y;
+                    m_TempVerts[j].position.y = verts[j].position.y + lineOffsetY;
 
                     //修正uv 取下划线的最右下方像素位置
                     m_TempVerts[j].uv0 = verts[j].uv0 - new Vector2(0.01f, 0.01f);

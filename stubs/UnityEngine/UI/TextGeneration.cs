@@ -47,6 +47,7 @@ namespace UnityEngine
         // The characters laid out, plus the end-of-text one, as in Unity.
         public int characterCount => m_Chars.Count;
         public int lineCount => m_Lines.Count;
+        public IList<UILineInfo> lines => m_Lines;
         public UICharInfo[] GetCharactersArray() => m_Chars.ToArray();
         public UILineInfo[] GetLinesArray() => m_Lines.ToArray();
 
