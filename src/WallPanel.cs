@@ -143,11 +143,12 @@ public class WallPanel : Panel {
             } else if (circleNum == 3) {
                 // The last single-tile circle waits 0.8 s and then adds 0.1*(12+i) on top, so it
                 // lands near 2.0 to 2.1 s. It uses 1.2 s of flip time.
+                int lastCircle = circleNum;
                 AddTimer(Timer.Register(0.8f, () => {
                     if (playMode != "erren") {
                         for (int i = 0; i < 4; i++) {
                             int posid = (i + faPaiData.localSeat) % 4 + 1;
-                            AddTimer(Timer.Register(0.1f * (circleNum * 4 + i), () => {
+                            AddTimer(Timer.Register(0.1f * (lastCircle * 4 + i), () => {
                                 deleteWall(1, posid, 1.2f);
                                 ApplicationFacade.Instance.SendNotification("DeleteMJCount", 1);
                             }));
@@ -156,7 +157,7 @@ public class WallPanel : Panel {
                         for (int i = 0; i < 2; i++) {
                             int posid = i == 0 ? 1 : 3;
                             // 时间统计：2圈*0.1+2人*1.5+1立即=1.9
-                            AddTimer(Timer.Register(0.1f * (circleNum * 4 + i), () => {
+                            AddTimer(Timer.Register(0.1f * (lastCircle * 4 + i), () => {
                                 deleteWall(1, posid, 1.2f);
                                 ApplicationFacade.Instance.SendNotification("DeleteMJCount", 1);
                             }));
@@ -215,11 +216,12 @@ public class WallPanel : Panel {
             } else if (circleNum == 3) {
                 // This sits at 0.8+0.03*(12+i), so it ends near 1.25 s. Completion at 1.95 s
                 // leaves room for the 0.65 s flip.
+                int lastCircle = circleNum;
                 AddTimer(Timer.Register(0.8f, () => {
                     if (playMode != "erren") {
                         for (int i = 0; i < 4; i++) {
                             int posid = (i + faPaiData.localSeat) % 4 + 1;
-                            AddTimer(Timer.Register(0.03f * (circleNum * 4 + i), () => {
+                            AddTimer(Timer.Register(0.03f * (lastCircle * 4 + i), () => {
                                 deleteWall(1, posid, 0.65f);
                                 ApplicationFacade.Instance.SendNotification("DeleteMJCount", 1);
                             }));
@@ -228,7 +230,7 @@ public class WallPanel : Panel {
                         for (int i = 0; i < 2; i++) {
                             int posid = i == 0 ? 1 : 3;
                             // 时间统计：2圈*0.02+2人*0.65+1立即=1.95
-                            AddTimer(Timer.Register(0.03f * (circleNum * 4 + i), () => {
+                            AddTimer(Timer.Register(0.03f * (lastCircle * 4 + i), () => {
                                 deleteWall(1, posid, 0.65f);
                                 ApplicationFacade.Instance.SendNotification("DeleteMJCount", 1);
                             }));
