@@ -58,8 +58,8 @@ public class chiSvrCmd : BaseGameSvrCmd
     {
         HandMJData data = new HandMJData();
         data.localSeat = mGameTableProxy.GetViewPos(mResult["player_seat_id"].ToInt32());
-        // The first pattern entry is taken as the discarded tile being claimed.
-        int mjV = mResult["pattern"][0].ToInt32();
+        // The tile field identifies the discarded tile being claimed.
+        int mjV = mResult["tile"].ToInt32();
         data.mjV = mjV;
         AddTransNotify("DeleteMJOpenly", data, null);
     }
