@@ -44,7 +44,7 @@ public class guangdong_winSvrCmd : winSvrCmd
 			// tableWinData is replaced wholesale, so detail and horse results saved earlier are
 			// copied back onto the new object when the new parse produced none for this client.
 			mGameTableProxy.GetGameTableData.tableWinData = mWinData;
-			if(moreUserDetails!=null){
+			if(moreUserDetails!=null && mGameTableProxy.GetGameTableData.tableWinData.moreUserDetials==null){
 				mGameTableProxy.GetGameTableData.tableWinData.moreUserDetials = moreUserDetails;
 			}
 			if(maiMaResultData!=null){
