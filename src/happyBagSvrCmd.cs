@@ -170,7 +170,10 @@ public class happyBagSvrCmd : SimpleCommand
             List<ActivityData> activityDatas = new List<ActivityData>();
             // The new list is stored on the proxy before it is filled, so readers see the entries
             // added below.
-            gameDataProxy.GetData.activityDatas = activityDatas;
+            if (gameDataProxy != null)
+            {
+                gameDataProxy.GetData.activityDatas = activityDatas;
+            }
             int actId = 0;
             for (int i = 0; i < actListResult.Count; i++)
             {
@@ -206,7 +209,10 @@ public class happyBagSvrCmd : SimpleCommand
                 }
                 activityDatas.Add(actData);
             }
-            gameDataProxy.GetData.isAllActivityFinish = allActivityFinished;
+            if (gameDataProxy != null)
+            {
+                gameDataProxy.GetData.isAllActivityFinish = allActivityFinished;
+            }
             taskProxy.UpdateActivityData(activityDatas);
             SendNotification(ApplicationFacade.CreateActivityPanel, activityDatas);
         }
