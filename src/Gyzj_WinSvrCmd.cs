@@ -141,8 +141,8 @@ public class Gyzj_WinSvrCmd : winSvrCmd
         winData.detail = new Detail();
         JsonData detailData = mResult["detail"];
         winData.detail.fanPatterns = new List<Patterns>();
-        JsonData patterns = detailData["patterns"];
-        for (int i = 0; i < patterns.Count; ++i)
+        JsonData patterns = detailData != null ? detailData["patterns"] : null;
+        for (int i = 0; patterns != null && i < patterns.Count; ++i)
         {
             JsonData pattern = patterns[i];
             Patterns fanPatterns = new Patterns();

@@ -214,9 +214,9 @@ public class huaibei_winSvrCmd : winSvrCmd
         winData.detail = new Detail();
         JsonData detailData = mResult["detail"];
         winData.detail.fanPatterns = new List<Patterns>();
-        // detail and patterns are not null-checked here.
-        JsonData patterns = detailData["patterns"];
-        for (int i = 0; i < patterns.Count; ++i)
+        // detail and patterns may be absent; patterns is then left null.
+        JsonData patterns = detailData != null ? detailData["patterns"] : null;
+        for (int i = 0; patterns != null && i < patterns.Count; ++i)
         {
             JsonData pattern = patterns[i];
             Patterns fanPatterns = new Patterns();

@@ -130,6 +130,21 @@ namespace Game.Tests
             Assert.Equal("吃胡 清一色", Txt(Views(ui, "M_Score_xiangqing_sl_short")[0], "Tx_Score1"));
         }
 
+        // Job 31, huaibei: a win message without its detail still counts the win, and the round's end screen opens.
+        [Fact]
+        public void HuaibeiWinWithoutDetailStillEndsTheRound()
+        {
+            Seats("huaibei", 0, 1, 2, 3);
+            Table(new huaibei_winSvrCmd(), """
+                {"cmd":"win","result":{"seatId":1,"userId":10001,"winMode":2,"tile":9,"lastSeatId":1,"win_seatIds":[1],"loose_seatIds":[0,2,3],
+                 "tilesInfo":{"tiles":[1,1,2,3,4,5,6,7,8,9,9,9,9],"gang":[],"chi":[],"peng":[],"win_tiles":[9]}}}
+                """);
+            Assert.Equal(new[] { 1 }, table.GetGameTableData.tableWinData.winSeats);
+            RoundResult("huaibei", 2081011000, Info(1, 6, 600), Info(0, -2, -200), Info(2, -2, -200), Info(3, -2, -200));
+            var won = Views(Shown(UICommonGameEndUI.Name), "M_End_Siren_Win")[0];
+            Assert.Equal(("Player1", "+600"), (Txt(won, "Player_01_name"), Num(won, "ScoreResult_01_Num")));
+        }
+
         // Job 31, two players: the lost round shows the winner's fans, the own loss and the opponent's card.
         [Fact]
         public void TwoPlayerLossShowsBothHalves()
