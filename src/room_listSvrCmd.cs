@@ -57,9 +57,10 @@ public class room_listSvrCmd : PureMVC.Patterns.Command.SimpleCommand
 
             SendNotification("RefreshRoomList", curGameTypeRoom, null);
 
-            if (roomDics[modeName].room2v2Items == null)
+            Room modeRoom = roomDics[modeName];
+            if (modeRoom.room2v2Items == null)
             {
-                roomDics[modeName].room2v2Items = new List<RoomItem>();
+                modeRoom.room2v2Items = new List<RoomItem>();
             }
 
             LitJson.JsonData result2v2 = response.data["result"]["2v2_room"];
@@ -73,9 +74,8 @@ public class room_listSvrCmd : PureMVC.Patterns.Command.SimpleCommand
 
                 
 
-                // The 2v2 list is filled into curGameTypeRoom, which can differ from the response
-                // mode's Room checked above. A Room whose 2v2 list is null would fail here.
-                curGameTypeRoom.room2v2Items.Clear();
+                // The 2v2 list is filled into the response mode's Room checked above.
+                modeRoom.room2v2Items.Clear();
                 for (int i = 0; i < result2v2.Count; i++)
                 {
                     RoomItem item = new RoomItem();
@@ -168,21 +168,21 @@ public class room_listSvrCmd : PureMVC.Patterns.Command.SimpleCommand
                             proxy.GetData.selectRoomId = item.roomId;
                         }
                     }
-                    curGameTypeRoom.room2v2Items.Add(item);
+                    modeRoom.room2v2Items.Add(item);
                 }
                 // Sorts by ascending base chip. Equal chips never return 0, so their relative
                 // order is not stable.
-                curGameTypeRoom.room2v2Items.Sort(roomSort);
+                modeRoom.room2v2Items.Sort(roomSort);
 
 
                 DailyFreeGive dailyFreeGive = GetDailyFreeGive(response.data["result"]);
                 // An absent dailyFreeGive keeps whatever value the Room already had.
                 if (dailyFreeGive != null)
                 {
-                    curGameTypeRoom.dailyFreeGive = dailyFreeGive;
+                    modeRoom.dailyFreeGive = dailyFreeGive;
                 }
 
-                SendNotification("RefreshRoom2v2List", curGameTypeRoom, null);
+                SendNotification("RefreshRoom2v2List", modeRoom, null);
             }
         }
 
