@@ -109,7 +109,7 @@ public class table_callSvrCmd : BaseGameSvrCmd
             {
                 //recover select tiles
                 UserChoiceRecommendTiles userChoiceRecommendTilesData = new UserChoiceRecommendTiles();
-                userChoiceRecommendTilesData.selfHszTiles = mGameTableProxy.playerSeatDic[mGameTableProxy.GetGameTableData.selfSeatId].huanpai_change_tiles;
+                userChoiceRecommendTilesData.selfHszTiles = new List<int>(mGameTableProxy.playerSeatDic[mGameTableProxy.GetGameTableData.selfSeatId].huanpai_change_tiles);
                 hszData.mjList.Clear();
                 for (int i = 0; i < userChoiceRecommendTilesData.selfHszTiles.Count; i++)
                 {
