@@ -145,12 +145,12 @@ public class todo_tasksSvrCmd : SimpleCommand
             RoomProxy roomProxy = Facade.RetrieveProxy(RoomProxy.NAME) as RoomProxy;
 
             var wParam = para["sub_action"]["params"];
-            // selectRoomId comes from the "roomId" key, while the game type and name come from
-            // "roomid"; the two keys differ in case.
-            roomProxy.GetData.selectRoomId = wParam["roomId"].ToLong();
+            // The room id is read once, from "roomId" or "roomid", whichever key is present.
+            long roomId = wParam["roomId"] != null ? wParam["roomId"].ToLong() : wParam["roomid"].ToLong();
+            roomProxy.GetData.selectRoomId = roomId;
             var type = roomProxy.GetData.gameTypeData.modeName;
-            roomProxy.UpdateGameType(wParam["roomid"].ToLong());
-            var name = RoomData.RoomID2Name(wParam["roomid"].ToLong());
+            roomProxy.UpdateGameType(roomId);
+            var name = RoomData.RoomID2Name(roomId);
             ApplicationFacade.Instance.CreateUIHandle("UIRoomLimitPanel", new ShowTipsData()
             {
                 text = ("你拥有的游戏币已经超过房间上限，可前往 " + name + " 体验更爽快对局。"),
