@@ -17,15 +17,15 @@ public class xueliu2v2_playSvrCmd : playSvrCmd
             int scoreFan = mGameTableProxy.GetGameTableData.max_fan;
             HuPaiInfo selfHuPaiInfo = SvrFieldUtility.GetTingResultData(mResult, scoreFan);
             HuPaiInfo otherHuPaiInfo = GetTeamMateTingResult(mResult);
-            // The assignment is queued. The null check below may therefore still read the values
-            // from before this message.
+            // The assignment is queued. The null check below therefore reads the values
+            // from this message directly.
             AddImmediateNotify(() =>
             {
                 mGameTableProxy.GetGameTableData.huPaiInfo = selfHuPaiInfo;
                 
                mGameTableProxy.GetGameTableData.friendHuPaiInfo = otherHuPaiInfo;
             });
-            if (mGameTableProxy.GetGameTableData.huPaiInfo != null || mGameTableProxy.GetGameTableData.friendHuPaiInfo != null)
+            if (selfHuPaiInfo != null || otherHuPaiInfo != null)
             {
                 AddImmediateNotify(NamesDefine.HideHuInfoBtn, true);
                 AddImmediateNotify(NamesDefine.RefreshHuInfo, selfHuPaiInfo);
