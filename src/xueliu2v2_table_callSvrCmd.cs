@@ -65,7 +65,7 @@ public class xueliu2v2_table_callSvrCmd : table_callSvrCmd
         if (result["reconnect"] != null && result["reconnect"].ToBool() && mGameTableProxy.playerSeatDic.ContainsKey(mGameTableProxy.GetGameTableData.selfSeatId) && mGameTableProxy.playerSeatDic[mGameTableProxy.GetGameTableData.selfSeatId].huanpai_change_tiles.Count >= 3)//如果是重连情况切已经选择了牌
         {
             UserChoiceRecommendTiles user = new UserChoiceRecommendTiles();
-            user.selfHszTiles = mGameTableProxy.playerSeatDic[mGameTableProxy.GetGameTableData.selfSeatId].huanpai_change_tiles;
+            user.selfHszTiles = new List<int>(mGameTableProxy.playerSeatDic[mGameTableProxy.GetGameTableData.selfSeatId].huanpai_change_tiles);
             // hsz.mjList is the same list as userChoiceRecommendTiles.selfHszTiles, so clearing it
             // also changes the recommendation sent earlier.
             hsz.mjList.Clear();
