@@ -2,13 +2,13 @@ using DG.Tweening;
 using UnityEngine;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // 颜色改变
-    public class ElneDorTweenerColor : ElneDorTweenerBase
+    public class LGuiTweenerColor : LGuiTweenerBase
     {
         public Color ToColor = Color.white;
-        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.Color; } }
+        public override LGuiTweenerType TweenType { get { return LGuiTweenerType.Color; } }
 
         public override bool Condition()
         {
@@ -17,17 +17,17 @@ namespace ElneDor
 
         protected override void jsonToOwn(JsonData json)
         {
-            ToColor = ElneDorGlobal.Mgr.JsonToColor(json["To"]);
+            ToColor = LGuiGlobal.Mgr.JsonToColor(json["To"]);
         }
 
         protected override void ownToJson(JsonData json)
         {
-            json["To"] = ElneDorGlobal.Mgr.ColorJson(ToColor);
+            json["To"] = LGuiGlobal.Mgr.ColorJson(ToColor);
         }
 
         protected override Tweener doTweener(Transform target)
         {
-            ElneDorImage sp = target.GetComponent<ElneDorImage>();
+            LGuiImage sp = target.GetComponent<LGuiImage>();
             if (sp != null)
             {
                 // The image is tried first; a text is only tweened when the target has no image.
@@ -38,7 +38,7 @@ namespace ElneDor
             }
             else
             {
-                ElneDorText label = target.GetComponent<ElneDorText>();
+                LGuiText label = target.GetComponent<LGuiText>();
                 if (label == null)
                 {
                     return null;

@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // Y坐标间距
-    public class ElneDorTweenerSpaceY : ElneDorTweenerBase
+    public class LGuiTweenerSpaceY : LGuiTweenerBase
     {
         public float ToSpaceY;
 
-        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.SpaceY; } }
+        public override LGuiTweenerType TweenType { get { return LGuiTweenerType.SpaceY; } }
 
         public override bool Condition()
         {
@@ -31,7 +31,7 @@ namespace ElneDor
 
         protected override Tweener doTweener(Transform target)
         {
-            ElneDorText t = target.GetComponent<ElneDorText>();
+            LGuiText t = target.GetComponent<LGuiText>();
             if (t != null)
             {
                 // Line spacing is a float, so it changes smoothly, unlike font size.

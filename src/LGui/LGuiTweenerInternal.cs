@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // 动效内部，把所有类型的动效组合
     [ExecuteInEditMode]
-    public class ElneDorTweenerInternal : MonoBehaviour
+    public class LGuiTweenerInternal : MonoBehaviour
     {
         // 初始位置
         private Vector2 m_init_pos2;
@@ -46,16 +46,16 @@ namespace ElneDor
         // 初始填充值
         private float m_initFillAmount;
         // 文本
-        public ElneDorText m_label;
+        public LGuiText m_label;
         // Sprite
-        public ElneDorImage m_sprite;
+        public LGuiImage m_sprite;
         // 透明组件
-        public ElneDorEmpty m_empty;
+        public LGuiEmpty m_empty;
 
         // 配置json
         public string jsonName = "";
         // 动效列
-        public Dictionary<ElneDorTweenerType, ElneDorTweenerBase> m_tweeners = new Dictionary<ElneDorTweenerType, ElneDorTweenerBase>(20);
+        public Dictionary<LGuiTweenerType, LGuiTweenerBase> m_tweeners = new Dictionary<LGuiTweenerType, LGuiTweenerBase>(20);
         private RectTransform m_rectTransform;
         private bool m_isInit;
 
@@ -74,7 +74,7 @@ namespace ElneDor
             m_init_rot = transform.localRotation;
             m_init_scale = transform.localScale;
 
-            m_sprite = transform.GetComponent<ElneDorImage>();
+            m_sprite = transform.GetComponent<LGuiImage>();
             if (m_sprite != null)
             {
                 // Truncated to int, so a width of 100.7 resets to 100.
@@ -84,13 +84,13 @@ namespace ElneDor
                 m_initFillAmount = m_sprite.FillAmount;
             }
 
-            m_empty = transform.GetComponent<ElneDorEmpty>();
+            m_empty = transform.GetComponent<LGuiEmpty>();
             if (m_empty != null)
             {
                 m_initAlpha = m_empty.Alpha;
             }
 
-            m_label = transform.GetComponent<ElneDorText>();
+            m_label = transform.GetComponent<LGuiText>();
             if (m_label != null)
             {
                 m_init_fontSize = m_label.FontSize;
@@ -104,7 +104,7 @@ namespace ElneDor
             // first use.
             if (!string.IsNullOrEmpty(jsonName))
             {
-                Init(jsonName, ElneDorGlobal.Mgr.GetTweener(jsonName));
+                Init(jsonName, LGuiGlobal.Mgr.GetTweener(jsonName));
             }
         }
 
@@ -113,7 +113,7 @@ namespace ElneDor
         #region API
 
         // 删除动效
-        public void Delete(ElneDorTweenerType type)
+        public void Delete(LGuiTweenerType type)
         {
             if (m_tweeners.ContainsKey(type))
             {
@@ -124,20 +124,20 @@ namespace ElneDor
         }
 
         // 添加动效
-        public void Add(ElneDorTweenerType type)
+        public void Add(LGuiTweenerType type)
         {
             // Adding an existing type replaces it with a fresh default, so its settings are lost.
-            m_tweeners[type] = ElneDorTweenerBase.Get(type, null);
+            m_tweeners[type] = LGuiTweenerBase.Get(type, null);
         }
 
         // 初始化动效
         public void Init(string jsonName)
         {
-            Init(jsonName, ElneDorGlobal.Mgr.GetTweener(jsonName));
+            Init(jsonName, LGuiGlobal.Mgr.GetTweener(jsonName));
         }
 
         // 初始化动效
-        public void Init(string _jsonName, ElneDorTweenerBase[] tweener)
+        public void Init(string _jsonName, LGuiTweenerBase[] tweener)
         {
             // Set before the null check, so a missing config still counts as loaded and Show does
             // not try again.
@@ -145,7 +145,7 @@ namespace ElneDor
             jsonName = _jsonName;
             if (tweener != null)
             {
-                foreach(ElneDorTweenerBase t in tweener)
+                foreach(LGuiTweenerBase t in tweener)
                 {
                     // Keyed by type, so at most one effect per type is kept and a later one with
                     // the same type wins. Effects loaded earlier stay unless replaced.
@@ -155,35 +155,35 @@ namespace ElneDor
         }
 
         // 类别是否能显示
-        public bool CanShow(ElneDorTweenerType type)
+        public bool CanShow(LGuiTweenerType type)
         {
             // Types not listed, and ones whose needed component is missing, count as not showable
             // and are left out when saving.
             bool show = false;
             switch (type)
             {
-                case ElneDorTweenerType.Pos:
-                case ElneDorTweenerType.PosX:
-                case ElneDorTweenerType.PosY:
-                case ElneDorTweenerType.PosZ:
-                case ElneDorTweenerType.Rot:
-                case ElneDorTweenerType.Scale:
-                case ElneDorTweenerType.ScaleX:
-                case ElneDorTweenerType.ScaleY:
-                case ElneDorTweenerType.ScaleZ:
-                case ElneDorTweenerType.Path:
+                case LGuiTweenerType.Pos:
+                case LGuiTweenerType.PosX:
+                case LGuiTweenerType.PosY:
+                case LGuiTweenerType.PosZ:
+                case LGuiTweenerType.Rot:
+                case LGuiTweenerType.Scale:
+                case LGuiTweenerType.ScaleX:
+                case LGuiTweenerType.ScaleY:
+                case LGuiTweenerType.ScaleZ:
+                case LGuiTweenerType.Path:
                     show = true;
                     break;
-                case ElneDorTweenerType.Width:
-                case ElneDorTweenerType.Height:
-                case ElneDorTweenerType.FillAmount:
-                case ElneDorTweenerType.FillAmountChange:
+                case LGuiTweenerType.Width:
+                case LGuiTweenerType.Height:
+                case LGuiTweenerType.FillAmount:
+                case LGuiTweenerType.FillAmountChange:
                     if (m_sprite != null)
                     {
                         show = true;
                     }
                     break;
-                case ElneDorTweenerType.Alpha:
+                case LGuiTweenerType.Alpha:
                     if (m_empty != null)
                     {
                         show = true;
@@ -194,14 +194,14 @@ namespace ElneDor
                         show = true;
                     }
                     break;
-                case ElneDorTweenerType.Color:
+                case LGuiTweenerType.Color:
                     if (m_sprite != null || m_label != null )
                     {
                         show = true;
                     }
                     break;
-                case ElneDorTweenerType.FontSize:
-                case ElneDorTweenerType.SpaceY:
+                case LGuiTweenerType.FontSize:
+                case LGuiTweenerType.SpaceY:
                     if (m_label != null)
                     {
                         show = true;
@@ -216,7 +216,7 @@ namespace ElneDor
         public void Save(string jsonPath)
         {
             JsonData json = new JsonData();
-            foreach (KeyValuePair<ElneDorTweenerType, ElneDorTweenerBase> kv in m_tweeners)
+            foreach (KeyValuePair<LGuiTweenerType, LGuiTweenerBase> kv in m_tweeners)
             {
                 // Effects without a usable duration, or ones that need a component the object
                 // lacks, are not written, so saving and loading again can drop entries.
@@ -237,13 +237,13 @@ namespace ElneDor
             // Stops running tweens on this transform before the values are restored, so a running
             // tween cannot write over them.
             transform.DOKill();
-            foreach (KeyValuePair<ElneDorTweenerType, ElneDorTweenerBase> kv in m_tweeners)
+            foreach (KeyValuePair<LGuiTweenerType, LGuiTweenerBase> kv in m_tweeners)
             {
                 // Restoring position also puts back sizeDelta on a RectTransform.
-                if (kv.Key == ElneDorTweenerType.Pos ||
-                    kv.Key == ElneDorTweenerType.PosX ||
-                    kv.Key == ElneDorTweenerType.PosY ||
-                    kv.Key == ElneDorTweenerType.PosZ)
+                if (kv.Key == LGuiTweenerType.Pos ||
+                    kv.Key == LGuiTweenerType.PosX ||
+                    kv.Key == LGuiTweenerType.PosY ||
+                    kv.Key == LGuiTweenerType.PosZ)
                 {
                     if(m_rectTransform != null)
                     {
@@ -255,34 +255,34 @@ namespace ElneDor
                         transform.localPosition = m_init_pos;
                     }
                 }
-                else if (kv.Key == ElneDorTweenerType.Rot)
+                else if (kv.Key == LGuiTweenerType.Rot)
                 {
                     transform.localRotation = m_init_rot;
                 }
-                else if (kv.Key == ElneDorTweenerType.Scale ||
-                    kv.Key == ElneDorTweenerType.ScaleX ||
-                    kv.Key == ElneDorTweenerType.ScaleY ||
-                    kv.Key == ElneDorTweenerType.ScaleZ)
+                else if (kv.Key == LGuiTweenerType.Scale ||
+                    kv.Key == LGuiTweenerType.ScaleX ||
+                    kv.Key == LGuiTweenerType.ScaleY ||
+                    kv.Key == LGuiTweenerType.ScaleZ)
                 {
                     transform.localScale = m_init_scale;
                 }
-                else if (kv.Key == ElneDorTweenerType.FillAmount ||
-                    kv.Key == ElneDorTweenerType.FillAmountChange)
+                else if (kv.Key == LGuiTweenerType.FillAmount ||
+                    kv.Key == LGuiTweenerType.FillAmountChange)
                 {
                     if (m_sprite != null)
                     {
                         m_sprite.FillAmount = m_initFillAmount;
                     }
                 }
-                else if (kv.Key == ElneDorTweenerType.Height
-                    || kv.Key == ElneDorTweenerType.Width)
+                else if (kv.Key == LGuiTweenerType.Height
+                    || kv.Key == LGuiTweenerType.Width)
                 {
                     if (m_sprite != null)
                     {
                         m_sprite.SizeDelta = new Vector2(m_init_width, m_init_height);
                     }
                 }
-                else if (kv.Key == ElneDorTweenerType.Color)
+                else if (kv.Key == LGuiTweenerType.Color)
                 {
                     // Only the image colour is restored here; a text gets its colour back only
                     // through the FontSize branch below.
@@ -291,7 +291,7 @@ namespace ElneDor
                         m_sprite.Color = m_init_color;
                     }
                 }
-                else if (kv.Key == ElneDorTweenerType.Alpha)
+                else if (kv.Key == LGuiTweenerType.Alpha)
                 {
                     // Only the empty component's alpha is restored; an image or text alpha faded
                     // by an Alpha effect stays faded unless a Color or FontSize effect is also
@@ -301,7 +301,7 @@ namespace ElneDor
                         m_empty.Alpha = m_initAlpha;
                     }
                 }
-                else if (kv.Key == ElneDorTweenerType.FontSize)
+                else if (kv.Key == LGuiTweenerType.FontSize)
                 {
                     if (m_label != null)
                     {
@@ -325,7 +325,7 @@ namespace ElneDor
             // Values are put back before playing, so each Show starts from the captured values
             // rather than where the last run stopped.
             Reset();
-            foreach (KeyValuePair<ElneDorTweenerType, ElneDorTweenerBase> kv in m_tweeners)
+            foreach (KeyValuePair<LGuiTweenerType, LGuiTweenerBase> kv in m_tweeners)
             {
                 // All effects start together and run in parallel; their order in the dictionary is
                 // not defined.

@@ -3,14 +3,14 @@ using UnityEngine;
 using System;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // 渐变
-    public class ElneDorTweenerAlpha : ElneDorTweenerBase
+    public class LGuiTweenerAlpha : LGuiTweenerBase
     {
         public float ToAlpha;
 
-        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.Alpha; } }
+        public override LGuiTweenerType TweenType { get { return LGuiTweenerType.Alpha; } }
 
         public override bool Condition()
         {
@@ -31,8 +31,8 @@ namespace ElneDor
 
         protected override Tweener doTweener(Transform target)
         {
-            ElneDorImage w = target.GetComponent<ElneDorImage>();
-            ElneDorEmpty e = target.GetComponent<ElneDorEmpty>();
+            LGuiImage w = target.GetComponent<LGuiImage>();
+            LGuiEmpty e = target.GetComponent<LGuiEmpty>();
             if (w != null)
             {
                 // RGB is fixed at the colour when the tween starts, so a colour tween running at
@@ -52,7 +52,7 @@ namespace ElneDor
             }
             else
             {
-                ElneDorText label = target.GetComponent<ElneDorText>();
+                LGuiText label = target.GetComponent<LGuiText>();
                 if (label == null)
                 {
                     return null;

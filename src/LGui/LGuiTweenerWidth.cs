@@ -2,14 +2,14 @@ using DG.Tweening;
 using UnityEngine;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // 缩放Sprite宽
-    public class ElneDorTweenerWidth : ElneDorTweenerBase
+    public class LGuiTweenerWidth : LGuiTweenerBase
     {
         public int ToWidth;
 
-        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.Width; } }
+        public override LGuiTweenerType TweenType { get { return LGuiTweenerType.Width; } }
 
         public override bool Condition()
         {
@@ -28,7 +28,7 @@ namespace ElneDor
 
         protected override Tweener doTweener(Transform target)
         {
-            ElneDorImage sp = target.GetComponent<ElneDorImage>();
+            LGuiImage sp = target.GetComponent<LGuiImage>();
             if (sp != null)
             {
                 // Only the width changes; the height captured here is the height when the tween

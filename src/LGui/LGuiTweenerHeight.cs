@@ -2,14 +2,14 @@ using DG.Tweening;
 using UnityEngine;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // 缩放Sprite高
-    public class ElneDorTweenerHeight : ElneDorTweenerBase
+    public class LGuiTweenerHeight : LGuiTweenerBase
     {
         public int ToHeight;
 
-        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.Height; } }
+        public override LGuiTweenerType TweenType { get { return LGuiTweenerType.Height; } }
 
         public override bool Condition()
         {
@@ -29,7 +29,7 @@ namespace ElneDor
 
         protected override Tweener doTweener(Transform target)
         {
-            ElneDorImage sp = target.GetComponent<ElneDorImage>();
+            LGuiImage sp = target.GetComponent<LGuiImage>();
             if (sp != null)
             {
                 // Keeps the width captured at start; a width tween running at the same time on the

@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 
-namespace ElneDor
+namespace LGui
 {
     // 改变文字大小
-    public class ElneDorTweenerFontSize : ElneDorTweenerBase
+    public class LGuiTweenerFontSize : LGuiTweenerBase
     {
         public int ToFontSize;
 
-        public override ElneDorTweenerType TweenType { get { return ElneDorTweenerType.FontSize; } }
+        public override LGuiTweenerType TweenType { get { return LGuiTweenerType.FontSize; } }
 
         public override bool Condition()
         {
@@ -29,7 +29,7 @@ namespace ElneDor
 
         protected override Tweener doTweener(Transform target)
         {
-            ElneDorText t = target.GetComponent<ElneDorText>();
+            LGuiText t = target.GetComponent<LGuiText>();
             if (t != null)
             {
                 // The tween runs over ints, so the size steps in whole units, such as 12, 13, 14,
