@@ -1,59 +1,51 @@
-using UnityEngine;
+public class CDNChannelConfig{
+	public CDNChannelConfigItem CommonChannelConfig;
+	public System.Collections.Generic.List<CDNChannelConfigItem> childChannelConfigs;
 
-/// <summary>
-/// Describes a downloadable survey file: where to fetch it, where to store it, and its version and
-/// MD5 for checks.
-/// </summary>
-public class SurveyInfoModel
-{
-    public string UrlPath
-    {
-        get;
-        set;
-    }
+	public CDNChannelConfigItem FindChannelByFatherChannelName(int IntClientId)
+	{
+		CDNChannelConfigItem ConfigItem = null;
+		bool isFound = false;
+		if(childChannelConfigs != null && childChannelConfigs.Count > 0)
+		{
+			for (int i = 0; i < childChannelConfigs.Count; i++)
+			{
+				if(IntClientId.ToString().Equals(childChannelConfigs[i].IntClientId))
+				{
+					ConfigItem = childChannelConfigs[i];
+					isFound = true;
+					break;
+				}
+			}	
+		}
+		if(!isFound)
+		{
+			ConfigItem = CommonChannelConfig;
+		}
+		return ConfigItem;
+	}
 
-    public string GeneratedPath
-    {
-        get;
-        set;
-    }
+	public bool FindChannel(int IntClientId, out CDNChannelConfigItem reusltItem)
+	{
+		if(childChannelConfigs != null)
+		{
+			for (int i = 0; i < childChannelConfigs.Count; i++)
+			{
+				if (IntClientId.ToString().Equals(childChannelConfigs[i].IntClientId))
+				{
+					reusltItem = childChannelConfigs[i];
+					return true;
+				}
+			}
+		}
 
-    public string GeneratedFileName
-    {
-        get;
-        set;
-    }
+		if(CommonChannelConfig != null && IntClientId.ToString().Equals(CommonChannelConfig.IntClientId))
+		{
+			reusltItem = CommonChannelConfig;
+			return true;
+		}
 
-    public string Version
-    {
-        get;
-        set;
-    }
-
-    public string MD5
-    {
-        get;
-        set;
-    }
-}
-
-/// <summary>
-/// Settings for one download channel, with two primary paths and a test path for its config files
-/// and asset bundles.
-/// </summary>
-public class CDNChannelConfigItem
-{
-
-    public int version;
-    public string IntClientId;
-    public string fatherChannelName;
-    public string channelName;
-    public string pathA;
-    public string pathB;
-    public string testPath;
-    public string configChildPath;
-    public string configFileListName;
-    public string assetbundleChildPath;
-    public string AssetbundleFileListName;
-
+		reusltItem = null;
+		return false;
+	}
 }

@@ -1,458 +1,282 @@
-using PureMVC.Patterns.Command;
-using System.Collections.Generic;
-using System.Linq;
-using UnityEngine;
 using LitJson;
-using PureMVC.Interfaces;
-
-public class QuitGameCheckCmd : SimpleCommand {
-	RoleProxy roleProxy;
-	GameDataProxy gameDataProxy;
-	LotteryProxy lotteryProxy;
-	DailyLoginProxy dailyLoginProxy;
-	TaskProxy taskProxy;
-	Dictionary<QuitCheckType, QuitGameCheckConfigData> checkDic = new Dictionary<QuitCheckType, QuitGameCheckConfigData>();
-	QuitCheckType check;
-	public override void Execute(INotification notification)
-	{
-		base.Execute(notification);
-
-		foreach (var cfg in GameConstDataMgr.quitGameCheckConfig) {
-			switch (cfg.Key) {
-				case "救济金":
-					checkDic[QuitCheckType.freeGive] = cfg.Value;
-					break;
-				case "登录礼包":
-					checkDic[QuitCheckType.loginBag] = cfg.Value;
-					break;
-				case "每日一逗":
-					checkDic[QuitCheckType.dailyDou] = cfg.Value;
-					break;
-				case "任务":
-					checkDic[QuitCheckType.task] = cfg.Value;
-					break;
-				case "幸运转盘":
-					checkDic[QuitCheckType.luckPanel] = cfg.Value;
-					break;
-				case "活动奖励礼包":
-					checkDic[QuitCheckType.activityBag] = cfg.Value;
-					break;
-			}
-		}
-		// Re-sorting by weight makes GetShowTxt try the categories in ascending weight order; the
-		// first one whose reward is claimable wins.
-		checkDic = checkDic.OrderBy(x => x.Value.weight).ToDictionary(x => x.Key, x => x.Value);
-
-		roleProxy = Facade.RetrieveProxy("RoleProxy") as RoleProxy;
-		gameDataProxy = Facade.RetrieveProxy(GameDataProxy.NAME) as GameDataProxy;
-		lotteryProxy = Facade.RetrieveProxy("LotteryProxy") as LotteryProxy;
-		dailyLoginProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<DailyLoginProxy>();
-		taskProxy = Facade.RetrieveProxy(TaskProxy.NAME) as TaskProxy;
-
-		string showTxt = "";
-		// Players with fewer than 2000 chips are offered relief funds first. Players above that
-		// never see it, so the entry is dropped before GetShowTxt runs.
-		if (roleProxy.GetData.chip < 2000) {
-			if (CanFreeGive) {
-				// These lookups throw KeyNotFoundException if the config has no entry for the
-				// matching category name.
-				showTxt = checkDic[QuitCheckType.freeGive].haveTxt;
-                // When relief funds are offered the highlighted button is the lucky wheel rather
-                // than a freeGive entry; this is what "HoverBtnInMainUI" receives.
-                check = QuitCheckType.luckPanel;
-                checkDic.Remove(QuitCheckType.freeGive);
-			} else {
-				showTxt = GetShowTxt();
-			}
-		} else {
-			checkDic.Remove(QuitCheckType.freeGive);
-			showTxt = GetShowTxt();
-		}
-
-		if (string.IsNullOrEmpty(showTxt)) {
-			if (IsAllTaskFinish && IsAllActivityFinish) {
-                int recevieDays = dailyLoginProxy.GetData.lastReceiveDays;
-                int totalDays = dailyLoginProxy.GetData.dailyLoginRewards.Count;
-                // Indexing dailyLoginRewards[totalDays - 1] throws when the reward list is empty.
-                // If the last tier's days were already claimed, or daily login is hidden, there is
-                // no upcoming login reward to tempt with.
-                if (!gameDataProxy.GetData.displayDailyLogin || recevieDays == dailyLoginProxy.GetData.dailyLoginRewards[totalDays - 1].days) {
-                    showTxt = checkDic[QuitCheckType.dailyDou].noRewardTxt;
-                } else {
-                    string dayDesc = "";
-                    string reward = "";
-                    for (int i = 0; i < totalDays; i++) {
-                        DailyLoginRewardsData data = dailyLoginProxy.GetData.dailyLoginRewards[i];
-                        // Rewards are scanned in list order and the first tier with more days than
-                        // already claimed is picked, so the list is expected to be ascending by
-                        // days. Example: with 3 days claimed, a tier at day 4 gives "明" and one at
-                        // day 7 gives "再过4".
-                        if (recevieDays < data.days) {
-                            if (data.days - recevieDays == 1) {
-                                dayDesc = "明";
-                            } else if (data.days - recevieDays == 2) {
-                                dayDesc = "后";
-                            } else {
-                                dayDesc = "再过" + (data.days - recevieDays);
-                            }
-                            reward = data.desc;
-                            break;
-                        }
-                    }
-                    // The loginBag text is a format string taking {0} as the day description and
-                    // {1} as the reward description.
-                    showTxt = string.Format(checkDic[QuitCheckType.loginBag].noRewardTxt, dayDesc, reward);
-                }
-			} else {
-                if (!IsAllTaskFinish) {
-                    showTxt = checkDic[QuitCheckType.task].noRewardTxt;
-                    check = QuitCheckType.task;
-                } 
-                // Tasks take precedence over activities: the activity text is only used when no
-                // task text was set.
-                if (string.IsNullOrEmpty(showTxt) && !IsAllActivityFinish) {
-                    showTxt = checkDic[QuitCheckType.activityBag].noRewardTxt;
-                    check = QuitCheckType.activityBag;
-                }
-			}
-		}
-        float yOffset = 0;
-        // Only the dailyDou highlight shifts the dialog down by 70.
-        if (check == QuitCheckType.dailyDou) {
-            yOffset = 70;
-        }
-		ApplicationFacade.Instance.CreateUIHandle("UITipsPlayingPanel", new TwoBtnTipsData()
-			{ 
-				yOffset = yOffset,
-				text = showTxt,
-				sureBtnTxt = "冷酷退出",
-				cancelBtnTxt = "再玩玩",
-				yesCallBack = () => { 
-					SendNotification("QuitGame");
-					//BI 退出游戏点击
-					MonoSingleton<TalnotiaSDK>.Instance.BIReport(20075.ToString(), null);
-				},
-				noCallBack = () => { 
-					//BI 退出游戏取消
-					MonoSingleton<TalnotiaSDK>.Instance.BIReport(20074.ToString(), null);
-				} 
-			} , UIManager.UIOpenAction.DestorySameLayer);
-		SendNotification("HoverBtnInMainUI", check);
-	}
-
-	public bool CanFreeGive {
-		get {
-			return gameDataProxy.GetData.freeGiveCanReceive;
-		}
-	}
-
-	public bool CanDailyReceive {
-		get {
-			return gameDataProxy.GetData.dailyCanReceive;
-		}
-	}
-
-	public bool CanDouZaiBao {
-		get {
-			return gameDataProxy.GetData.zaiBaoCanReceive;
-		}
-	}
-
-	public  bool TaskCanReceive
-	{
-		get
-		{
-			return Singleton<RedPointManager>.instance.GetRedPointSystemState("RedPointTaskSystem");
-		}
-	}
-
-	public bool CanLuckReceive {
-		get {
-			return lotteryProxy.GetData.isDiaplayLottery;
-		}
-	}
-
-	public bool CanActivityReceive {
-		get {
-            return Singleton<RedPointManager>.instance.GetRedPointSystemState("RedPointActivitySystem");
-		}
-	}
-
-    public bool IsAllTaskFinish {
-        get {
-            return taskProxy.GetData.IsNormalTaskAllFinish;
-        }
-    }
-
-    public bool IsAllActivityFinish {
-        get {
-            return gameDataProxy.GetData.isAllActivityFinish;
-        }
-    }
-
-	/// <summary>
-	/// Returns the first non-empty "have" text among the remaining categories in checkDic order and
-	/// records that category in check. Returns an empty string when nothing is claimable.
-	/// </summary>
-	public string GetShowTxt() {
-		string showTxt = "";
-		foreach (var data in checkDic) {
-            // Stops at the first match so later categories cannot overwrite check.
-            if (!string.IsNullOrEmpty(showTxt)) {
-                break;
-            }
-			switch (data.Key) {
-				case QuitCheckType.loginBag:
-					if (CanDailyReceive){
-						showTxt = data.Value.haveTxt;
-                        check = QuitCheckType.loginBag;
-                    }
-					break;
-				case QuitCheckType.dailyDou:
-					if (CanDouZaiBao) {
-						showTxt = data.Value.haveTxt;
-                        check = QuitCheckType.dailyDou;
-                    }
-					break;
-				case QuitCheckType.task:
-					if (TaskCanReceive) {
-						showTxt = data.Value.haveTxt;
-                        check = QuitCheckType.task;
-                    }
-					break;
-				case QuitCheckType.luckPanel:
-					if (CanLuckReceive) {
-						showTxt = data.Value.haveTxt;
-                        check = QuitCheckType.luckPanel;
-                    }
-					break;
-				case QuitCheckType.activityBag:
-					if (CanActivityReceive) {
-						showTxt = data.Value.haveTxt;
-                        check = QuitCheckType.activityBag;
-                    }
-					break;
-
-			}
-		}
-        return showTxt;
-	}
-}
-
-public class QuitGameCmd : SimpleCommand 
+using System;
+using System.Collections.Generic;
+//游戏数据
+public class GameData
 {
-	public override void Execute(INotification notification)
-	{
-		base.Execute(notification);
-        //关闭alert
-        SendNotification("HideTipsLoading");
+    public int charm;           //魅力值
+    public int exp;             //经验
+    public int coupon;          //话费卷总数
+    public int exchangedCoupon; //已兑换话费卷数量
+    public string createTime;   //创建账号时间
+    public int firstPay;    //首充，（0为未充值，1为首冲）
+    public string firstPayProductId;   //首充的产品Id
+    public VideoRemainCount videoRemainCount;  //看视频剩余次数
+    public TaskStatus surveyAwardState = TaskStatus.HaveNotTask;        //调查问卷的奖励状态
+    public List<int> newUserRewardStatus;                               //新手任务奖励的领取状态
+    public List<WorldChatData> chatDatas = new List<WorldChatData>();   //世界聊天内容
+    public bool isOpenAudioOption = true;   //是否打开音效
+    public bool firstMascotGift;           //二周年吉祥物赠送的时装
+    public bool monthlyDisplay;     //当月是否显示月卡
+    public VIPInfoData vipData = null;            //vip数据
+    public int gzhRewardGot;                //公众号的奖励是否领取
+    public int lvlId;               //用户当前的禅道关卡
+    public PlayGameCountData playGameCount;  //对战游戏的次数
+    public bool IsFinishReward;  //是否领取完所有新手任务奖励
 
-		// Logging out from the login scene only removes the loading overlay; otherwise session
-		// state is torn down before returning to login.
-		if(SceneMgr.Instance.CurrentSceneName != SceneName.Login)
-		{	
-			MonoSingleton<TalnotiaSDK>.Instance.logout();
-			Singleton<RedPointManager>.instance.Reset();
+    public NewUserReward newUserReward;     //客户端传过来的新手任务奖励
 
-			// Clearing the stored login type keeps the login scene from reusing the previous login
-			// method.
-			PlayerPrefs.SetString("loginType","");
-			PlayerPrefs.Save ();
-            MonoSingleton<UIHandManager>.Instance.HandReset();
+    public bool display2v2ActivityIcon;       //是否显示2v2组队活动icon
 
-			//清理重连数据
-			MonoSingleton<ReconnectHelper>.Instance.Dispose();
-
-            //长连接
-            SocketGate.Instance.Close();
-
-            // Resetting this flag means the next session's first request is treated as a first
-            // command again.
-            JsonRequest.IsFirstCmdSend = false;
-			MonoSingleton<PopupManager>.Instance.ResetPopup ();
-
-            Singleton<PicLoadManager>.instance.Dispose();
-
-            RoleProxy roleProxy = Facade.RetrieveProxy("RoleProxy") as RoleProxy;
-            if (roleProxy != null)
-            {
-                roleProxy.GetData.DestoryAvatar();
-            }
-
-
-            TeachGuideProxy teachGuideProxy = Facade.RetrieveProxy(TeachGuideProxy.NAME) as TeachGuideProxy;
-            if (teachGuideProxy != null) {
-                teachGuideProxy.Reset();
-            }
-
-			// A table game in progress is ended before the scene switch.
-			if (SceneMgr.Instance.CurrentSceneName == SceneName.Game) {
-				ApplicationFacade.Instance.SendNotification ("EndTableGame");
-			}
-			// The scene transition comes last so every reset above has finished before the login
-			// scene loads.
-			SceneMgr.Instance.TransferToScene (SceneName.Login, null, true, null, null, true);
-		}else{
-			
-			SendNotification("LoadingDestroy");
-		}
-
-		
-	}
-}
-
-public class TransferToHallRoomCmd : SimpleCommand 
-{
-	public override void Execute(INotification notification)
-	{
-		base.Execute(notification);
-		// The notification body must be a RoomUI.RoomType; any value other than RoomRight or
-		// RoomMore is ignored.
-		RoomUI.RoomType curRoomType = (RoomUI.RoomType)notification.Body;
-		if (curRoomType == RoomUI.RoomType.RoomRight)
+    public bool displayNewYearActivityIcon;  //是否显示春节活动活动icon
+    public bool displayDailyLogin;  //是否显示显示累计3天登录的界面
+    public bool dailyCanReceive;    //累计3天登陆是否有可领取的奖励
+    public bool zaiBaoCanReceive;    //是否有打破聚宝盆的IconTips
+    public bool freeGiveCanReceive;  //是否有免费赠送的可领取奖励
+    public bool isAllActivityFinish; //端午活动是否完成
+    public bool isAllYuanXiaoActivityFinish; //元宵活动是否完成
+    public bool olduserTaskStatus;    //老用户任务领取状态
+    public LastGameInfo lastGameInfo;           //上一张牌局信息(用于点击刷新
+    public List<ActivityData> activityDatas;    //活动页面的数据
+    public long svrTime;       //服务器时间
+    public long cliTime;       //本地时间
+    /// <summary>
+    /// When marqueeId has never been set (0), this reports the current timestamp minus 1200, which
+    /// is 20 minutes back if the timestamp is in seconds.
+    /// </summary>
+    public long vMarqueeId      //记录跑马灯起始时间
+    {
+        get
         {
-            RoomProxy roomProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>();
-            // Both xueliuhongzhong modes use their own room view; every other mode opens the
-            // right-hand view of RoomUI.
-            if (roomProxy.GetData.gameTypeData.modeName == "xueliuhongzhong" || roomProxy.GetData.gameTypeData.modeName == "xueliuhongzhong6")
+            if (marqueeId == 0)
             {
-                SceneMgr.Instance.TransferToScene(SceneName.Hall, "RoomXlhzUI", null, true, null, true);
+                return FormatUtil.GetTimeStamp() - 1200;
+            }
+            else return marqueeId;
+        }
+        set
+        {
+            marqueeId = value;
+        }
+    }
+    public DateTime lastLoginClientDay;     //上次登录的日期
+    public List<FriendRoomConfig> friendRoomConfig;  //好友房的配置
+    public List<FriendRoomOption> friendRoomOption;  //好友房的选项
+    public bool isBuyOrder;             //是否购买加时令
+    public bool isBuyOrderToday;       //是否可以购买加时令
+    public int mianPeiCardPopTime;     //几点后弹出限时免赔卡的toggle
+    public int shuangbeiCardPopTime;   //几点后弹出限时双倍卡的toggle
+    public int msNotClickTime;         //麻将翻倍提示的时间
+    public bool showPanel;             //是否弹出麻将翻倍提示界面
+
+
+
+    private long marqueeId;             //跑马灯id
+    private bool isFirstLoginRefresh;    //防止进入游戏后反复判断第一次登录的标志
+    private bool isCliFirstLoginToday;          //第一次登录的标志
+    public bool canReceiveAward;        //赛季结束后是否可以领取奖励
+
+    /// <summary>
+    /// Only the first assignment takes effect. Later sets are ignored until a new GameData is
+    /// created.
+    /// </summary>
+    public bool IsCliFirstLoginToday
+    {
+        get
+        {
+            return isCliFirstLoginToday;
+        }
+        set
+        {
+            if (!isFirstLoginRefresh)
+            {
+                isCliFirstLoginToday = value;
+                isFirstLoginRefresh = true;
+            }
+        }
+    }
+
+    public DateTime lastMianPeiShuangbeiCardPopTimer = DateTime.MinValue;    //上次弹出限时双倍与限时免赔卡的时间
+
+    public List<StoreGiftData> FestivalGiftsInfoList;   //节日礼包的信息集合
+
+    /// <summary>
+    /// Unix epoch converted to local time, so subtracting it from DateTime.Now gives local-clock
+    /// seconds.
+    /// </summary>
+    private DateTime baseTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970,1,1));
+    private long cliStoreLTBagTriTS = -1L;  //商城限时礼包的触发时间戳
+
+    private bool cliMonthPopFlag;          //满VIP弹窗
+    public bool CliMonthPopFlag
+    {
+        get
+        {
+            return cliMonthPopFlag;
+        }
+        set
+        {
+            cliMonthPopFlag = value;
+        }
+    }
+
+    private bool cliFirstChargePopFlag;     //首充弹窗
+    public bool CliFirstChargePopFlag
+    {
+        get
+        {
+            return cliFirstChargePopFlag;
+        }
+        set
+        {
+            cliFirstChargePopFlag = value;
+        }
+    }
+
+    private int cliPopTaskAdTime;           //任务广告
+    public int CliPopTaskAdTime
+    {
+        get
+        {
+            return cliPopTaskAdTime;
+        }
+        set
+        {
+            cliPopTaskAdTime = value;
+        }
+    }
+
+    private int cliPopActivityAdTime;       //活动广告
+    public int CliPopActivityAdTime
+    {
+        get
+        {
+            return cliPopActivityAdTime;
+        }
+        set
+        {
+            cliPopActivityAdTime = value;
+        }
+    }
+
+    private long cliPopMSBtnType;           //麻将btn类型
+    public long CliPopMSBtnType
+    {
+        get
+        {
+            return cliPopMSBtnType;
+        }
+        set
+        {
+            cliPopMSBtnType = value;
+        }
+    }
+
+    public long CliStoreLTBagTriTS  //商城限时礼包的触发时间戳
+    {
+        get
+        {
+            return cliStoreLTBagTriTS;
+        }
+        set
+        {
+            cliStoreLTBagTriTS = value;
+        }
+    }
+    /// <summary>
+    /// Seconds elapsed since the store bag was triggered. Returns -1 when the trigger is unset (-1)
+    /// or lies in the future; for example, triggered at 1000 with now at 1030 gives 30.
+    /// </summary>
+    public int StoreLTBagPassedSecond
+    {
+        get
+        {
+            if (cliStoreLTBagTriTS != -1)
+            {
+                DateTime triggerTime = baseTime.AddSeconds(cliStoreLTBagTriTS);
+                DateTime curTime =  System.DateTime.Now;
+                // Casting to int caps the gap at roughly 68 years of seconds.
+                int dif = (int)curTime.Subtract(triggerTime).TotalSeconds;
+                if (dif >= 0)
+                {
+                    return dif;
+                }
+                else
+                {
+                    return -1;
+                }
             }
             else
             {
-                SceneMgr.Instance.TransferToScene(SceneName.Hall, "RoomUI", null, true, RoomUI.RoomType.RoomRight, true);
+                return -1;
             }
-		} else if(RoomUI.RoomType.RoomMore == curRoomType)
-		{
-			SceneMgr.Instance.TransferToScene(SceneName.Hall, "RoomUI", null, true, RoomUI.RoomType.RoomMore, true);
-		}else
-		{
-			return;
-		}
-	}
-}
-
-
-/// <summary>
-/// Requests game data for the current account using command "game_data5".
-/// </summary>
-public class game_dataCliCmd : SimpleCommand {
-    public override void Execute(INotification notification) {
-        base.Execute(notification);
-        AccountData accountData = (Facade.RetrieveProxy("AccountProxy") as AccountProxy).GetData;
-
-        JsonData jMsg = JsonData.New();
-        JsonData jBody = JsonData.New();
-
-        jBody["userId"] = accountData.userId;
-        jBody["gameId"] = 9999;
-        jBody["intClientId"] = GameConnectDef.intClientId;
-
-        jMsg["cmd"] = "game_data5";
-        jMsg["apiVersion"] = 5;
-        jMsg["params"] = jBody;
-
-        new JsonRequest(jMsg).Send();
-
+        }
     }
-}
 
-/// <summary>
-/// Requests the player's level data with the "behaviorRecord" action; the reply is handled by
-/// user_levelSvrCmd.
-/// </summary>
-public class user_levelCliCmd : SimpleCommand {
-    public override void Execute(INotification notification) {
-        base.Execute(notification);
-        AccountData accountData = ApplicationFacade.Instance.RetrieveProxyAndRegister<AccountProxy>().GetData;
+    private long cliLimitTimeBagTriggerTS = -1L;     //限时礼包的触发时间戳
 
-        JsonData jMsg = JsonData.New();
-        JsonData jBody = JsonData.New();
-
-        jBody["userId"] = accountData.userId;
-        jBody["gameId"] = 9999;
-        jBody["intClientId"] = GameConnectDef.intClientId;
-        jBody["msgVer"] = 2;
-        jBody["action"] = "behaviorRecord";
-
-
-        jMsg["cmd"] = "user_level";
-        jMsg["apiVersion"] = 5;
-        jMsg["clientId"] = GameConnectDef.clientId;
-        jMsg["params"] = jBody;
-
-        new JsonRequest(jMsg).Send();
-
+    public long CliLimitTimeBagTriggerTS
+    {
+        get
+        {
+            return cliLimitTimeBagTriggerTS;
+        }
+        set
+        {
+            cliLimitTimeBagTriggerTS = value;
+        }
     }
-}
 
+    private string cliLimitTimeBagProId;
 
-public class user_levelSvrCmd : SimpleCommand {
-    public override void Execute(INotification notification) {
-        base.Execute(notification);
-        JsonData result = ((JsonResponse)notification.Body).data["result"];
-        RoleProxy roleProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>();
-        // The charge level is only updated when the response carries a payRecord; curRecord must
-        // then contain cost and maxValue.
-        if (result["payRecord"] != null) {
-            JsonData curRecord = result["payRecord"]["curRecord"];
-            roleProxy.setChargeLevel(curRecord["cost"].ToInt32(), curRecord["maxValue"].ToInt32());
+    public string CliLimitTimeBagProId
+    {
+       get
+       {
+           return cliLimitTimeBagProId;
+       }
+    }
+
+    public void SetCliLimitTimeBagProId(string value)
+    {
+        cliLimitTimeBagProId = value;
+    }
+
+    /// <summary>
+    /// Always returns -1 whatever the stored trigger time.
+    /// </summary>
+    public int LimitTimeBagLeftSecond //限时礼包剩余秒数
+    {
+        get
+        {
+            return -1;
+        }
+    }
+
+    //记录下一手牌的抓牌的癞子状态
+    private bool isUseLaiziCard = false;
+    private bool isUseLaiziInit = false;
+    /// <summary>
+    /// The first read forces the value to true unless a set has come before it. After that, reads
+    /// return the last value set.
+    /// </summary>
+    public bool IsUseLaizi
+    {
+        get
+        {
+            if (!isUseLaiziInit)
+            {
+                isUseLaiziCard = true;
+                isUseLaiziInit = true;
+            }
+            return isUseLaiziCard;
         }
 
+        set {
+           isUseLaiziInit = true;
+            isUseLaiziCard = value;
+        }
     }
-}
 
-/// <summary>
-/// Sends the "loc" action of the "user5" command for the current account.
-/// </summary>
-public class user5loc_CliCmd : SimpleCommand
-{
-	public override void Execute(INotification notification)
-	{
-		base.Execute(notification);
-		AccountData accountData = (Facade.RetrieveProxy("AccountProxy") as AccountProxy).GetData;
-
-		JsonData jMsg = JsonData.New();
-		JsonData jBody = JsonData.New();
-
-		jBody["userId"] = accountData.userId;
-		jBody["gameId"] = 9999;
-		jBody["intClientId"] = GameConnectDef.intClientId;
-		jBody["msgVer"] = 2;
-		jBody["action"] = "loc";
-
-		jMsg["cmd"] = "user5";
-		jMsg["apiVersion"] = 5;
-		jMsg["clientId"] = GameConnectDef.clientId;
-		jMsg["params"] = jBody;
-
-		new JsonRequest(jMsg).Send();
-	}
-}
-/// <summary>
-/// Same "user5" request shape as user5loc_CliCmd but with the "room_online" action.
-/// </summary>
-public class user5RoomOnline_CliCmd : SimpleCommand
-{
-	public override void Execute(INotification notification)
-	{
-		base.Execute(notification);
-		AccountData accountData = (Facade.RetrieveProxy("AccountProxy") as AccountProxy).GetData;
-
-		JsonData jMsg = JsonData.New();
-		JsonData jBody = JsonData.New();
-
-		jBody["userId"] = accountData.userId;
-		jBody["gameId"] = 9999;
-		jBody["intClientId"] = GameConnectDef.intClientId;
-		jBody["msgVer"] = 2;
-		jBody["action"] = "room_online";
-
-		jMsg["cmd"] = "user5";
-		jMsg["apiVersion"] = 5;
-		jMsg["clientId"] = GameConnectDef.clientId;
-		jMsg["params"] = jBody;
-
-		new JsonRequest(jMsg).Send();
-	}
+    public string saActivityTimes = "";
 }

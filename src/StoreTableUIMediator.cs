@@ -1,250 +1,325 @@
-using UnityEngine;
-using PureMVC.Interfaces;
+using System.Collections.Generic;
 using PureMVC.Patterns.Mediator;
-using System;
-using PureMVC.Patterns.Observer;
-
-// StoreTableUI的控制类
 public class StoreTableUIMediator : Mediator
 {
     public static string NAME = "StoreTableUIMediator";
-
-    public const string LOGTAG = "【" + "StoreTableUIMediator" + "】";
-
-    protected StoreTableUI GetStoreTableUI
-    {
-        get { return (StoreTableUI)ViewComponent; }
-    }
-    protected StoreProxy storeProxy;
-    protected StoreTableProxy storeTableProxy;
-    protected StoreChoseToggleProxy storeChoseToggleProxy;
-    protected AccountProxy accountProxy;
+    private StoreTableProxy storeTableProxy;
+    private RoleProxy roleProxy;
+    private StoreBuyWinProxy storeBuyWinProxy;
+    private int index;
+    private List<StoreTableTempData> storeTableDatas;
+    private List<StoreBGTempData> storeBGDatas;
+    private StoreProxyBaseDataType storeProxyBaseDataType;
     public StoreTableUIMediator(string mediatorName, object viewComponent = null) : base(mediatorName, viewComponent)
     {
-        if (GetStoreTableUI != null)
+        if (viewComponent != null)
         {
-            GetStoreTableUI.OnBtnOutClickCall = () =>
+            GetStoreTableUI.OnBtnLeftPageClickCall += () =>
             {
-                UIManager.DestroyUI(StoreTableUI.Name, true);
-            };
-
-            GetStoreTableUI.OnBtnBuyCall = () =>
-            {
-                // Diamond purchases send a userbuy request with no spinner; anything else is
-                // treated as a coin purchase with a timeout spinner.
-                if (storeTableProxy.GetData.CoinName == "diamond")
+                if (storeTableProxy.GetData.dataType == StoreProxyBaseDataType.table)
                 {
-                    Log("buy diamond");
-                    SendNotification(NotificationDefine.store5CliCmd, new Store5CliData
-                                                      {
-                                                          action = "userbuy",
-                                                          anum = 1,
-                                                          atype = storeTableProxy.GetData.storeMallData.CurrencyType,
-                                                          bflag = -1,
-                                                          pid = storeTableProxy.GetData.storeMallData.ProductId,
-                                                          ptype = "product.table.tytable",
-                                                          tabletype = "table3d_table1",
-                                                      });
+                    // Wraps backwards: adding Count before subtracting keeps the left operand
+                    // non-negative, so index 0 with 4 entries goes to (0+4-1)%4 = 3 instead of -1.
+                    // An empty list throws here.
+                    index = (index + storeTableDatas.Count - 1) % storeTableDatas.Count;
+                    // The preview and the buy button always read entry [0] of the content items,
+                    // so every entry needs at least one duration item or this indexing throws.
+                    GetStoreTableUI.LoadTable(storeTableDatas[index].storeTableDatas.objUrl);
+                    var storeGiftBaseData = storeTableDatas[index].storeTableDatas;
+                    GetStoreTableUI.UpdateBuyBtn(storeGiftBaseData.storeTableContent.storeTableContentItems[0].coinType, storeGiftBaseData.storeTableContent.storeTableContentItems[0].presentPrice.ToString(), storeGiftBaseData.storeTableContent.title, storeTableDatas[index].userState);
                 }
-                else
+                else if (storeTableProxy.GetData.dataType == StoreProxyBaseDataType.bg)
                 {
-                     
-                    ApplicationFacade.Instance.CreateUIHandle (UITipsLoadingPanel.Name, new LoadingTipsData { isShowBgMask = true, timer = 10, loadingTipsType = UITipsLoadingPanel.LoadingTipsType.Rotate, text = "正在为您购买，请稍候", 
-                        timerOutCallBack = () => {
-                            var loadingTipsData = new LoadingTipsData { loadingImageName = UIAtlasName.T_Commond_UI1_113, 
-														isStopEvent = false, timer = 1f,
-                                loadingTipsType = UITipsLoadingPanel.LoadingTipsType.CommonTips, text = "网络超时，请检查网络设置..." };
-	                        ApplicationFacade.Instance.CreateUIHandle(UITipsLoadingPanel.Name, loadingTipsData, UIManager.UIOpenAction.DestorySameLayer);
-                    }}, UIManager.UIOpenAction.DestorySameLayer);
+                    index = (index + storeBGDatas.Count - 1) % storeBGDatas.Count;
+                    GetStoreTableUI.LoadBG(storeBGDatas[index].storeBGDatas.objUrl);
+                    var storeGiftBaseData = storeBGDatas[index].storeBGDatas;
+                    GetStoreTableUI.UpdateBuyBtn(storeGiftBaseData.storeBGContent.storeBGContentItems[0].coinType, storeGiftBaseData.storeBGContent.storeBGContentItems[0].presentPrice.ToString(), storeGiftBaseData.storeBGContent.title, storeBGDatas[index].userState);
+                }
+                // Writing the index back to the proxy lets UpdateState restore the same entry when
+                // the screen is refreshed by notification.
+                storeTableProxy.UpdateIndex(index);
+            };
 
-                    Log("buy chip");
-                    SendNotification(NotificationDefine.store5CliCmd, new Store5CliData
-                                                      {
-                                                          action = "coinbuy",
-                                                          prodId = storeTableProxy.GetData.storeMallData.ProductId,
-                                                          prodCount = 1,
-                                                          androidHasPic = true,
-                                                          iosHasPic = true,
-                                                          useTempIfNoPic = true,
-                                                          tabletype = "table3d_table1",
-                                                      });
+            GetStoreTableUI.OnBtnRightPageClickCall += () =>
+            {
+                if (storeTableProxy.GetData.dataType == StoreProxyBaseDataType.table)
+                {
+                    // Wraps forwards: the last entry of 4 (index 3) goes to (3+4+1)%4 = 0. Adding
+                    // Count is harmless here and mirrors the left-page formula.
+                    index = (index + storeTableDatas.Count + 1) % storeTableDatas.Count;
+                    GetStoreTableUI.LoadTable(storeTableDatas[index].storeTableDatas.objUrl);
+                    var storeGiftBaseData = storeTableDatas[index].storeTableDatas;
+                    GetStoreTableUI.UpdateBuyBtn(storeGiftBaseData.storeTableContent.storeTableContentItems[0].coinType, storeGiftBaseData.storeTableContent.storeTableContentItems[0].presentPrice.ToString(), storeGiftBaseData.storeTableContent.title, storeTableDatas[index].userState);
+                }
+                else if (storeTableProxy.GetData.dataType == StoreProxyBaseDataType.bg)
+                {
+                    index = (index + storeBGDatas.Count + 1) % storeBGDatas.Count;
+                    GetStoreTableUI.LoadBG(storeBGDatas[index].storeBGDatas.objUrl);
+                    var storeGiftBaseData = storeBGDatas[index].storeBGDatas;
+                    GetStoreTableUI.UpdateBuyBtn(storeGiftBaseData.storeBGContent.storeBGContentItems[0].coinType, storeGiftBaseData.storeBGContent.storeBGContentItems[0].presentPrice.ToString(), storeGiftBaseData.storeBGContent.title, storeBGDatas[index].userState);
+                }
+                storeTableProxy.UpdateIndex(index);
+            };
+
+            GetStoreTableUI.OnBtnOutClickCall += () =>
+            {
+                // The close button returns to whichever screen opened this one, as recorded in
+                // enterUIName; any other value leaves the screen open.
+                if (storeTableProxy.GetData.enterUIName == StoreUI.Name)
+                {
+                    ApplicationFacade.Instance.CreateUIHandle(StoreUI.Name, null, UIManager.UIOpenAction.DestorySameLayer, false);
+                }
+                else if (storeTableProxy.GetData.enterUIName == "UIBagPanel")
+                {
+                    ApplicationFacade.Instance.CreateUIHandle("UIBagPanel", null, UIManager.UIOpenAction.DestorySameLayer, false);
+
+                    // Reopening the bag also asks for its item list again (action list, itemId -1)
+                    // so the bag shows current contents.
+                    BagRequestData bagRequestData = new BagRequestData();
+                    bagRequestData.action = BagRequestData.BagRequestType.list.ToString();
+                    bagRequestData.itemId = -1;
+                    SendNotification("item5List", bagRequestData);
                 }
             };
 
-            GetStoreTableUI.OnBtnEquipClickCall = () =>
+            GetStoreTableUI.OnBtnBuyCall += () =>
             {
-                // Equipping sends the current item on the "choseToggle" notification.
-                SendNotification("choseToggle", storeTableProxy.GetData.storeMallData);
+                // The buy window is opened before its data is sent, so it exists when the
+                // RefreshBuyWindow notification arrives.
+                ApplicationFacade.Instance.CreateUIHandle("StoreBuyUI", null, UIManager.UIOpenAction.DestorySameLayer, false);
+
+                // This branch uses the type cached in UpdateState, while the paging handlers read
+                // dataType from the proxy each time; the two agree only while the proxy's type is
+                // unchanged since the last UpdateState.
+                if (storeProxyBaseDataType == StoreProxyBaseDataType.table)
+                {
+                    RefreshBuyWindow(storeTableDatas[index].storeTableDatas);
+                }
+                else if (storeProxyBaseDataType == StoreProxyBaseDataType.bg)
+                {
+                    RefreshBuyWindow(storeBGDatas[index].storeBGDatas);
+                }
             };
 
-            GetStoreTableUI.OnBtnLeftPageClickCall = () =>
+            GetStoreTableUI.OnBtnEquipClickCall += () =>
             {
-                SendNotification(StoreTableUINotification.CHANGEPERVIOUSPAGE);
-            };
-
-            GetStoreTableUI.OnBtnRightPageClickCall = () =>
-            {
-                SendNotification(StoreTableUINotification.CHANGENEXTPAGE);
+                string itemId = "";
+                if (storeProxyBaseDataType == StoreProxyBaseDataType.table)
+                {
+                    itemId = storeTableDatas[index].storeTableDatas.itemId;
+                    // Wearing items are compared as "item:" plus itemKindId against the store
+                    // itemId; nothing is sent when the shown entry is already worn.
+                    if (roleProxy.GetData.wearingTableData == null || "item:" + roleProxy.GetData.wearingTableData.itemKindId != itemId)
+                    {
+                        BagRequestData bagRequestData = new BagRequestData();
+                        bagRequestData.action = BagRequestData.BagRequestType.wear.ToString();
+                        bagRequestData.itemId = storeTableDatas[index].storeTableDatas.wearItemId;
+                        // Marks the wear request as coming from the shop before it is sent, so
+                        // whatever handles the response can tell its source.
+                        roleProxy.WearTypeProperty = RoleProxy.WearType.shop;
+                        SendNotification("item5List", bagRequestData);
+                    }
+                }
+                else if (storeProxyBaseDataType == StoreProxyBaseDataType.bg)
+                {
+                    itemId = storeBGDatas[index].storeBGDatas.itemId;
+                    if (roleProxy.GetData.wearingBGData == null || "item:" + roleProxy.GetData.wearingBGData.itemKindId != itemId)
+                    {
+                        BagRequestData bagRequestData = new BagRequestData();
+                        bagRequestData.action = BagRequestData.BagRequestType.wear.ToString();
+                        bagRequestData.itemId = storeBGDatas[index].storeBGDatas.wearItemId;
+                        roleProxy.WearTypeProperty = RoleProxy.WearType.shop;
+                        SendNotification("item5List", bagRequestData);
+                    }
+                }
             };
         }
     }
+
+    /// <summary>
+    /// Builds one duration toggle per content item for the shared buy window. The BG overload below
+    /// does the same with background config.
+    /// </summary>
+    private void RefreshBuyWindow(StoreTableConfigData storeTableData)
+    {
+        List<StoreBuyUI.ToggleDaysData> toggleDaysDatas = new List<StoreBuyUI.ToggleDaysData>();
+        foreach (var item in storeTableData.storeTableContent.storeTableContentItems)
+        {
+            var toggleDaysData = new StoreBuyUI.ToggleDaysData();
+            toggleDaysData.SelectDay = item.days;
+            toggleDaysData.presentPrice = item.presentPrice;
+            // The buy price starts at the present price; the buy window may change it when a
+            // different duration is picked.
+            toggleDaysData.buyPrice = toggleDaysData.presentPrice;
+            toggleDaysData.originPrice = item.originPrice;
+            toggleDaysData.productId = item.productId;
+            toggleDaysData.itemId = storeTableData.itemId;
+            toggleDaysData.displayName = item.displayName;
+            toggleDaysData.coinType = item.coinType;
+            toggleDaysDatas.Add(toggleDaysData);
+        }
+        StoreBuyUI.ToggleRefreshData toggleRefreshData = new StoreBuyUI.ToggleRefreshData()
+        {
+            pic = storeTableData.pic,
+            tagPicUrl = storeTableData.tagPicUrl,
+            title = storeTableData.storeTableContent.title,
+            des = storeTableData.storeTableContent.des,
+            toggleDaysData = toggleDaysDatas
+        };
+
+        // Stores the data in the proxy as well as sending it, so the buy window can rebuild from
+        // the proxy later, not only from this notification.
+        storeBuyWinProxy.GetData.toggleRefreshData = toggleRefreshData;
+
+        SendNotification("RefreshBuyWindow", toggleRefreshData);
+    }
+
+
+    private void RefreshBuyWindow(StoreBGConfigData storeBGData)
+    {
+        List<StoreBuyUI.ToggleDaysData> toggleDaysDatas = new List<StoreBuyUI.ToggleDaysData>();
+        foreach (var item in storeBGData.storeBGContent.storeBGContentItems)
+        {
+            var toggleDaysData = new StoreBuyUI.ToggleDaysData();
+            toggleDaysData.SelectDay = item.days;
+            toggleDaysData.presentPrice = item.presentPrice;
+            toggleDaysData.buyPrice = toggleDaysData.presentPrice;
+            toggleDaysData.originPrice = item.originPrice;
+            toggleDaysData.productId = item.productId;
+            toggleDaysData.itemId = storeBGData.itemId;
+            toggleDaysData.displayName = item.displayName;
+            toggleDaysData.coinType = item.coinType;
+            toggleDaysDatas.Add(toggleDaysData);
+        }
+        StoreBuyUI.ToggleRefreshData toggleRefreshData = new StoreBuyUI.ToggleRefreshData()
+        {
+            pic = storeBGData.pic,
+            tagPicUrl = storeBGData.tagPicUrl,
+            title = storeBGData.storeBGContent.title,
+            des = storeBGData.storeBGContent.des,
+            toggleDaysData = toggleDaysDatas
+        };
+
+        storeBuyWinProxy.GetData.toggleRefreshData = toggleRefreshData;
+
+        SendNotification("RefreshBuyWindow", toggleRefreshData);
+    }
+
+    protected StoreTableUI GetStoreTableUI { get { return ViewComponent as StoreTableUI; } }
 
     public override void OnRegister()
     {
         base.OnRegister();
-        storeProxy = Facade.RetrieveProxy(StoreProxy.NAME) as StoreProxy;
-        if (storeProxy == null)
-        {
-            throw new Exception("storeProxy is null");
-        }
-
+        // Both proxies are required: paging, equipping and UpdateState use them with no null
+        // check, so registration fails at once instead.
         storeTableProxy = Facade.RetrieveProxy("StoreTableProxy") as StoreTableProxy;
         if (storeTableProxy == null)
+            throw new System.Exception("StoreTableProxy is null");
+        roleProxy = Facade.RetrieveProxy("RoleProxy") as RoleProxy;
+        if (roleProxy == null)
+            throw new System.Exception("roleProxy is null");
+        storeBuyWinProxy = Facade.RetrieveProxy(StoreBuyWinProxy.NAME) as StoreBuyWinProxy;
+        if (storeBuyWinProxy == null)
         {
-            throw new System.Exception("storeTableProxy is null");
+            // A missing buy-window proxy is only logged; the buy button then throws a
+            // NullReferenceException inside RefreshBuyWindow.
+            UnityEngine.Debug.LogError("storeBuyWinProxy is null");
         }
-
-        storeChoseToggleProxy = Facade.RetrieveProxy("StoreChoseToggleProxy") as StoreChoseToggleProxy;
-        if (storeChoseToggleProxy == null)
-        {
-            throw new System.Exception("storeChoseToggleProxy is null");
-        }
-
-        accountProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<AccountProxy>();
-        if (accountProxy == null)
-        {
-            throw new Exception("accountProxy is null");
-        }
-		
-		// Sent at the end of registration, after every proxy lookup has passed, so the pages are
-		// prepared with the opening screen.
-		this.SendNotification (StoreTableUINotification.WARMUPPAGES, GetStoreTableUI.openFromUI);
+        // Runs after the proxies are fetched because UpdateState reads both of them.
+        UpdateState();
     }
 
     public override void OnRemove()
     {
         base.OnRemove();
-        // StoreTableProxy is removed on close, so the next open needs it registered again or
-        // OnRegister throws.
+        // The table proxy is dropped with this mediator, so the next opening needs a newly
+        // registered one carrying fresh data and selectIndex.
         Facade.RemoveProxy("StoreTableProxy");
     }
 
+    public class StoreTableUINotification
+    {
+        public const string StoreTableUIUpdateUseState = "StoreTableUIUpdateUseState";
+    }
     public override string[] ListNotificationInterests()
     {
-        return new string[] { 
-            StoreTableUINotification.ToggleBgOrTable, 
-	        StoreTableUINotification.RefreshTable, 
-	        StoreTableUINotification.RefreshBuyButton, 
-	        StoreTableUINotification.ShowEquipedImage, 
-            StoreTableUINotification.ChargeSuccess };
-
+        List<string> notifications = new List<string>();
+        notifications.Add(StoreTableUINotification.StoreTableUIUpdateUseState);
+        return notifications.ToArray();
     }
 
-    public override void HandleNotification(INotification notification)
+    private void UpdateState()
     {
-        switch (notification.Name)
+        if (storeTableProxy.GetData.dataType == StoreProxyBaseDataType.table)
         {
-            case StoreTableUINotification.ToggleBgOrTable:
+            // 初始化使用态
+            if (GetStoreTableUI.openFromUI == StoreTableUI.OpenFromUI.bag)
+            {
+                foreach (var item in storeTableProxy.GetData.storeTableList)
                 {
-                    bool isLoadTable = (bool)notification.Body;
-                    ToggleBGOrTable(isLoadTable);
-                    break;
+                    // When opened from the bag, the worn table gets equip and every other entry
+                    // unequip. wearingTableData is dereferenced here without a null check, so a
+                    // worn table must be set on this path.
+                    if (item.storeTableDatas.itemId == "item:" + roleProxy.GetData.wearingTableData.itemKindId)
+                    {
+                        item.userState = StoreTableUI.UserState.equip;
+                    }
+                    else
+                    {
+                        item.userState = StoreTableUI.UserState.unequip;
+                    }
                 }
-            case StoreTableUINotification.RefreshTable:
+            }
+
+            storeTableDatas = storeTableProxy.GetData.storeTableList;
+            storeProxyBaseDataType = StoreProxyBaseDataType.table;
+            // selectIndex is used as given, so it must lie within the list bounds.
+            index = storeTableProxy.GetData.selectIndex;
+            var storeGiftBaseData = storeTableDatas[index].storeTableDatas;
+            GetStoreTableUI.LoadTable(storeGiftBaseData.objUrl);
+            GetStoreTableUI.UpdateBuyBtn(storeGiftBaseData.storeTableContent.storeTableContentItems[0].coinType, storeGiftBaseData.storeTableContent.storeTableContentItems[0].presentPrice.ToString(), storeGiftBaseData.storeTableContent.title, storeTableDatas[index].userState);
+        }
+        else if (storeTableProxy.GetData.dataType == StoreProxyBaseDataType.bg)
+        {
+            // 初始化使用态
+            if (GetStoreTableUI.openFromUI == StoreTableUI.OpenFromUI.bag)
+            {
+                foreach (var item in storeTableProxy.GetData.storeBGList)
                 {
-                    RefreshTable((StoreMallData)notification.Body);
-                    break;
+                    // Same rule as for tables: wearingBGData must be non-null when the screen is
+                    // opened from the bag.
+                    if (item.storeBGDatas.itemId == "item:" + roleProxy.GetData.wearingBGData.itemKindId)
+                    {
+                        item.userState = StoreTableUI.UserState.equip;
+                    }
+                    else
+                    {
+                        item.userState = StoreTableUI.UserState.unequip;
+                    }
                 }
-            case StoreTableUINotification.RefreshBuyButton:
-                {
-	                StoreTableUI.UserState curState;
-	                // Values 0 to 3 map to buy, unequip, equip and activityGet; anything else
-	                // falls back to buy.
-	                int user = (int)notification.Body;
-	                switch (user)
-	                {
-		                case 0:
-			                curState = StoreTableUI.UserState.buy;
-			                break;
-		                case 1:
-			                curState = StoreTableUI.UserState.unequip;
-			                break;
-		                case 2:
-			                curState = StoreTableUI.UserState.equip;
-			                break;
-	                    case 3:
-	                        curState = StoreTableUI.UserState.activityGet;
-	                        break;
-                        default:
-			                curState = StoreTableUI.UserState.buy;
-			                break;
-	                }
-                    // The price and name come from the proxy's current item, not from the
-                    // notification.
-                    RefreshBuyBtn(storeTableProxy.GetData.storeMallData.CurrencyType, storeTableProxy.GetData.storeMallData.Price.ToString(), storeTableProxy.GetData.storeMallData.DisplayName, curState);
-                    break;
-                }
-            case StoreTableUINotification.ShowEquipedImage:
-	            {
-                    break;
-	            }
-			case StoreTableUINotification.ChargeSuccess:
-				{
-                    UIManager.ShowUI(UITipsLoadingPanel.Name, new LoadingTipsData { loadingImageName = "Hall_UI1_mark_succeed", 
-	                    loadingTipsType = UITipsLoadingPanel.LoadingTipsType.CommonTips, 
-                        text = "兑换成功"});
-                    // After a successful exchange the preview is closed right after the success
-                    // notice is shown.
-                    UIManager.DestroyUI(StoreTableUI.Name, true);
-                }
-				break;
+            }
+
+            storeBGDatas = storeTableProxy.GetData.storeBGList;
+            storeProxyBaseDataType = StoreProxyBaseDataType.bg;
+            index = storeTableProxy.GetData.selectIndex;
+            var storeGiftBaseData = storeBGDatas[index].storeBGDatas;
+            GetStoreTableUI.LoadBG(storeGiftBaseData.objUrl);
+            GetStoreTableUI.UpdateBuyBtn(storeGiftBaseData.storeBGContent.storeBGContentItems[0].coinType, storeGiftBaseData.storeBGContent.storeBGContentItems[0].presentPrice.ToString(), storeGiftBaseData.storeBGContent.title, storeBGDatas[index].userState);
         }
     }
 
-    private   void   ToggleBGOrTable (bool  isLoadTable)
-	{
-		if(isLoadTable)
-		{
-            RefreshTable(storeTableProxy.GetData.storeMallData);
-		}
-		else
-		{
-            LoadMyBackGround(storeTableProxy.GetData.storeMallData.WearTemplateIdName);
-		}
-	}
-
-	private   void   RefreshTable (StoreMallData data)
-	{
-	    
-		Log ("StoreTableUIMediator RefreshTable = " + data.ValueName);
-		// The buy button is set to equipped before the table loads when the current item is
-		// already in use.
-		ToggleIfEquip();
-		GetStoreTableUI.LoadTable(data.ResIdName);
-	}
-
-	private   void   RefreshBuyBtn(string coinType, string count, string name, StoreTableUI.UserState userState)
-	{
-		GetStoreTableUI.UpdateBuyBtn(coinType, count, name, userState);
-	}
-
-    private void LoadMyBackGround(string btnName)
-	{
-		GetStoreTableUI.LoadBG(btnName);
-	}
-
-	private void ToggleIfEquip()
-	{
-		int autoId = storeTableProxy.GetData.storeMallData.autoId;
-	    foreach (var ecitem in storeTableProxy.GetData.equipItems)
-	    {
-	        // Only table-background equips whose appId matches the item's autoId count as in use.
-	        if (ecitem.catteType == "TABLE:BACKGROUND" && ecitem.appId == autoId)
-	        {
-	            RefreshBuyBtn(storeTableProxy.GetData.storeMallData.CurrencyType,
-	                storeTableProxy.GetData.storeMallData.Price.ToString(),
-	                storeTableProxy.GetData.storeMallData.DisplayName, StoreTableUI.UserState.equip);
-	        }
-		}
-	}
+    public override void HandleNotification(PureMVC.Interfaces.INotification notification)
+    {
+        string notifName = notification.Name;
+        switch (notifName)
+        {
+            case StoreTableUINotification.StoreTableUIUpdateUseState:
+                {
+                    UpdateState();
+                }
+                break;
+            default:
+                break;
+        }
+    }
 }
