@@ -58,7 +58,7 @@ public class AvatarResPool
                 return;
             }
 
-            Action<string, object, object> queued = callback == null ? null : (Action<string, object, object>)((n, o, a) => callback(n, o, arg));
+            Action<string, object, object> queued = callback == null ? null : (n, o, a) => callback(n, o, arg);
             if (m_WaitUnloadObjs.ContainsKey(name))
             {
                 lock (m_WaitUnloadObjs[name])
