@@ -230,7 +230,7 @@ public class TaskProxy : ProxyEx<JsonData, JsonConfigReader, JsonConfigParser>
         //活动功能中使用，后面要再用需要再更改
         List<ActivityData> filterActivityDatas = new List<ActivityData>();
 
-        // Only PayBack, Redress, Target and ShuiPian activities get through; everything else is
+        // Only Encourage, Redress, Target and ShuiPian activities get through; everything else is
         // dropped from the normal activity list.
         for (int i = 0; i < datas.Count; i++)
         {

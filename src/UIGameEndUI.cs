@@ -30,7 +30,7 @@ public class UIGameEndUI : UIBaseGameEndUI
 
     protected override void InitUIModuleName()
     {
-        // Any settle type other than LOSE, including a draw, uses the win layout.
+        // Any settle type other than LOSE uses the win layout.
         uiModuleName = settleType == SettleType.LOSE ? "JiesuanNew_shibai" : "JiesuanNew_shengli";
     }
 

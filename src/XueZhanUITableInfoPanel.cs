@@ -68,8 +68,8 @@ public class XueZhanUITableInfoPanel : ModuleUI
                 }
                 if (item == gameTableProxy.SelfViewPos && !isFriendRoom)
                 {
-                    // A click handler is added every time the own seat wins while this panel is
-                    // live.
+                    // Set every time the own seat wins while this panel is live; each call replaces
+                    // the button's handler.
                     btn_Change.AddOnClick((a, b, c) =>
                     {
                         MonoSingleton<TalnotiaSDK>.Instance.BIReport(21030.ToString(), null);
