@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace Game.Tests
 {
-    // Jobs 50-52 and 54: the activity centre's other kinds, the pushed relief offer, task rewards and the come-back tab dots.
+    // The activity centre's other kinds, the pushed relief offer, task rewards and the come-back tab dots.
     [Collection("Program")]
     public class ActivityCentreTests
     {

@@ -2,7 +2,7 @@ using UnityEngine.UI;
 
 namespace Game.Tests
 {
-    // Jobs 54-57: come-back event, treasure bowl, shake award and the 2v2 activity, through their commands and SvrCmds.
+    // Come-back event, treasure bowl, shake award and the 2v2 activity, through their commands and SvrCmds.
     [Collection("Program")]
     public class ActivityMoreTests
     {

@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 49-52: sign-in, bonus centre, tasks and the activity centre, through their commands and SvrCmds.
+    // Sign-in, bonus centre, tasks and the activity centre, through their commands and SvrCmds.
     [Collection("Program")]
     public class ActivityTests
     {
@@ -37,7 +37,7 @@ namespace Game.Tests
             Assert.Equal((2, 101002, 0), (claim["taskId"].ToInt32(), claim["itemId"].ToInt32(), claim["double"].ToInt32()));
         }
 
-        // Job 51: the hall's tasks count as all finished once each of them is claimed (status 2), and not before.
+        // The hall's tasks count as all finished once each of them is claimed (status 2), and not before.
         [Fact]
         public void TaskListReportsAllTasksFinishedOnlyWhenEachIsClaimed()
         {

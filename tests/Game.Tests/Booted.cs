@@ -39,7 +39,7 @@ namespace Game.Tests
         // A server message as its SvrCmd gets it.
         public static Notification Reply(string json) => new Notification("", new JsonResponse { data = JsonMapper.ToObject(json) });
 
-        // Whether the login screen the start showed (job 1) had its login button, kept for its test
+        // Whether the login screen the start showed had its login button, kept for its test
         // (later tests may leave and rebuild that screen).
         public static bool LoginButtonShown;
 

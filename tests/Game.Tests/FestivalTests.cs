@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Job 13's booking screen and job 53's New Year panel, opened as their buttons open them.
+    // The booking screen and the New Year panel, opened as their buttons open them.
     [Collection("Program")]
     public class FestivalTests
     {

@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 37-40: joining a friend room, robots, the dissolve result and table chat.
+    // Joining a friend room, robots, the dissolve result and table chat.
     [Collection("Program")]
     public class FriendRoomTests : IDisposable
     {
@@ -29,7 +29,7 @@ namespace Game.Tests
             return table;
         }
 
-        // Job 37: the typed room number is asked for; the server's enter_game task leads to join_custom_table and on into that table.
+        // The typed room number is asked for; the server's enter_game task leads to join_custom_table and on into that table.
         [Fact]
         public void JoiningByNumberFollowsTheServersTaskIntoTheTable()
         {
@@ -45,7 +45,7 @@ namespace Game.Tests
             MonoSingleton<EnterTableManager>.Instance.ResetTimer();
         }
 
-        // Job 38: a robot is asked for at the friend table the player sits at.
+        // A robot is asked for at the friend table the player sits at.
         [Fact]
         public void AddingARobotAsksForTheFriendTable()
         {
@@ -56,7 +56,7 @@ namespace Game.Tests
             Assert.Equal(("xueliu", 2015011000L, 20150110009L), (robot["playMode"].ToString(), robot["roomId"].ToLong(), robot["tableId"].ToLong()));
         }
 
-        // Job 39: the budget after a dissolve ends the room and shows the total result, best score first.
+        // The budget after a dissolve ends the room and shows the total result, best score first.
         [Fact]
         public void LeaveBudgetEndsTheRoomAndShowsTheTotalResult()
         {
@@ -75,7 +75,7 @@ namespace Game.Tests
             Singleton<TransMgr>.instance.Dispose();
         }
 
-        // Job 40: a quick phrase goes to the sender's seat and a friend's typed chat to the friend's seat.
+        // A quick phrase goes to the sender's seat and a friend's typed chat to the friend's seat.
         [Fact]
         public void TableChatRepliesReachTheSendersSeats()
         {

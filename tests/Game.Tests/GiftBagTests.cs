@@ -2,7 +2,7 @@ using UnityEngine.UI;
 
 namespace Game.Tests
 {
-    // Jobs 47 and 48: a coin offer pushed by the server in the hall and the monthly bag bought there, and the VIP card's
+    // A coin offer pushed by the server in the hall and the monthly bag bought there, and the VIP card's
     // daily reward.
     [Collection("Program")]
     public class GiftBagTests

@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 8-11 and 61: the hall's server replies through their SvrCmds into the proxies, and logging out.
+    // The hall's server replies through their SvrCmds into the proxies, and logging out.
     [Collection("Program")]
     public class HallTests
     {

@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 2 and 3: the device's login callback through the project's command chain to the game socket,
+    // The device's login callback through the project's command chain to the game socket,
     // and the session opened on it.
     [Collection("Program")]
     public class LoginTests
@@ -14,12 +14,12 @@ namespace Game.Tests
         [Fact]
         public void GuestLoginReplyFillsTheAccountAndConnectsToItsServer()
         {
-            // The real-name gate (job 6) stays on: the device's survey answer lets LoginSucCmd connect.
+            // The real-name gate stays on: the device's survey answer lets LoginSucCmd connect.
             using var server = new ServerSide();
             server.Login();
             AccountData account = ApplicationFacade.Instance.RetrieveProxyAndRegister<AccountProxy>().GetData;
             Assert.Equal((10001, "code1", "Guest10001"), (account.userId, account.authorCode, account.UserName));
-            // Kept for reconnects (job 58).
+            // Kept for reconnects.
             Assert.Equal(server.Port, ReconnectHelper.Instance.endPointData.port);
         }
 

@@ -2,7 +2,7 @@ using System.Text.Json.Nodes;
 
 namespace Game.Tests
 {
-    // Jobs 3-6: the other ways in (WeChat, saved token over HTTP, SMS) and the real-name gate.
+    // The other ways in (WeChat, saved token over HTTP, SMS) and the real-name gate.
     [Collection("Program")]
     public class LoginVariantTests
     {
@@ -130,7 +130,7 @@ namespace Game.Tests
         [Fact]
         public void LimitedSurveyAnswerKeepsTheSocketClosedAndAsksToQuit()
         {
-            // Job 6: after login the device is asked for the real-name status; a minor at night is refused.
+            // After login the device is asked for the real-name status; a minor at night is refused.
             using var server = new ServerSide();
             DeviceAnswers("setSurvey", new JsonObject { ["cmd"] = "native_survey_info_update", ["responseMsg"] = """{"is_limited":true,"login_limited_code":30004}""" });
             try

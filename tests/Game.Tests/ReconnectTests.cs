@@ -3,8 +3,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 58: the connection dropped under the client, its reconnect to the same endpoint, the re-bind,
-    // the heartbeat it restarts, and goto_table5 ending the reconnect. Job 16: the developer panel.
+    // The connection dropped under the client, its reconnect to the same endpoint, the re-bind,
+    // the heartbeat it restarts, and goto_table5 ending the reconnect. Also the developer panel.
     [Collection("Program")]
     public class ReconnectTests
     {

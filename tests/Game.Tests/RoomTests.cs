@@ -1,12 +1,12 @@
 namespace Game.Tests
 {
-    // Jobs 12, 13 and 15: choosing a room in the hall, over a bound game session.
+    // Choosing a room in the hall, over a bound game session.
     [Collection("Program")]
     public class RoomTests
     {
         static RoomData Rooms => ApplicationFacade.Instance.RetrieveProxyAndRegister<RoomProxy>().GetData;
 
-        // Job 13: a mode button asks for that mode's room list; the reply selects the room recommended for the player's chips.
+        // A mode button asks for that mode's room list; the reply selects the room recommended for the player's chips.
         [Fact]
         public void ModeAsksItsRoomListAndTheReplySelectsTheRecommendedRoom()
         {
@@ -34,7 +34,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 12: quick start asks the server where the player sits, with the chosen room's game set.
+        // Quick start asks the server where the player sits, with the chosen room's game set.
         [Fact]
         public void QuickStartAsksWhereThePlayerSits()
         {
@@ -54,7 +54,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 15: the 2v2 room list lands under xueliu, where the entertainment room looks for its recommended room.
+        // The 2v2 room list lands under xueliu, where the entertainment room looks for its recommended room.
         [Fact]
         public void TwoVsTwoRoomListIsKeptUnderXueliu()
         {

@@ -4,7 +4,7 @@ namespace Game.Tests
     [Collection("Program")]
     public class RuleTests
     {
-        // Job 12: with no table to return to (the loc answer -1), a player under 2000 chips is quick-started
+        // With no table to return to (the loc answer -1), a player under 2000 chips is quick-started
         // even when the chosen room's limits would let him in.
         [Fact]
         public void NoTableToReturnToQuickStartsAPlayerUnder2000Chips()

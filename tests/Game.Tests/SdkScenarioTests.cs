@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Game.Tests
 {
-    // Jobs 6, 43 and 50: the real-name entry at the limited gate, an incoming 2v2 invitation and the bonus centre's ad reward.
+    // The real-name entry at the limited gate, an incoming 2v2 invitation and the bonus centre's ad reward.
     [Collection("Program")]
     public class SdkScenarioTests : IDisposable
     {
@@ -19,7 +19,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 6: a login that must give its real name first; once the typed name and ID are verified the game session opens.
+        // A login that must give its real name first; once the typed name and ID are verified the game session opens.
         [Fact]
         public void RealNameEntryAtTheLimitedGateOpensTheGameSession()
         {
@@ -54,7 +54,7 @@ namespace Game.Tests
             finally { StandIn.DeviceSdk.Install(Replies); }
         }
 
-        // Job 50: the bonus centre's ad, played to its end, claims the ad task of the config and shows its prize.
+        // The bonus centre's ad, played to its end, claims the ad task of the config and shows its prize.
         [Fact]
         public void BonusAdPlayedToTheEndClaimsTheAdTaskAndShowsItsPrize()
         {
@@ -75,7 +75,7 @@ namespace Game.Tests
             UIManager.DestroyUI(UITipsPrizePanel.Name);
         }
 
-        // Job 50: an ad that the device fails to show takes its loading screen (which blocks input) away again.
+        // An ad that the device fails to show takes its loading screen (which blocks input) away again.
         [Fact]
         public void BonusAdThatFailsToShowTakesItsLoadingAway()
         {
@@ -101,7 +101,7 @@ namespace Game.Tests
             finally { AndroidJavaObject.OnCall = device; }
         }
 
-        // Job 43: a friend's invitation pushed in the hall pops up; accepting it enters the friend's 2v2 group.
+        // A friend's invitation pushed in the hall pops up; accepting it enters the friend's 2v2 group.
         [Fact]
         public void AcceptedInvitationEntersTheInvitersGroup()
         {

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace Game.Tests
 {
-    // Jobs 46 and 47 in the store: a suit bought by its product id, and the happy-bag tab's daily offer going to
+    // In the store: a suit bought by its product id, and the happy-bag tab's daily offer going to
     // payment, answered unpaid by the device.
     [Collection("Program")]
     public class ShopBuyTests

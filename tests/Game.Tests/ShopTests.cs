@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 44, 45 and 48: a real-money charge answered unpaid by the device, a diamond exchange delivered by the
+    // A real-money charge answered unpaid by the device, a diamond exchange delivered by the
     // server, and the VIP month card state.
     [Collection("Program")]
     public class ShopTests

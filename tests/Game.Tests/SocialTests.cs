@@ -1,13 +1,13 @@
 namespace Game.Tests
 {
-    // Jobs 36 and 41-43: friends, world chat, invitations and creating a friend room, over a bound game session.
+    // Friends, world chat, invitations and creating a friend room, over a bound game session.
     [Collection("Program")]
     public class SocialTests : IDisposable
     {
         // The closed session starts reconnects; they are dropped so that the next test connects afresh.
         public void Dispose() => ServerSide.Closed();
 
-        // Job 41: the apply list reply fills the friend proxy; agreeing to one asks hall_friend for that user.
+        // The apply list reply fills the friend proxy; agreeing to one asks hall_friend for that user.
         [Fact]
         public void ApplyListReplyFillsTheProxyAndAgreeingAsksForThatUser()
         {
@@ -23,7 +23,7 @@ namespace Game.Tests
             Assert.Equal((20004, 0), (agree["targetUserId"].ToInt32(), agree["operateAll"].ToInt32()));
         }
 
-        // Job 42: the team-up list is asked of notice5; its marquee position goes with the next recruiting post of the group.
+        // The team-up list is asked of notice5; its marquee position goes with the next recruiting post of the group.
         [Fact]
         public void ChannelListMarqueeGoesWithTheNextTeamUpPost()
         {
@@ -40,7 +40,7 @@ namespace Game.Tests
             Assert.Equal((4, 7L, "300001"), (post["channel"].ToInt32(), post["marqueeId"].ToLong(), post["extInfo"]["groupId"].ToString()));
         }
 
-        // Job 43: inviting a friend sends a personal message carrying the group to join.
+        // Inviting a friend sends a personal message carrying the group to join.
         [Fact]
         public void InvitingAFriendSendsThePersonalMessageWithTheGroup()
         {
@@ -50,7 +50,7 @@ namespace Game.Tests
             Assert.Equal((20001, "300001", "xueliu"), (invite["targetUserId"].ToInt32(), invite["extInfo"]["groupId"].ToString(), invite["extInfo"]["gameMode"].ToString()));
         }
 
-        // Job 36: the created table's number is kept and the client goes on to enter that table.
+        // The created table's number is kept and the client goes on to enter that table.
         [Fact]
         public void CreatedFriendTableIsKeptAndEntered()
         {

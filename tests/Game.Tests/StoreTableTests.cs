@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Job 46, table skins and backgrounds: one owned in the bag opened in StoreTableUI and worn, the choice kept by the server.
+    // Table skins and backgrounds: one owned in the bag opened in StoreTableUI and worn, the choice kept by the server.
     [Collection("Program")]
     public class StoreTableTests
     {

@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 19-35: the table's requests through their CliCmds to the game server, and its server messages
+    // The table's requests through their CliCmds to the game server, and its server messages
     // through their SvrCmds into the table's proxies (without the 3D table scene, which does not exist here).
     [Collection("Program")]
     public class TablePlayTests : IDisposable
@@ -50,7 +50,7 @@ namespace Game.Tests
             return ints;
         }
 
-        // Jobs 19 and 22 (client part): a discard goes with the turn's action id and the ting flag, and is kept as the last discard.
+        // Client part: a discard goes with the turn's action id and the ting flag, and is kept as the last discard.
         [Fact]
         public void DiscardIsSentOnTheTurnAndKeptAsTheLastDiscard()
         {
@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.Equal(8, Table.lastDropMJV);
         }
 
-        // Job 20: a peng claims three of the discarded tile.
+        // A peng claims three of the discarded tile.
         [Fact]
         public void PengClaimsThreeOfTheTile()
         {
@@ -72,7 +72,7 @@ namespace Game.Tests
             Assert.Equal((5, 7), (peng["tile"].ToInt32(), peng["action_id"].ToInt32()));
         }
 
-        // Job 21: hu is declared as the table action "win" on the tile.
+        // Hu is declared as the table action "win" on the tile.
         [Fact]
         public void HuIsSentAsWinOnTheTile()
         {
@@ -82,7 +82,7 @@ namespace Game.Tests
             Assert.Equal((8, 7, 2011011000L), (win["tile"].ToInt32(), win["action_id"].ToInt32(), win["roomId"].ToLong()));
         }
 
-        // Job 23: the server's trustee messages for the own seat turn auto-play on and off; another seat's leave it.
+        // The server's trustee messages for the own seat turn auto-play on and off; another seat's leave it.
         [Fact]
         public void TrusteeMessagesOfTheOwnSeatSwitchAutoPlay()
         {
@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.False(Table.isTrustee);
         }
 
-        // Job 24: the three tiles to swap and the missing suit go to the server.
+        // The three tiles to swap and the missing suit go to the server.
         [Fact]
         public void SwapThreeAndDingQueAreSent()
         {
@@ -105,7 +105,7 @@ namespace Game.Tests
             Assert.Equal(2, server.NextOf("table_call", "ding_absence")["color"].ToInt32());
         }
 
-        // Job 25: the shown wild tiles become the table's laizi.
+        // The shown wild tiles become the table's laizi.
         [Fact]
         public void ShownLaiziTilesBecomeTheTablesWildTiles()
         {
@@ -113,7 +113,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 35 }, Table.Laizi);
         }
 
-        // Job 25: the wild tiles sort ahead of the suits, and two of the same wild tile compare equal.
+        // The wild tiles sort ahead of the suits, and two of the same wild tile compare equal.
         [Fact]
         public void WildTilesSortFirstAndTwoOfThemCompareEqual()
         {
@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.Equal(0, SvrFieldUtility.Compare(35, 35));
         }
 
-        // Job 26: the start-horse message sets how many horses are bought and their rule.
+        // The start-horse message sets how many horses are bought and their rule.
         [Fact]
         public void StartHorseSetsTheHorseCount()
         {
@@ -132,7 +132,7 @@ namespace Game.Tests
             Assert.Equal((2, 1), (Table.horseConfig.maCount, Table.horseConfig.maimaConfig));
         }
 
-        // Job 27: the chosen la/pao/zuo bets are sent as zuo_la_pao.
+        // The chosen la/pao/zuo bets are sent as zuo_la_pao.
         [Fact]
         public void LaPaoZuoChoiceIsSent()
         {
@@ -142,7 +142,7 @@ namespace Game.Tests
             Assert.Equal((1, 2, 0), (bet["la"].ToInt32(), bet["pao"].ToInt32(), bet["zuo"].ToInt32()));
         }
 
-        // Job 28: the 2v2 round result keeps the team's coin change on the own result.
+        // The 2v2 round result keeps the team's coin change on the own result.
         [Fact]
         public void TwoVsTwoRoundResultKeepsTheTeamCoinChange()
         {
@@ -154,7 +154,7 @@ namespace Game.Tests
             Assert.Equal(-300, results.GetSelfResultInfo.total2v2DeltaCoin);
         }
 
-        // Job 29: charging marks the table as waiting for a top-up; giving up sends the charge result -1.
+        // Charging marks the table as waiting for a top-up; giving up sends the charge result -1.
         [Fact]
         public void ChargingWaitsAndGivingUpSendsAFailedCharge()
         {
@@ -166,7 +166,7 @@ namespace Game.Tests
             Assert.Equal((-1, 20110110001L), (charge["result"].ToInt32(), charge["tableId"].ToLong()));
         }
 
-        // Job 30: leaving sends the seat the player holds.
+        // Leaving sends the seat the player holds.
         [Fact]
         public void LeaveSendsTheHeldSeat()
         {
@@ -176,7 +176,7 @@ namespace Game.Tests
             Assert.Equal((2011011000L, 20110110001L, 1), (leave["roomId"].ToLong(), leave["tableId"].ToLong(), leave["seatId"].ToInt32()));
         }
 
-        // Job 31: the round result fills the result proxy; the own result is found by user id.
+        // The round result fills the result proxy; the own result is found by user id.
         [Fact]
         public void RoundResultFillsTheOwnResult()
         {
@@ -192,7 +192,7 @@ namespace Game.Tests
             Assert.True(results.GetResultData.isRoundResultShow);
         }
 
-        // Job 32: ending the table game clears the seat and the shown result.
+        // Ending the table game clears the seat and the shown result.
         [Fact]
         public void EndTableGameClearsTheSeatAndTheResult()
         {
@@ -203,7 +203,7 @@ namespace Game.Tests
             Assert.False(results.GetResultData.isRoundResultShow);
         }
 
-        // Job 33: a double-score card is used through game5.
+        // A double-score card is used through game5.
         [Fact]
         public void DoubleCardIsUsedThroughGame5()
         {
@@ -212,7 +212,7 @@ namespace Game.Tests
             Assert.Equal(1, server.NextOf("game5", "use_win_lose_item")["win"].ToInt32());
         }
 
-        // Job 34: the haidilaoyue info marks the mini-game for after the round.
+        // The haidilaoyue info marks the mini-game for after the round.
         [Fact]
         public void HaiDiLaoYueInfoMarksTheMiniGame()
         {
@@ -221,7 +221,7 @@ namespace Game.Tests
             Assert.Equal((5000, 3, true), (Table.hdlyData.coin, Table.hdlyData.left, Table.hdlyData.canTouch));
         }
 
-        // Job 35: a score change is turned to the own seat first.
+        // A score change is turned to the own seat first.
         [Fact]
         public void ScoreChangeStartsAtTheOwnSeat()
         {

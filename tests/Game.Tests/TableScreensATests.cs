@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace Game.Tests
 {
-    // Issue 19, items 1-5: the table's 2D screens (Playing_Common, M_Game_PopUp and the views their modules create)
+    // The table's 2D screens (Playing_Common, M_Game_PopUp and the views their modules create)
     // opened by the table's messages, or by the notification a message queues where the queue first waits on the
     // 3D table of the Game scene (not written).
     [Collection("Program")]
@@ -231,7 +231,7 @@ namespace Game.Tests
             rooms.GetData.chatLocalHistory.chatList.Clear();
         }
 
-        // Issue 23, job 26 (jipinghu): guo_hu shows the seat's pass-hu count on its head, and the won round's horse
+        // Jipinghu: guo_hu shows the seat's pass-hu count on its head, and the won round's horse
         // result (queued by game_over behind the 3D table's steps, from the win message's horseResult) lays out each
         // seat's horse tiles in its row.
         [Fact]
@@ -258,7 +258,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "21,22", "31", "", "11" }, Rows());
         }
 
-        // Issue 23, job 38: the friend room's ready screen, opened with the friend table, labels its ready button.
+        // The friend room's ready screen, opened with the friend table, labels its ready button.
         [Fact]
         public void FriendRoomReadyButtonShowsItsLabel()
         {

@@ -2,7 +2,7 @@ using LGui;
 
 namespace Game.Tests
 {
-    // Jobs 31-34: the screens after a round (end screens, double and no-loss offers, haidilaoyue), opened from the
+    // The screens after a round (end screens, double and no-loss offers, haidilaoyue), opened from the
     // round's server messages as their commands get them. The 3D table (Game scene) is not there: the steps it
     // would finish for the win and score-log messages are dropped, as the table's end drops them.
     [Collection("Program")]
@@ -85,7 +85,7 @@ namespace Game.Tests
         static string Txt(LGuiRootMgr view, string name) => (view.Get(name) as LGuiText).Text;
         static void Tap(LGuiBase button) => button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
 
-        // Job 31 (with the laizi switch): a won round in a red-dragon laizi room shows the own score, the pattern and
+        // With the laizi switch: a won round in a red-dragon laizi room shows the own score, the pattern and
         // the score log, the loser's card, and the laizi switch, which turns laizi off when tapped.
         [Fact]
         public void WinScreenShowsTheScoresAndTheLaiziSwitch()
@@ -109,7 +109,7 @@ namespace Game.Tests
             Assert.False(laizi.Get("laizi_s").gameObject.activeSelf);
         }
 
-        // Job 31, other modes: the four-seat screen lists each seat's row and the winner's hand and fans from the win message.
+        // Other modes: the four-seat screen lists each seat's row and the winner's hand and fans from the win message.
         [Fact]
         public void FourSeatScreenShowsEachSeatsRow()
         {
@@ -130,7 +130,7 @@ namespace Game.Tests
             Assert.Equal("吃胡 清一色", Txt(Views(ui, "M_Score_xiangqing_sl_short")[0], "Tx_Score1"));
         }
 
-        // Job 31, huaibei: a win message without its detail still counts the win, and the round's end screen opens.
+        // Huaibei: a win message without its detail still counts the win, and the round's end screen opens.
         [Fact]
         public void HuaibeiWinWithoutDetailStillEndsTheRound()
         {
@@ -145,7 +145,7 @@ namespace Game.Tests
             Assert.Equal(("Player1", "+600"), (Txt(won, "Player_01_name"), Num(won, "ScoreResult_01_Num")));
         }
 
-        // Job 31, two players: the lost round shows the winner's fans, the own loss and the opponent's card.
+        // Two players: the lost round shows the winner's fans, the own loss and the opponent's card.
         [Fact]
         public void TwoPlayerLossShowsBothHalves()
         {
@@ -164,7 +164,7 @@ namespace Game.Tests
             Assert.Equal("对家吃胡", Txt(Views(ui, "M_Score_xiangqing_shibai")[0], "Tx_Score1"));
         }
 
-        // Job 31, 2v2: the screen shows the team total and each player's coins on the team cards.
+        // 2v2: the screen shows the team total and each player's coins on the team cards.
         [Fact]
         public void TwoVsTwoScreenShowsTheTeamsAndTheirCards()
         {
@@ -182,7 +182,7 @@ namespace Game.Tests
             Assert.Equal("-300", Num(Views(ui, "M_2v2_Card_shibaiNew")[0], "Svore_other_Tx"));
         }
 
-        // Job 31, a draw: a round with no win message opens the draw screen, whose back button closes it.
+        // A draw: a round with no win message opens the draw screen, whose back button closes it.
         [Fact]
         public void DrawnRoundShowsTheDrawScreen()
         {
@@ -194,7 +194,7 @@ namespace Game.Tests
             Assert.False(Open(UILiujuGameEndUI.Name));
         }
 
-        // Job 31, a big win after ten games: the share screen shows the pattern, the score and the score log.
+        // A big win after ten games: the share screen shows the pattern, the score and the score log.
         [Fact]
         public void BigWinShowsTheShareScreen()
         {
@@ -209,7 +209,7 @@ namespace Game.Tests
             Assert.Equal("+8800", Txt(Views(ui, "M_Score_Me")[0], "Tx_Score3"));
         }
 
-        // Job 33: a win with doubles left offers the double panel with the won coins and the uses left; the double
+        // A win with doubles left offers the double panel with the won coins and the uses left; the double
         // card goes to game5 and its answer closes the panel.
         [Fact]
         public void WonRoundOffersToDoubleTheWin()
@@ -231,7 +231,7 @@ namespace Game.Tests
             Booted.Frames(() => !Open(UIDoublePanel.Name));
         }
 
-        // Job 33: a loss with a no-loss offer waiting (from coin_buy_info) shows both packs; declining goes on to the end screen.
+        // A loss with a no-loss offer waiting (from coin_buy_info) shows both packs; declining goes on to the end screen.
         [Fact]
         public void LossWithANoLossOfferShowsThePacks()
         {
@@ -250,7 +250,7 @@ namespace Game.Tests
             Assert.False(Open(UIFanbenPanel.Name));
         }
 
-        // Job 34: after a round with haidilaoyue info the mini-game shows the cards left, the top prize and the cost;
+        // After a round with haidilaoyue info the mini-game shows the cards left, the top prize and the cost;
         // its card icon opens the card shop with the store's haidilaoyue cards.
         [Fact]
         public void HaiDiLaoYueShowsItsInfoAndItsShop()

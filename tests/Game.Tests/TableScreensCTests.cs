@@ -2,7 +2,7 @@ using UnityEngine.EventSystems;
 
 namespace Game.Tests
 {
-    // Jobs 25, 21, 22 and 29: the red-dragon laizi packs, and the table's ting, hu and reward screens opened by
+    // The red-dragon laizi packs, and the table's ting, hu and reward screens opened by
     // the notifications that open them, on the table's own view (Playing_Common) without the 3D table scene.
     [Collection("Program")]
     public class TableScreensCTests : IDisposable
@@ -48,7 +48,7 @@ namespace Game.Tests
         static string Text(LGui.LGuiRootMgr item, string name) => ((LGui.LGuiText)item.Get(name)).Text;
         static List<LGui.LGuiRootMgr> Items(Component under, string name) => under.GetComponentsInChildren<LGui.LGuiRootMgr>(true).Where(m => m.name == name).ToList();
 
-        // Job 25: the red-dragon room's laizi button opens the packs of LaiziGiftBagConfig; buying one goes to pay,
+        // The red-dragon room's laizi button opens the packs of LaiziGiftBagConfig; buying one goes to pay,
         // which the device answers unpaid.
         [Fact]
         public void LaiziPackGoesToPayAndIsAnsweredUnpaid()
@@ -69,7 +69,7 @@ namespace Game.Tests
             UIManager.DestroyUI(UITipsSystemPanel.Name);
         }
 
-        // Job 22: send_tile's ting actions put an arrow over the matching hand tile; with that tile raised, the ting
+        // send_tile's ting actions put an arrow over the matching hand tile; with that tile raised, the ting
         // hint lists its winning tiles with their fan and the tiles left (none left: the tile is greyed).
         [Fact]
         public void TingArrowAndHintShowTheMessagesTingActions()
@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, tips.Select(t => t.Get("Mahjong_1").gameObject.activeSelf));
         }
 
-        // Job 22: where the own hand is not found, the ting arrows' step still ends and the table's next step runs.
+        // Where the own hand is not found, the ting arrows' step still ends and the table's next step runs.
         [Fact]
         public void TingArrowStepEndsWithoutTheOwnHand()
         {
@@ -119,7 +119,7 @@ namespace Game.Tests
             finally { ApplicationFacade.Instance.RemoveMediator(heard.MediatorName); }
         }
 
-        // Job 22, jipinghu: more than 13 winning tiles show as one entry with all the tiles left.
+        // Jipinghu: more than 13 winning tiles show as one entry with all the tiles left.
         [Fact]
         public void JipinghuTingHintOfMoreThan13TilesShowsOneEntryWithAllTilesLeft()
         {
@@ -133,7 +133,7 @@ namespace Game.Tests
             Assert.False(entry.Get("Tx_Win1").gameObject.activeSelf);
         }
 
-        // Jobs 21 and 22: the hu-info button shows the ting result of the ting message: each winning tile's fan
+        // The hu-info button shows the ting result of the ting message: each winning tile's fan
         // and tiles left.
         [Fact]
         public void HuInfoShowsTheMessagesTingResult()
@@ -148,7 +148,7 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, win.Select(t => t.Get("Mahjong_1").gameObject.activeSelf));
         }
 
-        // Job 21: a xuezhan win marks each winning seat with hu, a second after the win.
+        // A xuezhan win marks each winning seat with hu, a second after the win.
         [Fact]
         public void XueZhanWinMarksTheWinningSeats()
         {
@@ -160,7 +160,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "2", "4" }, Items(common, "M_Tx_Hu").Select(m => m.transform.parent.name).OrderBy(n => n));
         }
 
-        // Job 29: a little task's reward flies to the own head and shows the coins added.
+        // A little task's reward flies to the own head and shows the coins added.
         [Fact]
         public void LittleTaskRewardShowsTheCoinsAdded()
         {

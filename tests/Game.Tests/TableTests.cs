@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 17 and 18: the table's server messages through their commands into the table proxy.
+    // The table's server messages through their commands into the table proxy.
     [Collection("Program")]
     public class TableTests : IDisposable
     {

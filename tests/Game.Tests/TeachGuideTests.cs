@@ -1,6 +1,6 @@
 namespace Game.Tests
 {
-    // Jobs 59, 60: the newcomer's hall guide and account deletion.
+    // The newcomer's hall guide and account deletion.
     [Collection("Program")]
     public class TeachGuideTests
     {
