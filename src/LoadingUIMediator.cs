@@ -1,5 +1,3 @@
-using CydefenAnimType = JxwAnimType;
-using CydefenAvatarManager = JxwAvatarManager;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
@@ -20,8 +18,8 @@ public class LoadingUIMediator : Mediator
             // so they do not outlive the screen.
             GetPanel.OnDestroyCallBack += () =>
             {
-                MonoSingleton<CydefenAvatarManager>.Instance.RemoveHat("LoadingUI");
-                MonoSingleton<CydefenAvatarManager>.Instance.RemoveAvatar("LoadingUI");
+                MonoSingleton<JxwAvatarManager>.Instance.RemoveHat("LoadingUI");
+                MonoSingleton<JxwAvatarManager>.Instance.RemoveAvatar("LoadingUI");
             };
         }
     }
@@ -55,9 +53,9 @@ public class LoadingUIMediator : Mediator
                 UIManager.ShowUI(LoadingUI.Name);
                 // The avatar is created after ShowUI so the Pet transform it is parented to
                 // exists; it is scaled by 300 and turned 180 degrees to face the camera.
-                MonoSingleton<CydefenAvatarManager>.Instance.CreateAvatar("LoadingUI", "Avatar/Effects/Fx_Role_Shadow_Main", GetPanel.Pet.transform, new UnityEngine.Vector3(300, 300, 300), UnityEngine.Vector3.zero, new UnityEngine.Vector3(0, 180, 0));
-                MonoSingleton<CydefenAvatarManager>.Instance.ShowAvatar("LoadingUI", CydefenAnimType.NULL, "Load");
-                MonoSingleton<CydefenAvatarManager>.Instance.CretaeHat("LoadingUI", "Hat004", UnityEngine.Vector3.one, UnityEngine.Vector3.zero, UnityEngine.Vector3.zero);
+                MonoSingleton<JxwAvatarManager>.Instance.CreateAvatar("LoadingUI", "Avatar/Effects/Fx_Role_Shadow_Main", GetPanel.Pet.transform, new UnityEngine.Vector3(300, 300, 300), UnityEngine.Vector3.zero, new UnityEngine.Vector3(0, 180, 0));
+                MonoSingleton<JxwAvatarManager>.Instance.ShowAvatar("LoadingUI", JxwAnimType.NULL, "Load");
+                MonoSingleton<JxwAvatarManager>.Instance.CretaeHat("LoadingUI", "Hat004", UnityEngine.Vector3.one, UnityEngine.Vector3.zero, UnityEngine.Vector3.zero);
                 break;
             case LoadingNotification.LoadingHide:
                 // Hiding leaves the avatar in place; it is only removed through OnDestroyCallBack.
