@@ -47,22 +47,8 @@ namespace Game.Tests
         public void SavedTokenLogsInOverHttpAndKeepsTheNewToken()
         {
             using var server = new ServerSide();
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            using var http = new HttpListener();
-            http.Prefixes.Add($"http://127.0.0.1:{port}/");
-            http.Start();
-            string domain = GameConnectDef.domainIp;
-            GameConnectDef.domainIp = "http://127.0.0.1:" + port;
-            PlayerPrefs.SetString("loginByToken", "saved-token");
-            try
+            LoginByToken("saved-token", ctx =>
             {
-                ApplicationFacade.Instance.SendNotification("LoginCommand", null, "Token");
-                var get = http.GetContextAsync();
-                Booted.Frames(() => get.IsCompleted);
-                HttpListenerContext ctx = get.Result;
                 Assert.Equal("/open/v4/user/loginByToken", ctx.Request.Url.AbsolutePath);
                 Assert.Contains("token=saved-token", new StreamReader(ctx.Request.InputStream).ReadToEnd());
                 byte[] reply = Encoding.UTF8.GetBytes($$$$"""{"result":{"token":"new-token","userId":10003,"authorCode":"code3","userName":"U10003","tcpsrv":{"ip":"127.0.0.1","port":{{{{server.Port}}}},"wsport":0}}}""");
@@ -72,12 +58,23 @@ namespace Game.Tests
                 server.Accept();
                 Assert.Equal((10003, "code3"), (Account.userId, Account.authorCode));
                 Assert.Equal("new-token", PlayerPrefs.GetString("loginByToken"));
-            }
-            finally { GameConnectDef.domainIp = domain; }
+            });
         }
 
         [Fact]
         public void SavedTokenRefusedByTheServerEndsTheLoadingTip()
+        {
+            LoginByToken("expired-token", ctx =>
+            {
+                ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("""{"error":"token expired"}"""));
+                ctx.Response.Close();
+
+                Booted.Frames(() => UIManager.GetUI<UITipsLoadingPanel>()?.GetComponentInChildren<UnityEngine.UI.Text>().text == "登录失败，请稍后重试。");
+            });
+        }
+
+        // Logs in with the saved token against an HTTP listener on a free port, which `answer` serves.
+        static void LoginByToken(string token, Action<HttpListenerContext> answer)
         {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -88,17 +85,13 @@ namespace Game.Tests
             http.Start();
             string domain = GameConnectDef.domainIp;
             GameConnectDef.domainIp = "http://127.0.0.1:" + port;
-            PlayerPrefs.SetString("loginByToken", "expired-token");
+            PlayerPrefs.SetString("loginByToken", token);
             try
             {
                 ApplicationFacade.Instance.SendNotification("LoginCommand", null, "Token");
                 var get = http.GetContextAsync();
                 Booted.Frames(() => get.IsCompleted);
-                HttpListenerContext ctx = get.Result;
-                ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("""{"error":"token expired"}"""));
-                ctx.Response.Close();
-
-                Booted.Frames(() => UIManager.GetUI<UITipsLoadingPanel>()?.GetComponentInChildren<UnityEngine.UI.Text>().text == "登录失败，请稍后重试。");
+                answer(get.Result);
             }
             finally { GameConnectDef.domainIp = domain; }
         }

@@ -54,18 +54,23 @@ namespace Game.Tests
             finally { StandIn.DeviceSdk.Install(Replies); }
         }
 
-        // The bonus centre's ad, played to its end, claims the ad task of the config and shows its prize.
-        [Fact]
-        public void BonusAdPlayedToTheEndClaimsTheAdTaskAndShowsItsPrize()
+        static UIBonus OpenBonusCentre()
         {
-            using var server = ServerSide.LoggedIn();
             // Registered on entering the hall.
             ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>();
             ApplicationFacade.Instance.RetrieveProxyAndRegister<LotteryProxy>();
             ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>();
             ApplicationFacade.Instance.CreateUIHandle(UIBonus.Name);
             Booted.Frames(() => UIManager.GetInAcitveUIList(UIBonus.Name) != null);
-            ((UIBonus)UIManager.GetInAcitveUIList(UIBonus.Name)).OnBtnAdGetClickCall();
+            return (UIBonus)UIManager.GetInAcitveUIList(UIBonus.Name);
+        }
+
+        // The bonus centre's ad, played to its end, claims the ad task of the config and shows its prize.
+        [Fact]
+        public void BonusAdPlayedToTheEndClaimsTheAdTaskAndShowsItsPrize()
+        {
+            using var server = ServerSide.LoggedIn();
+            OpenBonusCentre().OnBtnAdGetClickCall();
             var claim = server.NextOf("happybag5", "readaddsreward");
             Assert.Equal(103001, claim["itemId"].ToInt32());
 
@@ -80,11 +85,7 @@ namespace Game.Tests
         public void BonusAdThatFailsToShowTakesItsLoadingAway()
         {
             using var server = ServerSide.LoggedIn();
-            ApplicationFacade.Instance.RetrieveProxyAndRegister<RoleProxy>();
-            ApplicationFacade.Instance.RetrieveProxyAndRegister<LotteryProxy>();
-            ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>();
-            ApplicationFacade.Instance.CreateUIHandle(UIBonus.Name);
-            Booted.Frames(() => UIManager.GetInAcitveUIList(UIBonus.Name) != null);
+            UIBonus bonus = OpenBonusCentre();
             var device = AndroidJavaObject.OnCall;
             AndroidJavaObject.OnCall = (className, member, args) =>
             {
@@ -94,7 +95,7 @@ namespace Game.Tests
             };
             try
             {
-                ((UIBonus)UIManager.GetInAcitveUIList(UIBonus.Name)).OnBtnAdGetClickCall();
+                bonus.OnBtnAdGetClickCall();
                 Assert.NotNull(UIManager.GetUI<UITipsLoadingPanel>());
                 Booted.Frames(() => UIManager.GetUI<UITipsLoadingPanel>() == null);
             }
