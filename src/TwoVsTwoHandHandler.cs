@@ -176,11 +176,6 @@ public class TwoVsTwoHandHandler : OwnHandHandlerBase
             if (a == laiZiList[i])
             {
                 t1 -= 100;
-                if (b == laiZiList[i])
-                {
-                    t2 -= 100;
-                }
-                continue;
             }
             if (b == laiZiList[i])
             {
