@@ -230,7 +230,8 @@ public class CdnDownLoadManager : MonoSingleton<CdnDownLoadManager>
                 string signNow = Sign(configData["VerificationCode"].ToString());
 
                 CDNConfigData cdnConfigData = new CDNConfigData(configData);
-                if (cdnConfigData != null)
+                // A config whose sign does not match its verification code is not used.
+                if (cdnConfigData != null && sign == signNow)
                 {
                     CDNChannelConfigItem curDownLoadDataConfigItem = cdnConfigData.GetCDNChannelConfigItem(GameConnectDef.intClientId, GameConnectDef.fatherChannelName);
                     if (curDownLoadDataConfigItem != null)
@@ -315,6 +316,12 @@ public class CdnDownLoadManager : MonoSingleton<CdnDownLoadManager>
             {
                 string sign = configData["Sign"].ToString();
                 string signNow = Sign(configData["VerificationCode"].ToString());
+                // A config whose sign does not match its verification code is not used.
+                if (sign != signNow)
+                {
+                    HandleCompleteCallback();
+                    return;
+                }
 
                 string mainPath = string.Empty;
                 bool isTest = false;
