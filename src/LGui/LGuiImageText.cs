@@ -803,7 +803,8 @@ namespace LGui
                     }
 
 
-                    LGuiText text = LGuiGlobal.Mgr.CreateText(this , infoType.m_name , str.m_str , m_fontSize);
+                    // A run under a size tag is made at the tag's size, so it is measured at that size.
+                    LGuiText text = LGuiGlobal.Mgr.CreateText(this , infoType.m_name , str.m_str , infoType.m_isSize ? infoType.m_size : m_fontSize);
                     if (infoType.m_isColor == false)
                     {
                         text.Color = this.m_color;
@@ -824,8 +825,7 @@ namespace LGui
                     text.CachedTextGenerator.Populate(str.m_str , settings);
                     TextGenerator textGenerator = text.CachedTextGenerator;
 
-                    // Height is taken from the first generated line before the size tag is
-                    // applied, so it reflects m_fontSize and not the tag's size.
+                    // Height is taken from the first generated line.
                     int height = textGenerator.GetLinesArray()[0].height;
 
                     // One extra pixel is kept between adjacent runs on the same line.
