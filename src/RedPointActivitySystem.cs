@@ -115,7 +115,9 @@ public class RedPointActivitySystem : RedPointSystemBase
                             case 1://halfmonth_task     半月累充
                                 {
                                     string btnStr = "M_Activity_Redress_" + acIndex + "/btn_get";
-                                    leafNodeName.Add(btnStr);
+                                    // One leaf entry per sub task keeps the leaves in step with the
+                                    // flat task order; the last, the task the panel shows, sets the button.
+                                    activityDatas[acIndex].subTask.ForEach(task => leafNodeName.Add(btnStr));
                                     CreateListUnderSpecificNode(keName, new List<string> { btnStr });
                                 }
                                 break;
