@@ -150,6 +150,6 @@ public class StoreBGUI : BaseUI
 
     protected override void RegisterMediator()
     {
-        AddMediator(new StoreTableUIMediator(StoreTableUIMediator.NAME, this));
+        AddMediator(new StoreBGUIMediator(StoreBGUIMediator.NAME, this));
     }
 }
