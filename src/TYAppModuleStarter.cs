@@ -57,8 +57,12 @@ public class TYAppModuleStarter : BaseAppModuleStarter
 
         ApplicationFacade.Instance.RegisterCmd();
         AccountProxy accountProxy = ApplicationFacade.Instance.RetrieveProxyAndRegister<AccountProxy>();
-        // The platform is always the Android bridge here, even in an iOS build.
+        // The native bridge follows the platform the client is built for.
+#if UNITY_IOS
+        INativePlatform platform = new SDKNativeIOS();
+#else
         INativePlatform platform = new SDKNativeAndroid();
+#endif
         SDKMediator sdkMediator = ApplicationFacade.Instance.RegisterMediatorEx<SDKMediator>(TalnotiaSDK.Instance);
         // The proxy and mediator must be registered before InitSDK gets them, so this order
         // matters.
