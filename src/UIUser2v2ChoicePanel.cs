@@ -145,12 +145,11 @@ public class UIUser2v2ChoicePanel : ModuleUI
 
     public void PreSureChoiceTiles(PreHSZTilesData data, bool isSelf)
     {
-        // data.isSure updates the teammate loading text even for the player's own message; only
-        // the teammate mark is limited to the other seat.
+        // Only the teammate's message changes the teammate loading text and mark.
         RefreshUserTiles(data.hszTiles, isSelf);
-        SetFriendConfirmState(data.isSure);
         if (!isSelf)
         {
+            SetFriendConfirmState(data.isSure);
             friendSureObj.gameObject.SetActive(data.isSure);
         }
         TransMgr.Instance.TransCompleted(EventConst.PreSureHSZTiles);
