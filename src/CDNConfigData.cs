@@ -122,6 +122,18 @@ public class CDNConfigData
 		{
 			result.configFileListName = tempData["ConfigFileListName"].ToString();
 		}
+		if(tempData["fatherChannelName"] != null)
+		{
+			result.fatherChannelName = tempData["fatherChannelName"].ToString();
+		}
+		if(tempData["AssetbundleChildPath"] != null)
+		{
+			result.assetbundleChildPath = tempData["AssetbundleChildPath"].ToString();
+		}
+		if(tempData["AssetbundleFileListName"] != null)
+		{
+			result.AssetbundleFileListName = tempData["AssetbundleFileListName"].ToString();
+		}
 		return result;
 	}
 	
