@@ -101,6 +101,11 @@ public class UITipsLoadingPanel : BaseUI
         }
         else
         {
+            // A mask shown by an earlier Show on this panel gives its input block back.
+            if (isStopEvent)
+            {
+                ApplicationFacade.Instance.SendNotification("PopUpOpenEvent", UIStopEventMediator.ControlEventStopPriority.popTips);
+            }
             isStopEvent = false;
             BG.gameObject.SetActive(false);
         }
