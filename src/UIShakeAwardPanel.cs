@@ -460,7 +460,8 @@ public class UIShakeAwardPanel : BaseUI
         datetime = datetime.AddSeconds(svrTime);
         TimeSpan curTime = datetime.TimeOfDay;
         int spanCount = times.Count / 2;
-        int curIndex = 0;
+        // -1 while no window is open now.
+        int curIndex = -1;
         for (int i = 0; i < spanCount; i++)
         {
             string beginTimeStr = times[i * 2];
@@ -476,18 +477,22 @@ public class UIShakeAwardPanel : BaseUI
             }
         }
 
-        // Only the first two windows are labeled. Unless the current time falls inside the second
-        // window, the first is shown as open, including outside every window.
-        if (curIndex == 0)
+        // Only the first two windows are labeled. A window reads open while the current time is
+        // inside it, not yet open before it and expired after it.
+        string Suffix(int w) => curIndex == w ? txSuffixCur : curTime < DateTime.Parse(times[w * 2]).TimeOfDay ? txSuffixNext : txSuffixPre;
+        if (curIndex <= 0)
         {
             StringBuilder b = new StringBuilder();
-            b.Append(times[0]).Append('-').Append(times[1]).Append(txSuffixCur);
+            b.Append(times[0]).Append('-').Append(times[1]).Append(Suffix(0));
             txTime1.Text = b.ToString();
-            txTime1.Color = txColorEnabled;
-            b.Clear();
-            b.Append(times[2]).Append('-').Append(times[3]).Append(txSuffixNext);
-            txTime2.Text = b.ToString();
-            txTime2.Color = txColorDisabled;
+            txTime1.Color = curIndex == 0 ? txColorEnabled : txColorDisabled;
+            if (spanCount > 1)
+            {
+                b.Clear();
+                b.Append(times[2]).Append('-').Append(times[3]).Append(Suffix(1));
+                txTime2.Text = b.ToString();
+                txTime2.Color = txColorDisabled;
+            }
             return;
         }
         StringBuilder b2 = new StringBuilder();
@@ -495,8 +500,8 @@ public class UIShakeAwardPanel : BaseUI
         txTime1.Text = b2.ToString();
         txTime1.Color = txColorDisabled;
         b2.Clear();
-        b2.Append(times[2]).Append('-').Append(times[3]).Append(txSuffixCur);
+        b2.Append(times[2]).Append('-').Append(times[3]).Append(Suffix(1));
         txTime2.Text = b2.ToString();
-        txTime2.Color = txColorEnabled;
+        txTime2.Color = curIndex == 1 ? txColorEnabled : txColorDisabled;
     }
 }
