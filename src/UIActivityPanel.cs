@@ -115,8 +115,8 @@ public class UIActivityPanel : BaseUI
         /// </summary>
         public void Destroy()
         {
-            GameObject.DestroyImmediate(activityCommon);
-            GameObject.DestroyImmediate(activityPanel);
+            GameObject.DestroyImmediate(activityCommon.gameObject);
+            GameObject.DestroyImmediate(activityPanel.gameObject);
         }
     }
 
@@ -191,8 +191,8 @@ public class UIActivityPanel : BaseUI
 
         createdAcPanel.transform.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 
-        // The entry must exist before the common tab is built, because the tab index below is read
-        // from acDic.Count.
+        // The entry must exist before the common tab is built, because the tab's fields below are
+        // set through it.
         acDic[data.activityId] = new AcData
         {
             activityPanel = createdAcPanel,
@@ -219,9 +219,8 @@ public class UIActivityPanel : BaseUI
         (createdCommon.Get("Tx_PitchOn") as LGuiText).Text = data.activityName;
 
         var common = createdCommon.Get("btn_Common");
-        // The click argument uses acDic.Count - 1, the slot this activity was just given in acDic,
-        // so it must stay after the acDic assignment above.
-        var arg = new CommonArg(acDic.Count - 1, 0);
+        // The click argument is the activity id; the tab's current tabId is read at the click.
+        var arg = new CommonArg(data.activityId, 0);
         common.AddOnClick(OnBtnCommon, arg);
 
         (createdCommon.Get("Tx_Activity") as LGuiText).Text = data.activityName;
@@ -229,9 +228,8 @@ public class UIActivityPanel : BaseUI
         Content = createdCommon.Get("Content");
 
         acDic[data.activityId].activityCommon = createdCommon;
-        // tabId is the position this tab was added at, so it matches the order used by
-        // SelectCommon, which walks acDic.Values in the same insertion order.
-        acDic[data.activityId].tabId = acDic.Count - 1;
+        // tabId is the activity's position in the server list, the index SelectCommon is given.
+        acDic[data.activityId].tabId = index;
         activityHandler.RefreshHandler(new UIActivityHandler.ActivityHandlerData()
         {
             data = data,
@@ -343,7 +341,7 @@ public class UIActivityPanel : BaseUI
     private void OnBtnCommon(LGuiBase ReceiveObj, object Arguments, object backArg)
     {
         CommonArg arg = (CommonArg)Arguments;
-        SelectCommon(arg.index, arg.type);
+        SelectCommon(arg.type == 0 ? acDic[arg.index].tabId : arg.index, arg.type);
     }
 
 
@@ -354,9 +352,10 @@ public class UIActivityPanel : BaseUI
         if (type == 0)
         {
             // For activities the tab and panel lists are rebuilt from acDic in its enumeration
-            // order, so index must be a tabId-style position, not a server list index.
+            // order, so the server list index is turned into the position of the tab holding it.
             allCommon = acDic.Values.Select(x => x.activityCommon).ToList();
             allPanel = acDic.Values.Select(x => x.activityPanel).ToList();
+            index = acDic.Values.ToList().FindIndex(x => x.tabId == index);
         }
         else if (type == 1)
         {
@@ -436,8 +435,7 @@ public class UIActivityPanel : BaseUI
         {
             // Default tab is the first activity with a claimable task (status 1); otherwise the
             // first with an unfinished task (status 0); otherwise currentTab keeps its value. The
-            // chosen value is a position in the server list, and SwitchModule later uses it as a
-            // tab position.
+            // chosen value is a position in the server list, as the tabs' tabId.
             int openIndexDefault = activityDatas.FindIndex(x =>  //找到可领的
             {
                 return x.subTask.Exists(task => task.taskCompleteDetail.status == 1);
@@ -464,15 +462,18 @@ public class UIActivityPanel : BaseUI
 
         for (int i = 0; i < activityDatas.Count; i++)
         {
-            // Activities already built are only refreshed. New ones are created with their
-            // position in the server list as the index.
+            // Activities already built are only refreshed and take their new position in the server
+            // list. New ones are created with that position as the index.
             bool isCreated = acDic.ContainsKey(activityDatas[i].activityId);
             if (isCreated)
+            {
+                acDic[activityDatas[i].activityId].tabId = i;
                 acDic[activityDatas[i].activityId].activityHandler.RefreshHandler(new UIActivityHandler.ActivityHandlerData()
                 {
                     data = activityDatas[i],
                     switchTab = currentTabStatus.currentTab
                 });
+            }
             else
                 CreateCommonActivity(activityDatas[i],i);
         }
