@@ -41,6 +41,76 @@ namespace Game.Tests
             UIManager.DestroyUI(UIActivityPanel.Name);
         }
 
+        // The activity panel opened, its first task_check and query_piece requests read.
+        static UIActivityPanel OpenActivityPanel(ServerSide server)
+        {
+            _ = Game;
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>();
+            ApplicationFacade.Instance.CreateUIHandle(UIActivityPanel.Name);
+            server.NextOf("hall_activity", "query_piece");
+            return UIManager.GetUI<UIActivityPanel>();
+        }
+
+        // A task_check reply listing these activities, run until the program has taken it.
+        static void SendActivities(ServerSide server, params string[] activities)
+        {
+            var before = Game.activityDatas;
+            server.Send("""{"cmd":"happybag5","result":{"action":"task_check","activitys":[""" + string.Join(",", activities) + "]}}");
+            Booted.Frames(() => Game.activityDatas != before);
+        }
+
+        static string Activity(string name, int type, string tasks) =>
+            $$"""{"name":"{{name}}","desc":"d","activityType":{{type}},"IsNew":0,"IsHot":0,"startTime":"2026-01-01 00:00:00","endTime":"2026-12-31 23:59:59","taskList":[{{tasks}}]}""";
+
+        [Fact]
+        public void ActivityLeftOutOfARefreshLosesItsTabAndPanel()
+        {
+            using var server = ServerSide.LoggedIn();
+            var panel = OpenActivityPanel(server);
+            var encourage = Activity("累积对局", 0, "[21,109001,4,2,0],[22,109002,4,0,0],[23,109003,4,0,0]");
+            SendActivities(server, encourage, Activity("对局补偿", 1, "[31,110001,5,1,0]"));
+            SendActivities(server, encourage);
+            var names = panel.GetComponentsInChildren<Transform>(true).Select(t => t.name).ToList();
+            Assert.DoesNotContain("Activity_Common_1", names);
+            Assert.DoesNotContain("M_Activity_Redress_1", names);
+            UIManager.DestroyUI(UIActivityPanel.Name);
+        }
+
+        [Fact]
+        public void TabOfAnActivityAddedAfterAnotherWentShowsItsOwnPanel()
+        {
+            using var server = ServerSide.LoggedIn();
+            var panel = OpenActivityPanel(server);
+            var redress = Activity("对局补偿", 1, "[31,110001,5,1,0]");
+            var target = Activity("对局达人", 2, "[11,108001,3,2,0],[12,108002,3,0,0]");
+            // The first activity goes; a New Year activity, not shown in this panel, takes its place in the list.
+            var festival = Activity("快乐2v2", 8, "[81,108031,0,0,0]");
+            SendActivities(server, Activity("累积对局", 0, "[21,109001,4,2,0],[22,109002,4,0,0],[23,109003,4,0,0]"), redress, target);
+            SendActivities(server, festival, redress, target);
+            SendActivities(server, festival, redress, target, Activity("周末对局", 0, "[24,109001,1,0,0],[25,109002,1,0,0],[26,109003,1,0,0]"));
+            var roots = panel.GetComponentsInChildren<LGui.LGuiRootMgr>(true);
+            var newTab = roots.First(m => m.name.StartsWith("Activity_Common_") && ((LGui.LGuiText)m.Get("Tx_Activity")).Text == "周末对局");
+            Booted.Click(newTab.Get("btn_Common").transform);
+            bool Shown(string panelName) => roots.First(m => m.name == panelName).gameObject.activeSelf;
+            Assert.Equal((true, false, false), (Shown("M_Activity_Encourage_2"), Shown("M_Activity_Redress_1"), Shown("M_Activity_Target_2")));
+            UIManager.DestroyUI(UIActivityPanel.Name);
+        }
+
+        [Fact]
+        public void EncouragementGiftBadgesFollowTheirOwnTasksAfterATwoTaskRedress()
+        {
+            using var server = ServerSide.LoggedIn();
+            _ = Game;
+            ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>();
+            // The badge systems start before the replies come, as the hall starts them.
+            var badges = Singleton<RedPointManager>.instance.GetRedPoinSystemByName(RedPointActivitySystem.Name);
+            // The redress's two tasks share the one redress kind in the task config.
+            SendActivities(server,
+                Activity("对局补偿", 1, "[31,110001,5,0,0],[32,110001,5,0,0]"),
+                Activity("累积对局", 0, "[21,109001,20,2,0],[22,109002,20,2,0],[23,109003,20,1,0]"));
+            Assert.Equal(new[] { false, false, true }, new[] { 1, 2, 3 }.Select(n => badges.GetNodeState("M_Activity_Encourage_1/gift" + n)));
+        }
+
         [Fact]
         public void PushedReliefOfferShowsItsAmountAndClaimingSendsIt()
         {
