@@ -53,6 +53,42 @@ namespace Game.Tests
             Assert.Equal((true, "12:00:00-14:00:00;18:00:00-20:00:00"), (game.showPanel, game.saActivityTimes));
         }
 
+        // The shake award panel opened after a status reply with these windows, the server's clock at noon local time.
+        static UIShakeAwardPanel ShakeAwardPanelAtNoon(ServerSide server, string times)
+        {
+            GameData game = ApplicationFacade.Instance.RetrieveProxyAndRegister<GameDataProxy>().GetData;
+            // Server seconds that the panel, adding them to the epoch in local time, reads as noon.
+            game.svrTime = (long)(new DateTime(2026, 1, 1, 12, 0, 0) - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1))).TotalSeconds;
+            server.Send($$$"""{"cmd":"piecewise_reward","result":{"action":"get","showpanel":true,"canreceive":true,"times":"{{{times}}}"}}""");
+            Booted.Frames(() => game.saActivityTimes == times);
+            ApplicationFacade.Instance.CreateUIHandle(nameof(UIShakeAwardPanel));
+            Booted.Frames(() => UIManager.GetUI<UIShakeAwardPanel>() != null);
+            return UIManager.GetUI<UIShakeAwardPanel>();
+        }
+
+        // At noon the morning window has expired and the evening one is not yet open.
+        [Fact]
+        public void ShakeAwardBetweenWindowsReadsTheFirstExpiredAndTheSecondNotYetOpen()
+        {
+            using var server = ServerSide.LoggedIn();
+            UIShakeAwardPanel panel = ShakeAwardPanelAtNoon(server, "08:00:00-10:00:00;18:00:00-20:00:00");
+            var labels = (panel.txTime1.Text, panel.txTime2.Text);
+            UIManager.DestroyUI(UIShakeAwardPanel.Name, true);
+            Assert.Equal(("08:00-10:00 已过期", "18:00-20:00 未开启"), labels);
+        }
+
+        // A single configured window is labelled, and the panel opens its claim (the button live, not greyed).
+        [Fact]
+        public void ShakeAwardOfOneWindowLabelsItAndOpensTheClaim()
+        {
+            using var server = ServerSide.LoggedIn();
+            UIShakeAwardPanel panel = ShakeAwardPanelAtNoon(server, "11:00:00-13:00:00");
+            bool Shown(string name) => panel.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject.activeSelf;
+            var opened = (panel.txTime1.Text, Shown("btn"), Shown("btn_gray"));
+            UIManager.DestroyUI(UIShakeAwardPanel.Name, true);
+            Assert.Equal(("11:00-13:00 开启中", true, false), opened);
+        }
+
         // A small award fills the pot by time alone and ends in its reward.
         [Fact]
         public void ShakeAwardOfFewCoinsFillsByTimeAndShowsTheReward()
