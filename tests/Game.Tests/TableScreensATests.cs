@@ -194,7 +194,7 @@ namespace Game.Tests
         }
 
         // Item 4: the 2v2 swap choice shows the countdown, both teammates' recommended tiles, and the teammate's
-        // confirmed tiles from pre_huanPai.
+        // confirmed tiles from pre_huanPai; the player's own pre_huanPai leaves the teammate's loading text.
         [Fact]
         public void TwoVsTwoChoiceShowsBothTeammatesTiles()
         {
@@ -205,6 +205,9 @@ namespace Game.Tests
             var choice = View("M_playing_2v2xuanpai");
             Assert.True(Shown(choice, choice.name));
             Assert.Equal(("队友正在选牌中(12)", "确定（12）"), (Text(choice, "Tx_Loding_1"), (choice.Get("Tx_queding") as LGuiImageNum).Text));
+            // The player's own confirmed tiles first: the teammate has still not chosen.
+            new xueliu2v2_table_callSvrCmd().Execute(Booted.Reply("""{"cmd":"table_call","result":{"action":"pre_huanPai","seatId":1,"tiles":[1,2,3],"confirm":1}}"""));
+            Assert.Equal("队友正在选牌中(12)", Text(choice, "Tx_Loding_1"));
             new xueliu2v2_table_callSvrCmd().Execute(Booted.Reply("""{"cmd":"table_call","result":{"action":"pre_huanPai","seatId":3,"tiles":[25,26,27],"confirm":1}}"""));
             string Tile(string name) => (choice.Get(name) as LGuiImage).ImageName;
             Assert.Equal(("Rule25", "Rule27", "Rule1", "Rule3"), (Tile("pai1_1"), Tile("pai1_3"), Tile("pai1_4"), Tile("pai1_6")));
