@@ -12,6 +12,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StartUsesTheRemoteResourceConfigOnlyWhenItsSignMatches()
+        {
+            // The start loads it from ResVersion's CDNBeginUrl, a local port: served here.
+            string configUrl = JsonMapper.ToObject(Resources.Load<TextAsset>("Config/ResVersion").text)["CDNBeginUrl"].ToString();
+            string cdn = configUrl.Substring(0, configUrl.LastIndexOf('/') + 1);
+            using var http = new HttpListener();
+            http.Prefixes.Add(cdn);
+            http.Start();
+            bool complete = false;
+            var get = http.GetContextAsync();
+            // Serves the config with this sign; the request that follows it, or null when the load completes without one.
+            HttpListenerContext Serve(string sign)
+            {
+                PlayerPrefs.SetString("LastLocalConfigFileListName", "");
+                complete = false;
+                CdnDownLoadManager.Instance.LoadResConfig(() => complete = true);
+                Booted.Frames(() => get.IsCompleted);
+                Assert.Equal(configUrl, get.Result.Request.Url.ToString());
+                get.Result.Response.OutputStream.Write(Encoding.UTF8.GetBytes($$$$"""{"Sign":"{{{{sign}}}}","VerificationCode":"code1","android":{"common":{"Version":2,"PathA":"{{{{cdn}}}}","TestPath":"PathB","ConfigFileListName":"FileList.csv"}}}"""));
+                get.Result.Response.Close();
+                get = http.GetContextAsync();
+                Booted.Frames(() => complete || get.IsCompleted);
+                return get.IsCompleted ? get.Result : null;
+            }
+
+            Assert.Null(Serve("forged")?.Request.Url);
+            Assert.Equal("", PlayerPrefs.GetString("LastLocalConfigFileListName"));
+
+            HttpListenerContext fileList = Serve(CdnDownLoadManager.Sign("code1"));
+            Assert.Equal(cdn + "FileList.csv", fileList?.Request.Url.ToString());
+            Assert.Equal("LocalFileList.csv", PlayerPrefs.GetString("LastLocalConfigFileListName"));
+            fileList.Response.StatusCode = 404;
+            fileList.Response.Close();
+            Booted.Frames(() => complete);
+        }
+
+        [Fact]
         public void GuestLoginReplyFillsTheAccountAndConnectsToItsServer()
         {
             // The real-name gate stays on: the device's survey answer lets LoginSucCmd connect.
