@@ -13,10 +13,7 @@ namespace Game.Tests
         public void FragmentsEncouragementAndRedressActivitiesShowWithTheirPieces()
         {
             using var server = ServerSide.LoggedIn();
-            _ = Game;
-            ApplicationFacade.Instance.RetrieveProxyAndRegister<TaskProxy>();
-            ApplicationFacade.Instance.CreateUIHandle(UIActivityPanel.Name);
-            server.NextOf("hall_activity", "query_piece");
+            var panel = OpenActivityPanel(server);
             server.Send("""
                 {"cmd":"happybag5","result":{"action":"task_check","activitys":[
                  {"name":"累积对局","desc":"d","activityType":0,"IsNew":1,"IsHot":0,"startTime":"2026-01-01 00:00:00","endTime":"2026-12-31 23:59:59","taskList":[[21,109001,4,2,0],[22,109002,4,0,0],[23,109003,4,0,0]]},
@@ -28,7 +25,6 @@ namespace Game.Tests
                  {"Id":111001,"piece_count":10,"exchangeStatus":0,"items":[{"itemId":"item:4513","count":1}]},
                  {"Id":111002,"piece_count":30,"exchangeStatus":-1,"items":[{"itemId":"item:4515","count":1}]}]}}
                 """);
-            var panel = UIManager.GetUI<UIActivityPanel>();
             Transform Page(int i) => panel.GetComponentsInChildren<LGui.LGuiRootMgr>(true).FirstOrDefault(m => m.name == "M_Activity_Shuipian_Page_2_" + i)?.transform;
             Booted.Frames(() => Page(1)?.Find("ShuipianIconContent/Shuipian_Icon/Shuipian_num_01").GetComponent<Text>().text == "12");
             Assert.Equal((true, false), (Page(0).Find("btn_get").gameObject.activeSelf, Page(1).Find("btn_get").gameObject.activeSelf));
